@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class RocketGun : RangedWeapon
+{
+	public Transform explosion;
+
+	public override void SingleAttack(float strength) {
+		OnStaminaConsumingMethod();
+		if (weaponAmmo == 0) {
+			return;
+		}
+		weaponAmmo -= bulletsConsumedPerShot;
+		// Stopping first restarts the shot sound from the beginning when shots come faster than
+		// the clip.
+		audioSource.Stop();
+		audioSource.Play();
+		fire.gameObject.SetActive(true);
+		Invoke("FireOff", 0.1f);
+
+		RaycastHit hit;
+		Vector3 pos = fireSpot.position;
+		Debug.DrawRay(pos, -fireSpot.right * 100.0f);
+		if (Physics.Raycast(pos, -fireSpot.right, out hit, range))
+		{
+			Instantiate(explosion, hit.point, new Quaternion());
+		}
+
+	}
+} 
