@@ -12,7 +12,7 @@ public class LocaLabel : MonoBehaviour
 	{
 		text = GetComponent<Text>();
 		// The text is looked up once at Start, so a later language change does not update it.
-		text.text = Localization.getText(textKey);
+		text.text = XLocalization.Get(textKey);
 	}
 
 

@@ -51,6 +51,34 @@ public class Shop : ScriptableObject
 	
 	public event Action<ShopItem> RestoreItemComplete;
 	
+	/// <summary>
+	/// GOLD pays from gold at once; SHARING pays on a completed share, VIDEOADS on the video's
+	/// reward. A full capped item, too little gold or another payment type fails.
+	/// </summary>
+	public void BuyItem(ShopItem item, BuySuccessDelegate onSuccess, BuyFailureDelegate onFailure)
+	{
+		bool paid = false;
+		Action pay = () =>
+		{
+			if (paid) return;
+			paid = true;
+			item.AddCount();
+			if (onBuySuccess != null) onBuySuccess(item);
+			if (onSuccess != null) onSuccess(item);
+		};
+		if (!item.HasMaxCount && item.paymentType == ShopItemPaymentType.GOLD && AchievementsManager.CurrentGold >= item.cost)
+		{
+			AchievementsManager.RemoveGold((int)item.cost);
+			pay();
+		}
+		else if (!item.HasMaxCount && item.paymentType == ShopItemPaymentType.SHARING)
+			SharingUI.Instance.Show("Share with friends", string.Empty, string.Empty, string.Format("I play this cool game. {0} #mobilegames ", AppInfo.Instance.AppUrl), result => pay(), success => { if (success) pay(); });
+		else if (!item.HasMaxCount && item.paymentType == ShopItemPaymentType.VIDEOADS)
+			AdsManager.Instance.ShowRewardedVideo(pay);
+		else if (onFailure != null)
+			onFailure();
+	}
+	
 	public ShopItem GetItemByID(string id)
 	{
 		ShopItem item = items.Find (x => x.id == id);

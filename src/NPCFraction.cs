@@ -1,0 +1,7 @@
+public enum NPCFraction
+{
+	player,
+	citizens,
+	bandits,
+	police
+}

@@ -1,0 +1,9 @@
+public class NpcTypes
+{
+	public enum NpcType
+	{
+		footPassangers,
+		bandits,
+		police
+	}
+}

@@ -1,0 +1,63 @@
+// Stands in for the leaderboard server client (Multiplayer.Users): made-up tops of 100 players per period.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Multiplayer
+{
+    public class User
+    {
+        public string name;
+        public int level;
+        public int score;
+    }
+
+    public class Users
+    {
+        public enum Period { DAY, WEEK, MONTH }
+
+        static readonly string[] syllables = { "ka", "ro", "mi", "tan", "vel", "zo", "dra", "ni", "gor", "lex" };
+        static Users instance;
+
+        public static Users Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new Users();
+                    instance.ChangeTop(Period.DAY);
+                }
+                return instance;
+            }
+        }
+
+        public static string NickNameRealUser { get { return PlayerPrefs.GetString("PlayerNickName", "Player"); } }
+        public static int ScoreRealUser { get { return PlayerPrefs.GetInt("PlayerXP", 0); } }
+        public static int LevelRealUser { get { return PlayerPrefs.GetInt("PlayerLevel", 0); } }
+
+        // Ordered worst first: currentUsers[99] is rank 1.
+        public List<User> currentUsers = new List<User>();
+
+        public void ChangeTop(Period period)
+        {
+            int step = period == Period.DAY ? 20 : period == Period.WEEK ? 100 : 400;
+            uint seed = 12345u + (uint)period * 7919u;
+            currentUsers = new List<User>();
+            for (int i = 0; i < 100; i++)
+            {
+                seed = seed * 1103515245u + 12345u;
+                int score = (i + 1) * step + (int)(seed >> 16) % step;
+                string name = syllables[(seed >> 8) % 10] + syllables[(seed >> 12) % 10] + (seed >> 20) % 100;
+                currentUsers.Add(new User { name = char.ToUpper(name[0]) + name.Substring(1), score = score, level = 1 + score / (5 * step) });
+            }
+        }
+
+        // The player's index in currentUsers, kept within 2..97 so two neighbours show on each side.
+        public int GetCurrentPositionRealPlayer()
+        {
+            int score = ScoreRealUser, index = 0;
+            while (index < currentUsers.Count && currentUsers[index].score < score) index++;
+            return Mathf.Clamp(index, 2, 97);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stands in for Realistic Car Controller's RCC_CarControllerV3.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RCC_CarControllerV3 : MonoBehaviour
+{
+    static readonly List<RCC_CarControllerV3> controllers = new List<RCC_CarControllerV3>();
+
+    public bool canControl = true;
+
+    // km/h, from the car's rigidbody.
+    public float speed
+    {
+        get
+        {
+            Rigidbody rb = GetComponentInParent<Rigidbody>();
+            return rb == null ? 0f : rb.velocity.magnitude * 3.6f;
+        }
+    }
+
+    public static RCC_CarControllerV3 CompareDistanceToCar(Vector3 point, float radius)
+    {
+        foreach (RCC_CarControllerV3 car in controllers)
+            if (car != null && car.enabled && Vector3.Distance(car.transform.position, point) <= radius)
+                return car;
+        return null;
+    }
+
+    void OnEnable()
+    {
+        controllers.RemoveAll(c => c == null);
+        if (!controllers.Contains(this)) controllers.Add(this);
+    }
+
+    void OnDisable()
+    {
+        controllers.Remove(this);
+    }
+}

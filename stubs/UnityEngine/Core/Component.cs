@@ -1,0 +1,68 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour: lookups, enabled, coroutines and Invoke.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public bool CompareTag(string t) { return gameObject.tag == t; }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool isEnabled = true;
+		internal bool awakened, started;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled == value) return;
+				isEnabled = value;
+				if (awakened && gameObject.activeInHierarchy) Messages.Send(this, value ? "OnEnable" : "OnDisable");
+			}
+		}
+		internal void SetEnabledSilently(bool value) { isEnabled = value; }
+		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public static void print(object message) { Debug.Log(message); }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			return Scene.StartCoroutine(this, (IEnumerator)Messages.Send(this, methodName, value), methodName);
+		}
+		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutine(this, c => c == routine); }
+		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutine(this, c => c.routine == routine); }
+		public void StopCoroutine(string methodName) { Scene.StopCoroutine(this, c => c.methodName == methodName); }
+		public void StopAllCoroutines() { Scene.StopCoroutine(this, c => true); }
+
+		public void Invoke(string methodName, float time) { Scene.Invoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.Invoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { Scene.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+		public bool IsInvoking(string methodName) { return Scene.invokes.Exists(i => i.owner == this && i.method == methodName); }
+	}
+}

@@ -1,0 +1,70 @@
+// Stand-in for Unity's colliders, Collision and ContactPoint: boxes in world space taken from the transform; no simulation.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+		protected virtual Bounds localBounds { get { return new Bounds(Vector3.zero, Vector3.zero); } }
+		// The world axis-aligned box around the collider's local box.
+		public Bounds bounds { get { var b = localBounds; return Physics.WorldBox(transform, b.center, b.size); } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+		protected override Bounds localBounds { get { return new Bounds(center, size); } }
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		protected override Bounds localBounds { get { return new Bounds(center, Vector3.one * (radius * 2f)); } }
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f, height = 2f;
+		public int direction = 1; // 0 = x, 1 = y, 2 = z
+		protected override Bounds localBounds
+		{
+			get
+			{
+				var size = Vector3.one * (radius * 2f);
+				size[direction] = Mathf.Max(height, radius * 2f);
+				return new Bounds(center, size);
+			}
+		}
+	}
+
+	public struct ContactPoint
+	{
+		public ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		{
+			this.point = point; this.normal = normal; this.thisCollider = thisCollider; this.otherCollider = otherCollider;
+		}
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
+		public Collider thisCollider { get; }
+		public Collider otherCollider { get; }
+	}
+
+	// Made by the host to send OnCollisionEnter: the other collider, the relative velocity and the contacts.
+	public class Collision
+	{
+		public Collision(Collider collider, Vector3 relativeVelocity, params ContactPoint[] contacts)
+		{
+			this.collider = collider; this.relativeVelocity = relativeVelocity; this.contacts = contacts;
+		}
+		public Collider collider { get; }
+		public Vector3 relativeVelocity { get; }
+		public ContactPoint[] contacts { get; }
+		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
+		public Transform transform { get { return collider ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
+	}
+}

@@ -1,0 +1,114 @@
+// Stand-in for Unity's rendering assets and calls (Material, Shader, textures, Sprite, Font, Graphics, Gizmos): values only; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Shader : Object
+	{
+		Shader() { }
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			foreach (var p in source.values) values[p.Key] = p.Value;
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+		T Get<T>(string key, T fallback) { return values.TryGetValue(key, out var v) && v is T t ? t : fallback; }
+		public void SetFloat(string name, float value) { values[name] = value; }
+		public float GetFloat(string name) { return Get(name, 0f); }
+		public void SetColor(string name, Color value) { values[name] = value; }
+		public Color GetColor(string name) { return Get(name, Color.white); }
+		public void SetTexture(string name, Texture value) { values[name] = value; }
+		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
+	}
+
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	// A blank texture of the given size.
+	public class Texture2D : Texture
+	{
+		public TextureFormat format = TextureFormat.RGBA32;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
+
+		// Takes the size from a PNG header; the picture itself stays blank.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 24) return false;
+			if (data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+				height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			}
+			return true;
+		}
+		public void Apply() { }
+	}
+
+	public class RenderTexture : Texture
+	{
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public float pixelsPerUnit { get; private set; }
+		Sprite() { }
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+		{
+			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+		}
+
+		public Bounds bounds
+		{
+			get
+			{
+				var size = new Vector3(rect.width, rect.height, 0f) / pixelsPerUnit;
+				var center = new Vector3(rect.width * 0.5f - pivot.x, rect.height * 0.5f - pivot.y, 0f) / pixelsPerUnit;
+				return new Bounds(center, size);
+			}
+		}
+	}
+
+	public class Font : Object
+	{
+		public Font() { }
+		public Font(string name) { this.name = name; }
+	}
+
+	public class Graphics
+	{
+		public static void Blit(Texture source, RenderTexture dest) { }
+		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+	}
+
+	public class Gizmos
+	{
+		public static Color color { get; set; }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+	}
+}

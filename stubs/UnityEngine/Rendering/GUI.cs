@@ -1,0 +1,43 @@
+// Stand-in for Unity's IMGUI (GUI): draws nothing; a Button is true in the frame in which the host clicks inside its rect.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class GUI
+	{
+		// Set by the host for one frame: the click in screen pixels (y up, as Input.mousePosition).
+		internal static Vector2? clickPoint;
+		// Open scroll views: their visible area and the offset of their content, in GUI coordinates.
+		static readonly Stack<KeyValuePair<Rect, Vector2>> views = new Stack<KeyValuePair<Rect, Vector2>>();
+
+		static Vector2 Offset { get { return views.Count > 0 ? views.Peek().Value : Vector2.zero; } }
+
+		static bool Clicked(Rect position)
+		{
+			if (clickPoint == null) return false;
+			var p = new Vector2(clickPoint.Value.x, Screen.height - clickPoint.Value.y);
+			foreach (var v in views) if (!v.Key.Contains(p)) return false;
+			var o = Offset;
+			return new Rect(position.x + o.x, position.y + o.y, position.width, position.height).Contains(p);
+		}
+
+		public static void Label(Rect position, string text) { }
+		public static bool Button(Rect position, string text) { return Clicked(position); }
+		public static bool Button(Rect position, Texture image) { return Clicked(position); }
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			return BeginScrollView(position, scrollPosition, viewRect, false, false);
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
+		{
+			var o = Offset;
+			var area = new Rect(position.x + o.x, position.y + o.y, position.width, position.height);
+			views.Push(new KeyValuePair<Rect, Vector2>(area, new Vector2(area.x - scrollPosition.x, area.y - scrollPosition.y)));
+			return scrollPosition;
+		}
+
+		public static void EndScrollView() { if (views.Count > 0) views.Pop(); }
+	}
+}

@@ -1,0 +1,129 @@
+// Stand-in for Unity's UI controls (Selectable, Button, Slider, Dropdown, InputField): values and their events; clicks come from the host.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public virtual bool IsInteractable() { return interactable; }
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsActive() && IsInteractable()) onClick.Invoke();
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		public float minValue;
+		public float maxValue = 1f;
+		public bool wholeNumbers;
+		[SerializeField] float m_Value;
+		public SliderEvent onValueChanged = new SliderEvent();
+
+		public float value
+		{
+			get { return m_Value; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (wholeNumbers) v = Mathf.Round(v);
+				if (v == m_Value) return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+	}
+
+	public class Dropdown : Selectable
+	{
+		[Serializable]
+		public class OptionData
+		{
+			public string text;
+			public Sprite image;
+			public OptionData() { }
+			public OptionData(string text) { this.text = text; }
+			public OptionData(Sprite image) { this.image = image; }
+			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
+		}
+		[Serializable] public class DropdownEvent : UnityEvent<int> { }
+
+		public Text captionText;
+		public List<OptionData> options = new List<OptionData>();
+		[SerializeField] int m_Value;
+		public DropdownEvent onValueChanged = new DropdownEvent();
+
+		public int value
+		{
+			get { return m_Value; }
+			set
+			{
+				if (value == m_Value || options.Count == 0) return;
+				m_Value = Mathf.Clamp(value, 0, options.Count - 1);
+				RefreshShownValue();
+				onValueChanged.Invoke(m_Value);
+			}
+		}
+
+		public void RefreshShownValue()
+		{
+			if (captionText) captionText.text = m_Value < options.Count ? options[m_Value].text ?? "" : "";
+		}
+
+		public void AddOptions(List<string> texts)
+		{
+			foreach (var t in texts) options.Add(new OptionData(t));
+			RefreshShownValue();
+		}
+
+		public void AddOptions(List<OptionData> list)
+		{
+			options.AddRange(list);
+			RefreshShownValue();
+		}
+
+		public void ClearOptions()
+		{
+			options.Clear();
+			m_Value = 0;
+			RefreshShownValue();
+		}
+	}
+
+	public class InputField : Selectable
+	{
+		[Serializable] public class SubmitEvent : UnityEvent<string> { }
+		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
+
+		public Text textComponent;
+		public Graphic placeholder;
+		[SerializeField] string m_Text = "";
+		public SubmitEvent onEndEdit = new SubmitEvent();
+		public OnChangeEvent onValueChanged = new OnChangeEvent();
+
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				value = value ?? "";
+				if (value == m_Text) return;
+				m_Text = value;
+				if (textComponent) textComponent.text = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+	}
+}

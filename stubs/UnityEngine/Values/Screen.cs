@@ -1,0 +1,20 @@
+// Stand-in for Unity's UnityEngine.Screen and SleepTimeout: a screen of the size the host sets (1280x720).
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width { get; internal set; } = 1280;
+		public static int height { get; internal set; } = 720;
+		public static float dpi { get; internal set; } = 160f;
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static bool fullScreen { get; set; } = true;
+
+		internal static void Reset() { width = 1280; height = 720; dpi = 160f; sleepTimeout = SleepTimeout.SystemSetting; fullScreen = true; }
+	}
+
+	public sealed class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+}
