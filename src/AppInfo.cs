@@ -39,18 +39,19 @@ public class AppInfo : ScriptableObject
 	private bool paused;
 
 	/// <summary>
-	/// Time scale changes only when the state changes, so setting the same value each frame leaves
-	/// a time scale set elsewhere alone.
+	/// Pausing stops game time; resuming restarts it only after a pause made here, so setting
+	/// false each frame leaves a time scale set elsewhere alone.
 	/// </summary>
 	public bool Pause
 	{
 		get { return paused; }
 		set
 		{
-			if (paused == value)
-				return;
+			if (value)
+				Time.timeScale = 0;
+			else if (paused)
+				Time.timeScale = 1;
 			paused = value;
-			Time.timeScale = value ? 0 : 1;
 		}
 	}
 

@@ -190,12 +190,13 @@ public class GameMenu : MonoBehaviour
 
 	public void FBButton_OnClick()
 	{
-		Debug.Log("FB");
+		AppUsers.Instance.LoginFBAndRegisterUser(FBHandleReplaySuccess, null);
     }
 
 	public void RVButton_OnClick()
 	{
-		Debug.Log("RV");
+		if (AdsManager.Instance != null)
+			AdsManager.Instance.ShowRewardedVideo(ADHandleReplaySuccess);
 	}
 
 	void ADHandleReplaySuccess()
@@ -210,7 +211,9 @@ public class GameMenu : MonoBehaviour
 
 	void FBHandleReplaySuccess()
 	{
-		Debug.Log("FB");
+		ChangeState(State.ReplayDone);
+		replaysAmount--;
+		if (OnReplaySuccess != null) OnReplaySuccess();
 	}
 
 	public void AchievementsButton()

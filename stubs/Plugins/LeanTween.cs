@@ -38,7 +38,7 @@ public class LTDescr
         if (!started) { started = true; from = text.color; }
         passed += dt;
         float t = time > 0f ? Mathf.Clamp(passed / time, 0f, 1f) : 1f;
-        float e = Ease(backward ? 1f - t : t);
+        float e = Mathf.Clamp(Ease(backward ? 1f - t : t), 0f, 1f);
         text.color = new Color(from.r + (to.r - from.r) * e, from.g + (to.g - from.g) * e, from.b + (to.b - from.b) * e, from.a + (to.a - from.a) * e);
         if (t < 1f) return true;
         if (!pingPong) return false;

@@ -28,6 +28,8 @@ namespace UnityEngine
 			QualitySettings.Reset();
 			Random.Reset();
 			Physics.Reset();
+			LayerMask.Reset();
+			AndroidJavaObject.Reset();
 			GUI.clickPoint = null;
 		}
 
@@ -117,6 +119,18 @@ namespace UnityEngine
 				return true;
 			}
 			return false;
+		}
+
+		public static bool QuitRequested { get { return Application.quitRequested; } }
+		public static IReadOnlyList<string> OpenedUrls { get { return Application.openedUrls; } }
+		public static IReadOnlyList<string> Screenshots { get { return Application.capturedScreenshots; } }
+		public static void SetInternet(NetworkReachability reachability) { Application.internetReachability = reachability; }
+		public static void SetSystemLanguage(SystemLanguage language) { Application.systemLanguage = language; }
+		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+		public static void SetDevice(int memoryMb, int processors) { SystemInfo.systemMemorySize = memoryMb; SystemInfo.processorCount = processors; }
+		public static void SetAndroidDisplay(int widthPixels, int heightPixels, int densityDpi, float density)
+		{
+			AndroidJavaObject.SetDevice(widthPixels, heightPixels, densityDpi, density);
 		}
 
 		/// Finds an object of the scene by name (or path), active or not.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics: rays and spheres tested against collider boxes, and trigger enter/exit sent on each fixed step; no simulation.
+// Stand-in for Unity's Physics: rays tested against collider boxes, and trigger enter/exit sent on each fixed step; no simulation.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -97,11 +97,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-		{
-			return Live(layerMask).Where(c => (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
 		}
 
 		// Called on each fixed step: OnTriggerEnter/OnTriggerExit to both objects of a pair (one a trigger) whose boxes

@@ -48,19 +48,6 @@ namespace UnityEngine
 		public TextureFormat format = TextureFormat.RGBA32;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
-
-		// Takes the size from a PNG header; the picture itself stays blank.
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null || data.Length < 24) return false;
-			if (data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-				height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-			}
-			return true;
-		}
-		public void Apply() { }
 	}
 
 	public class RenderTexture : Texture

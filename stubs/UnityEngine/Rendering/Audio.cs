@@ -33,18 +33,5 @@ namespace UnityEngine
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
-
-		// As Unity: a temporary "One shot audio" object plays the clip and is destroyed after its length.
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-		{
-			var go = new GameObject("One shot audio");
-			go.transform.position = position;
-			var source = go.AddComponent<AudioSource>();
-			source.clip = clip;
-			source.volume = volume;
-			source.Play();
-			Destroy(go, clip ? clip.length * Mathf.Max(Time.timeScale, 0.01f) : 0f);
-		}
 	}
 }

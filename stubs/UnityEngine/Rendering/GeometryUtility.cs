@@ -1,4 +1,4 @@
-// Stand-in for Unity's GeometryUtility: a camera's frustum planes (normals inward) and the box test against them.
+// Stand-in for Unity's GeometryUtility: a camera's frustum planes (normals inward; an orthographic camera's are parallel) and the box test against them.
 namespace UnityEngine
 {
 	public static class GeometryUtility
@@ -8,6 +8,12 @@ namespace UnityEngine
 			var t = camera.transform;
 			Vector3 p = t.position, f = t.forward, r = t.right, u = t.up;
 			float v = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad), h = v * camera.aspect;
+			if (camera.orthographic)
+			{
+				float s = camera.orthographicSize, w = s * camera.aspect;
+				return new[] { new Plane(r, p - r * w), new Plane(-r, p + r * w), new Plane(u, p - u * s), new Plane(-u, p + u * s),
+					new Plane(f, p + f * camera.nearClipPlane), new Plane(-f, p + f * camera.farClipPlane) };
+			}
 			return new[]
 			{
 				new Plane(Vector3.Cross(u, f - r * h), p),

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static bool isPlaying => true;
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 		public static string persistentDataPath => Path.Combine(AppContext.BaseDirectory, "persistent");
-		public static string productName { get; internal set; } = "GTA City";
+		public static string productName { get; internal set; } = "City";
 		public static string bundleIdentifier { get; internal set; } = "com.example.city";
 		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -1,0 +1,81 @@
+// The start: plays Unity's part. Registers the scene builders, loads Menu, then runs the typed commands.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static void Main()
+		{
+			Scenes.Register();
+			StandIn.LoadScene("Menu");
+			StandIn.Frames(5);
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				Console.WriteLine("> " + line);
+				if (!Run(line.Trim())) break;
+				if (StandIn.QuitRequested) { Console.WriteLine("(the application quit)"); break; }
+			}
+		}
+
+		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		static bool Run(string line)
+		{
+			var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) return true;
+			GameObject target = words.Length > 1 ? StandIn.Find(words[1]) : null;
+			if (words.Length > 1 && target == null && words[0] != "key" && words[0] != "wait")
+			{
+				Console.WriteLine("no object named " + words[1]);
+				return true;
+			}
+			switch (words[0])
+			{
+				case "quit": return false;
+				case "screen": Screen(); return true;
+				case "click":
+					if (!StandIn.Click(target)) Console.WriteLine(words[1] + " takes no click");
+					break;
+				case "key": StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
+				case "type":
+					var field = target.GetComponent<InputField>();
+					field.text = string.Join(" ", words.Skip(2));
+					field.onEndEdit.Invoke(field.text);
+					break;
+				case "drag": StandIn.Drag(target, new Vector2(Number(words[2]), Number(words[3]))); break;
+				case "move": target.transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4])); break;
+				case "wait": StandIn.Wait(Number(words[1])); return true;
+				default: Console.WriteLine("commands: screen, click NAME, key KEYCODE, type NAME TEXT, drag NAME DX DY, move NAME X Y Z, wait SECONDS, quit"); return true;
+			}
+			StandIn.Frames(3);
+			return true;
+		}
+
+		/// Prints the active UI: each object with a Text, InputField, Slider, Image fill or Button.
+		static void Screen()
+		{
+			Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			foreach (var go in StandIn.SceneObjects.Where(g => g.activeInHierarchy))
+			{
+				var parts = new System.Collections.Generic.List<string>();
+				var text = go.GetComponent<Text>();
+				if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", " ") + "\"");
+				var input = go.GetComponent<InputField>();
+				if (input != null) parts.Add("input \"" + input.text + "\"");
+				var slider = go.GetComponent<Slider>();
+				if (slider != null) parts.Add("slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+				var image = go.GetComponent<Image>();
+				if (image != null && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+				var button = go.GetComponent<Button>();
+				if (button != null && button.enabled) parts.Add(button.interactable ? "[button]" : "[button, off]");
+				if (parts.Count > 0) Console.WriteLine("  " + go.name + ": " + string.Join(" ", parts));
+			}
+		}
+	}
+}
