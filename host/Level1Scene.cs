@@ -88,9 +88,9 @@ namespace Host
 			Button("EndMenuButton", e, "Menu", gm.OnMenu);
 			Button("ShareButton", e, "Share", gm.ShareButton_OnClick);
 
-			var loader = Add<LevelLoader>("LevelLoader", gm.loadingPanel.transform);
-			loader.loadingBar = Image("LoadingBar", loader.transform, 0f);
-			loader.loadingText = Text("LoadingText", loader.transform, "Loading...");
+			var loader = Make("LevelLoader").AddComponent<LevelLoader>();
+			loader.loadingBar = Image("LoadingBar", gm.loadingPanel.transform, 0f);
+			loader.loadingText = Text("LoadingText", gm.loadingPanel.transform, "Loading...");
 
 			var r = gm.replayRequestPanel.transform;
 			Text("ReplayText", r, "Continue?");

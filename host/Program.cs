@@ -25,11 +25,20 @@ namespace Host
 
 		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		/// NAME#N names the Nth active object called NAME (rows copied from one prefab share their names).
+		static GameObject Target(string name)
+		{
+			int hash = name.LastIndexOf('#'), n;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+				return StandIn.SceneObjects.Where(g => g.activeInHierarchy && g.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1);
+			return StandIn.Find(name);
+		}
+
 		static bool Run(string line)
 		{
 			var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return true;
-			GameObject target = words.Length > 1 ? StandIn.Find(words[1]) : null;
+			GameObject target = words.Length > 1 ? Target(words[1]) : null;
 			if (words.Length > 1 && target == null && words[0] != "key" && words[0] != "wait")
 			{
 				Console.WriteLine("no object named " + words[1]);
@@ -74,6 +83,7 @@ namespace Host
 				if (image != null && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
 				var button = go.GetComponent<Button>();
 				if (button != null && button.enabled) parts.Add(button.interactable ? "[button]" : "[button, off]");
+				if (button != null && image != null && !image.color.Equals(Color.white)) parts.Add("tinted");
 				if (parts.Count > 0) Console.WriteLine("  " + go.name + ": " + string.Join(" ", parts));
 			}
 		}

@@ -14,13 +14,14 @@ namespace Host
 		}
 
 		static partial void BuildMenu();
+		static partial void BuildMenuServices();
 		static partial void BuildLevel1();
 		static partial void BuildLevel1Quests();
 		static partial void BuildLevel1Services();
 		static partial void BuildLevel1World();
 		static partial void BuildSoldedex();
 
-		public static void Menu() { BuildMenu(); }
+		public static void Menu() { BuildMenu(); BuildMenuServices(); }
 		public static void Level1() { BuildLevel1(); BuildLevel1Quests(); BuildLevel1Services(); BuildLevel1World(); }
 		public static void Soldedex() { BuildSoldedex(); }
 	}

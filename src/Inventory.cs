@@ -51,8 +51,7 @@ public class Inventory : MonoBehaviour
     }
 
     /// <summary>
-    /// Only reports how much is available and never subtracts it. Example: 3 pistol rounds held and
-    /// 8 needed returns 3.
+    /// Takes up to amountNeeded from the stock. Example: 3 pistol rounds held and 8 needed returns 3.
     /// </summary>
     public int TakeBullets(Weapon.WeaponID weaponID, int amountNeeded)
     {
@@ -62,19 +61,26 @@ public class Inventory : MonoBehaviour
             switch (weaponID)
             {
                 case Weapon.WeaponID.pistol:
-                    return Mathf.Min(CharParameters.inst.InventarPatronsPistol, amountNeeded);
+                    return Take(ref CharParameters.inst.InventarPatronsPistol, amountNeeded);
                 case Weapon.WeaponID.automatic:
-                    return Mathf.Min(CharParameters.inst.InventarPatronsVintovka, amountNeeded);
+                    return Take(ref CharParameters.inst.InventarPatronsVintovka, amountNeeded);
                 case Weapon.WeaponID.shotgun:
-                    return Mathf.Min(CharParameters.inst.InventarPatronsShotgun, amountNeeded);
+                    return Take(ref CharParameters.inst.InventarPatronsShotgun, amountNeeded);
                 case Weapon.WeaponID.rocketgun:
-                    return Mathf.Min(CharParameters.inst.InventarPatronsRockets, amountNeeded);
+                    return Take(ref CharParameters.inst.InventarPatronsRockets, amountNeeded);
                 case Weapon.WeaponID.molotov:
-                    return Mathf.Min(CharParameters.inst.InventarMolotov, amountNeeded);
+                    return Take(ref CharParameters.inst.InventarMolotov, amountNeeded);
             }
         }
         // Reached for AI and for weapons without an ammo counter.
         return amountNeeded;
+    }
+
+    static int Take(ref int stock, int amountNeeded)
+    {
+        int taken = Mathf.Min(stock, amountNeeded);
+        stock -= taken;
+        return taken;
     }
 
     public Weapon GiveWeapon(Weapon.WeaponID weaponID)

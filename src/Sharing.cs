@@ -113,7 +113,7 @@ public class Sharing : MonoBehaviour
 
     void _FBShare()
     {
-        Debug.Log("LOL");
+        FB.ShareLink(new System.Uri(AppInfo.Instance.AppUrl), appTitle, Description, null, FBDelegate);
     }
 
     void FBDelegate(IShareResult result)
@@ -136,17 +136,17 @@ public class Sharing : MonoBehaviour
     #region Twitter
     public void TwitterGetRequestToken()
     {
-        Debug.Log("LOL");
+        Twitter.API.GetRequestToken(TwitterSettings.CONSUMER_KEY, TwitterSettings.CONSUMER_SECRET, OnRequestTokenCallback);
     }
 
     public void TwitterGetAccessToken(string pin)
     {
-        Debug.Log(pin);
+        Twitter.API.GetAccessToken(TwitterSettings.CONSUMER_KEY, TwitterSettings.CONSUMER_SECRET, m_RequestTokenResponse != null ? m_RequestTokenResponse.Token : null, pin, OnAccessTokenCallback);
     }
 
     public void TwitterPostTweet(string message)
     {
-        Debug.Log(message);
+        Twitter.API.PostTweet(message, TwitterSettings.CONSUMER_KEY, TwitterSettings.CONSUMER_SECRET, m_AccessTokenResponse, OnPostTweet);
     }
     #endregion
 
@@ -165,7 +165,13 @@ public class Sharing : MonoBehaviour
 
     void LoadTwitterUserInfo()
     {
-        Debug.Log("LOL");
+        m_AccessTokenResponse = new Twitter.AccessTokenResponse
+        {
+            UserId = PlayerPrefs.GetString(PLAYER_PREFS_TWITTER_USER_ID),
+            ScreenName = PlayerPrefs.GetString(PLAYER_PREFS_TWITTER_USER_SCREEN_NAME),
+            Token = PlayerPrefs.GetString(PLAYER_PREFS_TWITTER_USER_TOKEN),
+            TokenSecret = PlayerPrefs.GetString(PLAYER_PREFS_TWITTER_USER_TOKEN_SECRET)
+        };
     }
 
     void OnRequestTokenCallback(bool success, Twitter.RequestTokenResponse response)
@@ -185,11 +191,25 @@ public class Sharing : MonoBehaviour
     #endregion
     void OnAccessTokenCallback(bool success, Twitter.AccessTokenResponse response)
     {
-        Debug.Log("LOL");
+        if (success)
+        {
+            m_AccessTokenResponse = response;
+            PlayerPrefs.SetString(PLAYER_PREFS_TWITTER_USER_ID, response.UserId);
+            PlayerPrefs.SetString(PLAYER_PREFS_TWITTER_USER_SCREEN_NAME, response.ScreenName);
+            PlayerPrefs.SetString(PLAYER_PREFS_TWITTER_USER_TOKEN, response.Token);
+            PlayerPrefs.SetString(PLAYER_PREFS_TWITTER_USER_TOKEN_SECRET, response.TokenSecret);
+        }
+        else
+        {
+            print("OnAccessTokenCallback - failed.");
+        }
     }
 
     void OnPostTweet(bool success)
     {
-        Debug.Log("LOL");
+        if (OnTwitterComplete != null)
+        {
+            OnTwitterComplete(success);
+        }
     }
 }

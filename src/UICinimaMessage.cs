@@ -26,6 +26,11 @@ public class UICinimaMessage : MonoBehaviour
     }
 
 
+    public void OnClickWatchAdButton()
+    {
+        AdsManager.Instance.ShowRewardedVideo(() => { OnRewardWatchAdButton(); OnViewCinima.Invoke(); OnClickExit(); });
+    }
+
     private void OnRewardWatchAdButton()
     {
         ThirdPersonCharacter tpc = CharParameters.inst.GetComponent<ThirdPersonCharacter>();

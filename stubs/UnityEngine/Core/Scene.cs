@@ -131,7 +131,7 @@ namespace UnityEngine
 		static void Starts()
 		{
 			foreach (var m in Live())
-				if (!m.started)
+				if (!m.started && !pendingDestroys.Any(d => d.Value <= Time.time && ((object)d.Key == m || (object)d.Key == m.gameObject || (object)d.Key == m.transform.root.gameObject)))
 				{
 					m.started = true;
 					if (Messages.Send(m, "Start") is IEnumerator routine) StartCoroutine(m, routine, null);

@@ -124,6 +124,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get { return Application.quitRequested; } }
 		public static IReadOnlyList<string> OpenedUrls { get { return Application.openedUrls; } }
 		public static IReadOnlyList<string> Screenshots { get { return Application.capturedScreenshots; } }
+		/// The clips an audio source was given to play once, in order.
+		public static IReadOnlyList<AudioClip> OneShots(AudioSource source) { return source.oneShots; }
 		public static void SetInternet(NetworkReachability reachability) { Application.internetReachability = reachability; }
 		public static void SetSystemLanguage(SystemLanguage language) { Application.systemLanguage = language; }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
@@ -136,8 +138,8 @@ namespace UnityEngine
 		/// Finds an object of the scene by name (or path), active or not.
 		public static GameObject Find(string name)
 		{
-			return Scene.objects.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.Path().EndsWith(name)))
-				?? Scene.objects.FirstOrDefault(g => g.name == name || g.Path().EndsWith(name));
+			return Scene.objects.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.Path().EndsWith("/" + name)))
+				?? Scene.objects.FirstOrDefault(g => g.name == name || g.Path().EndsWith("/" + name));
 		}
 		public static IEnumerable<GameObject> SceneObjects { get { return Scene.objects.ToList(); } }
 	}

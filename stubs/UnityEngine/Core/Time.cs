@@ -107,7 +107,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes { get; }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		// As in Unity, a UTF-8 byte order mark is not part of the text.
+		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] data) { bytes = data; }

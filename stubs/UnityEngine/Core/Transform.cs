@@ -11,7 +11,9 @@ namespace UnityEngine
 		Transform parentTransform;
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		Quaternion m_LocalRotation = Quaternion.identity;
+		// As in Unity, a zero quaternion (new Quaternion()) set on a transform counts as no rotation.
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = Quaternion.Dot(value, value) < Mathf.Epsilon ? Quaternion.identity : value; } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }

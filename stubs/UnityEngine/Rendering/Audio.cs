@@ -32,6 +32,6 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); Debug.Log("[Sound] " + (clip ? clip.name : "none")); }
 	}
 }

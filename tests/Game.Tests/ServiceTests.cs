@@ -1,0 +1,341 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServiceTests : StandInTest
+	{
+		static GameObject Go(string name)
+		{
+			int hash = name.IndexOf('#');
+			return hash < 0 ? StandIn.Find(name) : All(name.Substring(0, hash))[int.Parse(name.Substring(hash + 1)) - 1];
+		}
+		static void Click(string name) { Assert.True(StandIn.Click(Go(name)), name); StandIn.Frames(3); }
+		static string Txt(string name) { return Go(name).GetComponent<Text>().text; }
+		static bool Shown(string name) { var go = Go(name); return go && go.activeInHierarchy; }
+		static string[] Texts(string name) { return StandIn.SceneObjects.Where(g => g.activeInHierarchy && g.name == name).Select(g => g.GetComponent<Text>().text).ToArray(); }
+		static GameObject[] All(string name) { return StandIn.SceneObjects.Where(g => g.activeInHierarchy && g.name == name).ToArray(); }
+		static string[] Sounds() { return StandIn.OneShots(SoundPlayer.Instance.GetComponent<AudioSource>()).Select(c => c.name).ToArray(); }
+
+		static void Scene(string name)
+		{
+			Host.Scenes.Register();
+			StandIn.SetInternet(NetworkReachability.ReachableViaLocalAreaNetwork);
+			StandIn.LoadScene(name);
+			StandIn.Frames(5);
+			if (Shown("SkipButton")) Click("SkipButton");
+		}
+
+		[Fact]
+		public void J17_LeaderboardShowsTopGapAndPlayersNeighbours()
+		{
+			var users = Multiplayer.Users.Instance.currentUsers;
+			PlayerPrefs.SetInt("PlayerXP", users[50].score + 1);
+			PlayerPrefs.SetString("PlayerNickName", "Hero");
+			Scene("Menu");
+			Click("LeaderboardButton");
+			int cur = Multiplayer.Users.Instance.GetCurrentPositionRealPlayer();
+			Assert.Equal(51, cur);
+			var nicks = Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Nick").Select(t => t.text).ToArray();
+			Assert.Equal(new[] {
+				"<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "...",
+				"47." + users[53].name, "48." + users[52].name, "<color=\"red\">49.Hero</color>", "50." + users[50].name, "51." + users[49].name }, nicks);
+			StandIn.PressKey(KeyCode.Escape);
+			StandIn.Frames(2);
+			Assert.False(Shown("Table"));
+		}
+
+		[Fact]
+		public void J18_ShopGoldBuyCoinPackCapAndRestore()
+		{
+			Scene("Menu");
+			AchievementsManager.AddGold(600);
+			Click("ShopButton");
+			Assert.Equal(new[] { "Small coin pack", "Medium coin pack", "Armor", "Medkit" }, Texts("ItemName"));
+			Assert.Equal(new[] { "Watch ADS", "Share", "500", "200" }, Texts("Cost"));
+			Assert.Equal("600", Txt("ShopGold"));
+			var armor = Shop.Instance.GetItemByID("armor");
+
+			Click("BuyButton#3");
+			Assert.Equal(1, armor.CurrentCount);
+			Assert.Equal("100", Txt("ShopGold"));
+			Assert.Equal("The item was bought\nArmor", Txt("Message"));
+			Assert.Equal(new[] { "buy_success" }, Sounds());
+
+			Click("BuyButton#3");
+			Assert.Equal(1, armor.CurrentCount);
+			Assert.Equal(100, AchievementsManager.CurrentGold);
+			Assert.Equal("buy_error", Sounds().Last());
+
+			Click("BuyButton#1");
+			Assert.Equal(1100, AchievementsManager.CurrentGold);
+			Click("BuyButton#3");
+			Assert.Equal(2, armor.CurrentCount);
+			Assert.Equal(4, All("ItemName").Length);
+			Assert.Equal(3, All("BuyButton").Length);
+
+			Shop.Instance.RestorePurchase(string.Empty);
+			StandIn.Frames(2);
+			Assert.Contains("Restore complete\nSmall coin pack", Texts("Message"));
+			Assert.Equal(1600, AchievementsManager.CurrentGold);
+		}
+
+		[Fact]
+		public void Shop_PaymentKindsSwitchesCountsAndCaps()
+		{
+			Scene("Menu");
+			var shop = Shop.Instance;
+			try
+			{
+				shop.useAds = shop.useSharing = false;
+				Click("ShopButton");
+				Assert.Equal(new[] { "Armor", "Medkit" }, Texts("ItemName"));
+				Click("CloseShopButton");
+				shop.useGold = false; shop.useAds = true;
+				Click("ShopButton");
+				Assert.Equal(new[] { "Small coin pack" }, Texts("ItemName"));
+				Click("CloseShopButton");
+				shop.useShop = false;
+				Click("ShopButton");
+				Assert.False(Shown("Items"));
+			}
+			finally { shop.useShop = shop.useGold = shop.useAds = shop.useSharing = true; }
+
+			int ok = 0, failed = 0;
+			AchievementsManager.AddGold(10000);
+			foreach (var id in new[] { "coins_big", "gift" })
+				shop.BuyItem(shop.GetItemByID(id), i => ok++, () => failed++);
+			Assert.Equal(0, ok);
+			Assert.Equal(2, failed);
+			Assert.Equal(0, shop.GetItemByID("coins_big").CurrentCount);
+			Assert.Equal(10000, AchievementsManager.CurrentGold);
+
+			var medkit = shop.GetItemByID("medkit");
+			for (int i = 0; i < 3; i++) shop.BuyItem(medkit, x => ok++, () => failed++);
+			Assert.Equal(3, medkit.CurrentCount);
+			var armor = shop.GetItemByID("armor");
+			for (int i = 0; i < 3; i++) shop.BuyItem(armor, x => ok++, () => failed++);
+			Assert.Equal(2, armor.CurrentCount);
+			Assert.True(armor.HasMaxCount);
+			Assert.Equal(5, ok);
+			Assert.Equal(3, failed);
+			Assert.Equal(10000 - 3 * 200 - 2 * 500, AchievementsManager.CurrentGold);
+			armor.RemoveCount(5);
+			Assert.Equal(0, armor.CurrentCount);
+		}
+
+		static void Walk(GameObject player, Vector3 to) { player.transform.position = to; StandIn.Frames(3); }
+
+		[Fact]
+		public void J19_CasinoFromTheTriggerBetAndPlay()
+		{
+			Scene("Level1");
+			AchievementsManager.AddGold(100);
+			var player = Go("Player");
+			var casino = Go("Casino").transform.position;
+			var outside = casino + new Vector3(0, 0, 10);
+			Walk(player, casino);
+			Assert.Equal("You want to play in the casino?", Txt("DialogText"));
+			Click("YesButton");
+			Assert.False(Shown("DialogText"));
+			Assert.Equal("10", Txt("Rate"));
+			Assert.Equal("100", Txt("Money"));
+			Click("PlusButton"); Click("PlusButton"); Click("MinusButton");
+			Assert.Equal("20", Txt("Rate"));
+			Click("PlayButton");
+			int gold = AchievementsManager.CurrentGold;
+			Assert.True(gold == 120 && Txt("Won") == "20" || gold == 80 && Txt("Won") == "-20");
+			Assert.Equal(gold.ToString(), Txt("Money"));
+			Assert.Equal(gold, PlayerPrefs.GetInt("Money"));
+			Click("CloseCasinoButton");
+			Assert.False(Shown("Rate"));
+
+			Walk(player, outside);
+			Walk(player, casino);
+			Assert.Single(All("DialogWindow(Clone)"));
+			Walk(player, outside);
+			Walk(player, casino);
+			Assert.Single(All("DialogWindow(Clone)"));
+			StandIn.Wait(30f);
+			Walk(player, outside);
+			Walk(player, casino);
+			Assert.Equal(2, All("DialogWindow(Clone)").Length);
+		}
+
+		[Fact]
+		public void Casino_BetStaysWithinStepsAndGold()
+		{
+			Scene("Level1");
+			var casino = CasinoController.Instance;
+			AchievementsManager.AddGold(35);
+			casino.Show();
+			StandIn.Frames(2);
+			casino.RemoveRate();
+			Assert.Equal("10", Txt("Rate"));
+			for (int i = 0; i < 5; i++) casino.AddRate();
+			Assert.Equal("30", Txt("Rate"));
+			casino.Close();
+			StandIn.Frames(1);
+			AchievementsManager.RemoveGold(30);
+			casino.Show();
+			Assert.Equal("0", Txt("Rate"));
+			casino.PlayButton();
+			Assert.Equal(5, AchievementsManager.CurrentGold);
+			Assert.Equal("", Txt("Won"));
+		}
+
+		[Fact]
+		public void J20_SharingFacebookAndTwitter()
+		{
+			Scene("Menu");
+			Click("AchievementsButton");
+			Click("ProfileShareButton");
+			Assert.Equal("Share with friends", Txt("ShareMessage"));
+			var ui = SharingUI.Instance;
+			Click("FBButton");
+			Assert.True(ui.FBCompleteImage.enabled);
+			Assert.Equal(Color.grey, ui.FBButton.GetComponent<Image>().color);
+
+			Click("TwitterButton");
+			Assert.True(Shown("TwitterPin"));
+			Click("TwitterLoginButton");
+			Assert.StartsWith("https://api.twitter.com/oauth/authorize?oauth_token=req-", StandIn.OpenedUrls.Last());
+			Go("TwitterPin").GetComponent<InputField>().text = "4711";
+			Click("TwitterPinButton");
+			string name = PlayerPrefs.GetString("TwitterUserScreenName");
+			Assert.StartsWith("player_", name);
+			Assert.StartsWith("acc-", PlayerPrefs.GetString("TwitterUserToken"));
+			Assert.Equal(name, Txt("TwitterLoginText"));
+			Click("TwitterPostButton");
+			Assert.True(ui.TwitterCompleteImage.enabled);
+			Assert.False(Shown("TwitterPin"));
+			Assert.True(Shown("FBButton"));
+			Click("TwitterButton");
+			Assert.False(Shown("TwitterPin"));
+			Click("CloseShareButton");
+			Assert.False(Shown("ShareMessage"));
+		}
+
+		[Fact]
+		public void Twitter_EmptyPinKeepsNoTokenAndKeptTokensPostLater()
+		{
+			Scene("Menu");
+			SharingUI.Instance.Show("Share with friends", "", "", "hello");
+			StandIn.Frames(2);
+			Click("TwitterButton");
+			Click("TwitterPinButton");
+			Assert.Equal("", PlayerPrefs.GetString("TwitterUserToken"));
+			Click("TwitterLoginButton");
+			Click("TwitterPinButton");
+			Assert.Equal("", PlayerPrefs.GetString("TwitterUserToken"));
+			Click("TwitterPostButton");
+			Assert.False(SharingUI.Instance.TwitterCompleteImage.enabled);
+
+			Click("TwitterButton");
+			Go("TwitterPin").GetComponent<InputField>().text = "1";
+			Click("TwitterLoginButton");
+			Click("TwitterPinButton");
+			StandIn.LoadScene("Menu");
+			StandIn.Frames(5);
+			SharingUI.Instance.Show("Share with friends", "", "", "hello again");
+			StandIn.Frames(2);
+			Click("TwitterButton");
+			Click("TwitterPostButton");
+			Assert.True(SharingUI.Instance.TwitterCompleteImage.enabled);
+		}
+
+		[Fact]
+		public void J21_VkLoginFriendsGroupsInviteLogout()
+		{
+			Scene("Menu");
+			Click("VKButton");
+			Assert.True(Shown("VkLoginButton"));
+			Assert.False(Shown("InviteButton"));
+			Click("VkLoginButton");
+			Assert.Equal("Ivan Petrov", Txt("VkUserName"));
+			Assert.NotNull(Go("VkUserPhoto").GetComponent<RawImage>().texture);
+			Assert.Equal(new[] { "Anna Smirnova", "Oleg Ivanov", "Maria Volkova", "Pavel Kuznetsov" }, new[] { 1, 2, 3, 4 }.Select(i => Txt("Name" + i)));
+			Assert.False(Shown("VkLoginButton"));
+			var vk = VkIntegration.Instance;
+			Assert.False(vk.IsGameComunitySubscribe || vk.IsVKGameSubscribe);
+
+			Click("JoinGameGroupButton");
+			Click("JoinButton");
+			Assert.Equal("You joined the group", Txt("AlertText"));
+			Click("OkButton");
+			Assert.True(vk.IsGameComunitySubscribe);
+			Click("JoinPlatformGroupButton");
+			Click("JoinButton");
+			Click("OkButton");
+			Assert.True(vk.IsVKGameSubscribe);
+			Click("JoinGameGroupButton");
+			Assert.False(Shown("JoinButton"));
+			Click("CloseGroupWindowButton");
+
+			Click("InviteButton");
+			Assert.Equal("Invite your friends to the game?", Txt("DialogText"));
+			Click("YesButton");
+			Assert.Equal("Invitations sent", Txt("AlertText"));
+			Click("OkButton");
+
+			Click("LogoutButton");
+			Assert.True(Shown("VkLoginButton"));
+			Assert.False(Shown("InviteButton"));
+		}
+
+		[Fact]
+		public void Vk_SubscriptionFlagsFollowTheGroupsAndJoinErrors()
+		{
+			Scene("Menu");
+			var vk = VkIntegration.Instance;
+			vk.IsGameComunitySubscribe = vk.IsVKGameSubscribe = true;
+			Click("VKButton");
+			Click("VkLoginButton");
+			Assert.False(vk.IsGameComunitySubscribe || vk.IsVKGameSubscribe);
+			var c = VkIntegrationUI.Instance.GetComponent<VkIntegrationController>();
+			c.JoinGroupById(vk.IdGroupPlatform);
+			Assert.True(vk.IsVKGameSubscribe);
+			Assert.False(vk.IsGameComunitySubscribe);
+			Click("OkButton");
+			c.JoinGroupById("club");
+			Assert.Equal("Something went wrong, try again", Txt("AlertText"));
+			Click("OkButton");
+			Click("InviteButton");
+			Click("NoButton");
+			Assert.False(Shown("AlertText"));
+		}
+
+		[Fact]
+		public void J22_CollectionCardsFragmentsAndBuying()
+		{
+			Scene("Menu");
+			Click("CollectionButton");
+			Assert.Equal(new[] { "Sports car 0/3 Closed", "Golden gun 0/2 Closed", "City tower 0/5 Closed" }, Texts("CardText"));
+			Click("CloseCollectionButton");
+
+			CollectionItem added = null;
+			System.Action<CollectionItem> seen = i => added = i;
+			Collection.OnAddFragment += seen;
+			try
+			{
+				Collection.AddFragmentNextCardStatic(2);
+				Assert.Equal(CollectionItemState.Progress, added.CurrentItemState);
+				Collection.AddFragmentNextCardStatic(2);
+				Assert.Equal("card_car", added.id);
+				Assert.Equal(CollectionItemState.Success, added.CurrentItemState);
+				Collection.AddFragmentNextCardStatic();
+				Assert.Equal("card_gun", added.id);
+			}
+			finally { Collection.OnAddFragment -= seen; }
+
+			Collection.BuyItemStatic("card_gun");
+			Collection.BuyItemStatic("card_tower");
+			Assert.Equal("card_gun", Collection.GetNextItemNoSuccessStatic().id);
+			Assert.Null(Collection.GetNextOnlyBuyItemNoSuccessStatic());
+			Click("CollectionButton");
+			Assert.Equal(new[] { "Sports car 3/3 Collected", "Golden gun 1/2 In progress", "City tower 0/5 Open" }, Texts("CardText"));
+		}
+	}
+}
