@@ -9,8 +9,12 @@ namespace Host
 {
 	public static class Program
 	{
-		public static void Main()
+		/// Options: --offline (no internet), --language NAME (the device's SystemLanguage).
+		public static void Main(string[] args)
 		{
+			if (args.Contains("--offline")) StandIn.SetInternet(NetworkReachability.NotReachable);
+			int language = Array.IndexOf(args, "--language");
+			if (language >= 0) StandIn.SetSystemLanguage((SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[language + 1], true));
 			Scenes.Register();
 			StandIn.LoadScene("Menu");
 			StandIn.Frames(5);
@@ -21,6 +25,7 @@ namespace Host
 				if (!Run(line.Trim())) break;
 				if (StandIn.QuitRequested) { Console.WriteLine("(the application quit)"); break; }
 			}
+			PlayerPrefs.Save();
 		}
 
 		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

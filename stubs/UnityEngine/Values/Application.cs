@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static void Quit() { quitRequested = true; quitCount++; }
-		public static void OpenURL(string url) => openedUrls.Add(url);
+		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("[Application] OpenURL " + url); }
 		public static void CaptureScreenshot(string filename) => capturedScreenshots.Add(filename);
 		public static void CaptureScreenshot(string filename, int superSize) => capturedScreenshots.Add(filename);
 
