@@ -18,8 +18,6 @@ namespace Host
 			var system = StandIn.Find("GTAQuestSystem").GetComponent<GTAQuestSystem>();
 			system.quests = LoadQuests(5);
 			system.randomQuests = LoadQuests(6);
-			var carButton = StandIn.Find("CarEnterBtn");
-			if (carButton && !carButton.activeSelf) carButton.SetActive(true);
 
 			var cinema = Kit.Make("Cinema");
 			cinema.transform.position = new Vector3(30, 0, 0);

@@ -53,7 +53,7 @@ namespace Host
 			joy.trStick = Make("Stick", joy.transform).GetComponent<RectTransform>();
 			joy.joyAnimator = joy.gameObject.AddComponent<Animator>();
 			joy.onDragJoystick = new MobileJoystick.EventDataJoystick();
-			Button("CarEnterBtn", g, "Get in", null, false).gameObject.AddComponent<CarEnterBtn>();
+			Button("CarEnterBtn", g, "Get in").gameObject.AddComponent<CarEnterBtn>();
 
 			var u = gm.userPanel.transform;
 			Text("KnifeCount", u).gameObject.AddComponent<CurKnifeCount>();

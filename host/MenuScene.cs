@@ -65,7 +65,6 @@ namespace Host
 			quality.gameObject.AddComponent<Image>();
 			quality.captionText = Kit.Text("QualityCaption", quality.transform);
 			quality.gameObject.AddComponent<QualitySettingsDropDownUI>();
-			quality.gameObject.AddComponent<DropdownListStandIn>();
 			Localized(Kit.Button("BackButton", settings, "menu_back", menu.BackButton));
 
 			// Levels: one button per level of LevelsManager.
@@ -210,43 +209,7 @@ namespace Host
 			var slider = Kit.Slider(name, parent, 1f);
 			((RectTransform)slider.transform).sizeDelta = new Vector2(200, 20);
 			slider.onValueChanged.AddListener(v => onUpdate());
-			slider.gameObject.AddComponent<SliderDragStandIn>();
 			return slider;
-		}
-	}
-
-	/// What Unity's own Slider does when a finger drags its handle, which the engine stand-in's Slider lacks:
-	/// the value moves by the drag's share of the slider's width.
-	public class SliderDragStandIn : MonoBehaviour, IDragHandler
-	{
-		public void OnDrag(PointerEventData eventData)
-		{
-			var slider = GetComponent<Slider>();
-			float width = ((RectTransform)transform).sizeDelta.x;
-			slider.value += eventData.delta.x / width * (slider.maxValue - slider.minValue);
-		}
-	}
-
-	/// What Unity's own Dropdown does on a tap, which the engine stand-in's Dropdown lacks: it opens a list with
-	/// one item per option (named NAMEItemN); a tap on an item sets the value and closes the list.
-	public class DropdownListStandIn : MonoBehaviour, IPointerClickHandler
-	{
-		GameObject list;
-
-		public void OnPointerClick(PointerEventData eventData)
-		{
-			if (list) { Destroy(list); return; }
-			var dropdown = GetComponent<Dropdown>();
-			list = Kit.Make(name + "List", transform);
-			for (int i = 0; i < dropdown.options.Count; i++)
-			{
-				int index = i;
-				Kit.Button(name + "Item" + i, list.transform, dropdown.options[i].text, () =>
-				{
-					dropdown.value = index;
-					Destroy(list);
-				});
-			}
 		}
 	}
 }

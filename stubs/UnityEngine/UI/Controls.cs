@@ -23,8 +23,13 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Slider : Selectable
+	public class Slider : Selectable, IDragHandler
 	{
+		public void OnDrag(PointerEventData eventData)
+		{
+			value += eventData.delta.x / ((RectTransform)transform).sizeDelta.x * (maxValue - minValue);
+		}
+
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public float minValue;
 		public float maxValue = 1f;
@@ -46,8 +51,27 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Dropdown : Selectable
+	public class Dropdown : Selectable, IPointerClickHandler
 	{
+		GameObject list;
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (list) { Destroy(list); return; }
+			list = new GameObject(name + "List", typeof(RectTransform));
+			list.transform.SetParent(transform, false);
+			for (int i = 0; i < options.Count; i++)
+			{
+				int index = i;
+				var item = new GameObject(name + "Item" + i, typeof(RectTransform), typeof(Button));
+				item.transform.SetParent(list.transform, false);
+				var label = new GameObject(item.name + "Text", typeof(RectTransform), typeof(Text));
+				label.transform.SetParent(item.transform, false);
+				label.GetComponent<Text>().text = options[i].text;
+				item.GetComponent<Button>().onClick.AddListener(() => { value = index; Destroy(list); });
+			}
+		}
+
 		[Serializable]
 		public class OptionData
 		{
