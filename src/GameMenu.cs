@@ -195,8 +195,7 @@ public class GameMenu : MonoBehaviour
 
 	public void RVButton_OnClick()
 	{
-		if (AdsManager.Instance != null)
-			AdsManager.Instance.ShowRewardedVideo(ADHandleReplaySuccess);
+		AdsManager.Instance.ShowRewardedVideo(ADHandleReplaySuccess);
 	}
 
 	void ADHandleReplaySuccess()

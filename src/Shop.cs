@@ -72,7 +72,7 @@ public class Shop : ScriptableObject
 			pay();
 		}
 		else if (!item.HasMaxCount && item.paymentType == ShopItemPaymentType.SHARING)
-			SharingUI.Instance.Show("Share with friends", string.Empty, string.Empty, string.Format("I play this cool game. {0} #mobilegames ", AppInfo.Instance.AppUrl), result => pay(), success => { if (success) pay(); });
+			SharingUI.Instance.Show("Share with friends", string.Empty, string.Empty, string.Format("I play this cool game. {0} #mobilegames ", AppInfo.Instance.AppUrl), result => { if (!result.Cancelled) pay(); }, success => { if (success) pay(); });
 		else if (!item.HasMaxCount && item.paymentType == ShopItemPaymentType.VIDEOADS)
 			AdsManager.Instance.ShowRewardedVideo(pay);
 		else if (onFailure != null)
