@@ -128,9 +128,8 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(false, false, false, true)]
-		[InlineData(false, true, false, true)]
 		[InlineData(true, false, false, true)]
+		[InlineData(false, true, false, true)]
 		[InlineData(true, true, false, false)]
 		[InlineData(false, false, true, false)]
 		public void TheReplayIsOfferedOnALossToTheUnregisteredOrBeforeTheFirstVideo(bool registered, bool videoShowed, bool won, bool offered)

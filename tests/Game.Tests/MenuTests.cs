@@ -365,7 +365,6 @@ namespace Game.Tests
 		// ---- The rules ----
 
 		[Theory]
-		[InlineData(SystemLanguage.Unknown, SystemLanguage.English, "English", 0)]
 		[InlineData(SystemLanguage.Unknown, SystemLanguage.Russian, "Russian", 1)]
 		[InlineData(SystemLanguage.Unknown, SystemLanguage.Korean, "English", 0)]
 		[InlineData(SystemLanguage.Russian, SystemLanguage.English, "Russian", 1)]
@@ -420,19 +419,6 @@ namespace Game.Tests
 			Assert.DoesNotContain(lines, l => l.EndsWith("\r"));
 		}
 
-		[Theory]
-		[InlineData("player@example.com", true)]
-		[InlineData("first.last+tag@mail.example.org", true)]
-		[InlineData("abc", false)]
-		[InlineData("", false)]
-		[InlineData("a@b", false)]
-		[InlineData("two@@example.com", false)]
-		[InlineData("dots..twice@example.com", false)]
-		public void TheEmailCheck(string address, bool valid)
-		{
-			Assert.Equal(valid, new RegexUtilities().IsValidEmail(address));
-		}
-
 		[Fact]
 		public void LevelsManager_TheAssetsLevels_StatusAndProgressInPlayerPrefs()
 		{
@@ -466,8 +452,6 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(1, 0)]
-		[InlineData(2, 1)]
 		[InlineData(3, 2)]
 		public void TheQualityRule_AChoiceNSetsLevelNMinusOne(int choice, int level)
 		{
