@@ -233,7 +233,7 @@ namespace Game.Tests
 
 			car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 14);
 			var wall = Go("Ground").GetComponent<Collider>();
-			car.SendMessage("OnCollisionEnter", new Collision(wall, Vector3.zero, new ContactPoint(Vector3.one, Vector3.back, car.GetComponent<Collider>(), wall)));
+			StandIn.Collide(car, wall, Vector3.zero, Vector3.one, Vector3.back);
 			Assert.Equal(93f, car.GetComponent<CarLife>().CurrentHealth);
 			Assert.NotNull(Go("Sparks(Clone)"));
 			StandIn.Wait(0.6f);
@@ -281,8 +281,7 @@ namespace Game.Tests
 			var car = Go("ParkedCar");
 			var other = StayCar.listCarControllers.Find(c => c && c.name.EndsWith("(Clone)")).gameObject;
 			other.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
-			car.SendMessage("OnCollisionEnter", new Collision(other.GetComponent<Collider>(), Vector3.zero,
-				new ContactPoint(Vector3.zero, Vector3.back, car.GetComponent<Collider>(), other.GetComponent<Collider>())));
+			StandIn.Collide(car, other.GetComponent<Collider>(), Vector3.zero, Vector3.zero, Vector3.back);
 			Assert.Equal(100f - 2f * other.GetComponent<Rigidbody>().mass / 1000f, car.GetComponent<CarLife>().CurrentHealth, 3);
 			Assert.Null(Go("Sparks(Clone)"));
 		}

@@ -135,6 +135,13 @@ namespace UnityEngine
 			AndroidJavaObject.SetDevice(widthPixels, heightPixels, densityDpi, density);
 		}
 
+		/// A collision that the host plays: the object gets OnCollisionEnter from the other collider at one contact point.
+		public static void Collide(GameObject target, Collider other, Vector3 relativeVelocity, Vector3 point, Vector3 normal)
+		{
+			var contact = new ContactPoint(point, normal, target.GetComponent<Collider>(), other);
+			target.SendMessage("OnCollisionEnter", new Collision(other, relativeVelocity, contact), SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// Finds an object of the scene by name (or path), active or not.
 		public static GameObject Find(string name)
 		{

@@ -43,7 +43,7 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
 		{
 			this.point = point; this.normal = normal; this.thisCollider = thisCollider; this.otherCollider = otherCollider;
 		}
@@ -53,10 +53,10 @@ namespace UnityEngine
 		public Collider otherCollider { get; }
 	}
 
-	// Made by the host to send OnCollisionEnter: the other collider, the relative velocity and the contacts.
+	// Made by StandIn.Collide to send OnCollisionEnter: the other collider, the relative velocity and the contacts.
 	public class Collision
 	{
-		public Collision(Collider collider, Vector3 relativeVelocity, params ContactPoint[] contacts)
+		internal Collision(Collider collider, Vector3 relativeVelocity, params ContactPoint[] contacts)
 		{
 			this.collider = collider; this.relativeVelocity = relativeVelocity; this.contacts = contacts;
 		}
