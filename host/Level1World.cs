@@ -75,6 +75,7 @@ namespace Host
 			Point("LeftFoot", walker.transform, new Vector3(-10.15f, 0, -10)).gameObject.AddComponent<FootPlacementData>();
 			Point("RightFoot", walker.transform, new Vector3(-9.85f, 0, -10)).gameObject.AddComponent<FootPlacementData>();
 
+			Make("AnimationEvents").AddComponent<AnimationEvents>();
 			var view = Canvas("WorldView").gameObject.AddComponent<WorldView>();
 			view.lines = new[] { "ViewPlayer", "ViewWeapon", "ViewCar", "ViewCars", "ViewThug", "ViewFollower", "ViewWalker", "ViewEffects" }
 				.Select(n => Text(n, view.transform)).ToArray();
@@ -102,6 +103,26 @@ namespace Host
 			t.SetParent(parent, false);
 			t.position = at;
 			return t;
+		}
+	}
+
+	/// The NPCs' blow clips' MakeUdar event, which the stand-in's animator cannot play: sent when an AI character's
+	/// kick or punch trigger is set, or its blow starts.
+	public class AnimationEvents : MonoBehaviour
+	{
+		readonly System.Collections.Generic.HashSet<Animator> blowing = new System.Collections.Generic.HashSet<Animator>();
+
+		void LateUpdate()
+		{
+			foreach (var npc in FindObjectsOfType<AICharacter>())
+			{
+				var anim = npc.GetComponent<Animator>();
+				bool kick = anim.GetBool("KikFootType1") || anim.GetBool("KikFootType2"), blow = anim.GetBool("Attack");
+				anim.ResetTrigger("KikFootType1");
+				anim.ResetTrigger("KikFootType2");
+				if (kick || blow && blowing.Add(anim)) npc.SendMessage("MakeUdar");
+				if (!blow) blowing.Remove(anim);
+			}
 		}
 	}
 

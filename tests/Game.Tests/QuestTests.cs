@@ -87,15 +87,16 @@ namespace Game.Tests
 			var enemies = Enemies();
 			Assert.Equal(2, enemies.Length);
 			Assert.All(enemies, e => Assert.True(Vector3.Distance(e.transform.position, new Vector3(0, 0, 40)) < 7.1f));
-			System.Func<AIChar, bool> attacking = e => new[] { "Attack", "KikFootType1", "KikFootType2" }.Any(p => e.GetComponent<Animator>().GetBool(p));
+			var life = Player.GetComponent<CharLife>();
 
 			Player.position = new Vector3(0, 0, 19.5f);
-			enemies[0].transform.position = new Vector3(0, 0, 21f);
+			enemies[0].transform.position = new Vector3(0, 0, 19f);
 			StandIn.Wait(2f);
-			Assert.False(attacking(enemies[0]));
+			Assert.Equal(100f, life.CurrentHealth);
 			Player.position = new Vector3(0, 0, 20.5f);
+			enemies[0].transform.position = new Vector3(0, 0, 20f);
 			StandIn.Wait(1.1f);
-			Assert.True(attacking(enemies[0]));
+			Assert.True(life.CurrentHealth < 100f);
 
 			enemies[0].GetComponent<CharLife>().TakeDamage(100f);
 			StandIn.Wait(1.1f);
