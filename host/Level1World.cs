@@ -86,7 +86,9 @@ namespace Host
 			var go = Make(name);
 			go.transform.position = at;
 			Hand(go.transform);
-			go.AddComponent<ThirdPersonCharacter>().groundMask = 1;
+			var tpc = go.AddComponent<ThirdPersonCharacter>();
+			tpc.groundMask = tpc.playerMask = 1;
+			go.AddComponent<Inventory>();
 			return go;
 		}
 
