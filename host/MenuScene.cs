@@ -129,6 +129,7 @@ namespace Host
 			var canvas = Kit.Canvas("AchievementsUI", 1);
 			((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
 			var ui = canvas.gameObject.AddComponent<AchievementsUI>();
+			ui.debug = true;
 
 			// The panel each profile window copies per achievement, held in an inactive holder as a prefab is.
 			var templates = Kit.Make("Templates", canvas.transform, false);

@@ -44,6 +44,13 @@ namespace Host
 			var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return true;
 			GameObject target = words.Length > 1 ? Target(words[1]) : null;
+			int gui;
+			if (words[0] == "click" && target == null && words[1].StartsWith("GUI") && int.TryParse(words[1].Substring(3), out gui) && gui >= 1 && gui <= StandIn.GUIButtons.Count)
+			{
+				StandIn.ClickGUIButton(gui - 1);
+				StandIn.Frames(3);
+				return true;
+			}
 			if (words.Length > 1 && target == null && words[0] != "key" && words[0] != "wait")
 			{
 				Console.WriteLine("no object named " + words[1]);
@@ -71,7 +78,8 @@ namespace Host
 			return true;
 		}
 
-		/// Prints the active UI: each object with a Text, InputField, Slider, Image fill or Button.
+		/// Prints the active UI: each object with a Text, InputField, Slider, Image fill or Button, then the IMGUI
+		/// buttons drawn in the last frame (GUI1, GUI2, ... for `click`).
 		static void Screen()
 		{
 			Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -91,6 +99,8 @@ namespace Host
 				if (button != null && image != null && !image.color.Equals(Color.white)) parts.Add("tinted");
 				if (parts.Count > 0) Console.WriteLine("  " + go.name + ": " + string.Join(" ", parts));
 			}
+			var gui = StandIn.GUIButtons;
+			for (int i = 0; i < gui.Count; i++) Console.WriteLine("  GUI" + (i + 1) + ": \"" + gui[i].Replace("\n", " ") + "\" [gui button]");
 		}
 	}
 }

@@ -169,6 +169,7 @@ namespace UnityEngine
 				Messages.Send(i.owner, i.method);
 			}
 			Call("LateUpdate");
+			GUI.drawn.Clear();
 			Call("OnGUI");
 			Resume(c => c.waitFor is WaitForEndOfFrame);
 			foreach (var d in pendingDestroys.ToList())

@@ -81,6 +81,14 @@ namespace UnityEngine
 		/// An IMGUI click at a screen point (y up) in the next frame.
 		public static void ClickGUI(Vector2 screenPoint) { GUI.clickPoint = screenPoint; Step(); }
 
+		/// The labels of the IMGUI buttons drawn in the last frame, and a click in the middle of the Nth (from 0).
+		public static IReadOnlyList<string> GUIButtons { get { return GUI.drawn.Select(b => b.Key).ToList(); } }
+		public static void ClickGUIButton(int index)
+		{
+			var area = GUI.drawn[index].Value;
+			ClickGUI(new Vector2(area.center.x, Screen.height - area.center.y));
+		}
+
 		/// A tap on a UI object: pointer down, up and click, each to the nearest handler up its hierarchy.
 		public static bool Click(GameObject target)
 		{

@@ -7,13 +7,17 @@ namespace UnityEngine
 	{
 		// Set by the host for one frame: the click in screen pixels (y up, as Input.mousePosition).
 		internal static Vector2? clickPoint;
+		// The buttons drawn in this frame's OnGUI: their labels and areas in GUI coordinates (y down).
+		internal static readonly List<KeyValuePair<string, Rect>> drawn = new List<KeyValuePair<string, Rect>>();
 		// Open scroll views: their visible area and the offset of their content, in GUI coordinates.
 		static readonly Stack<KeyValuePair<Rect, Vector2>> views = new Stack<KeyValuePair<Rect, Vector2>>();
 
 		static Vector2 Offset { get { return views.Count > 0 ? views.Peek().Value : Vector2.zero; } }
 
-		static bool Clicked(Rect position)
+		static bool Clicked(Rect position, string label = "")
 		{
+			var o0 = Offset;
+			drawn.Add(new KeyValuePair<string, Rect>(label, new Rect(position.x + o0.x, position.y + o0.y, position.width, position.height)));
 			if (clickPoint == null) return false;
 			var p = new Vector2(clickPoint.Value.x, Screen.height - clickPoint.Value.y);
 			foreach (var v in views) if (!v.Key.Contains(p)) return false;
@@ -22,7 +26,7 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return Clicked(position); }
+		public static bool Button(Rect position, string text) { return Clicked(position, text); }
 		public static bool Button(Rect position, Texture image) { return Clicked(position); }
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
