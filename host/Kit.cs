@@ -27,7 +27,7 @@ namespace Host
 		public static Canvas Canvas(string name, int sortingOrder = 0)
 		{
 			var canvas = Make(name).AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<RectTransform>();
+			canvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
 			canvas.sortingOrder = sortingOrder;
 			return canvas;
 		}

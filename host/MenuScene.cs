@@ -13,7 +13,6 @@ namespace Host
 		static partial void BuildMenu()
 		{
 			var canvas = Kit.Canvas("MainMenu");
-			((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
 			var menu = canvas.gameObject.AddComponent<MainMenu>();
 			menu.requireInternet = true;
 			menu.login = true;
@@ -127,7 +126,6 @@ namespace Host
 		static void BuildAchievementsUI()
 		{
 			var canvas = Kit.Canvas("AchievementsUI", 1);
-			((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
 			var ui = canvas.gameObject.AddComponent<AchievementsUI>();
 			ui.debug = true;
 

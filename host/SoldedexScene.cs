@@ -9,7 +9,6 @@ namespace Host
 		static partial void BuildSoldedex()
 		{
 			var canvas = Kit.Canvas("SOLDEDEX");
-			((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
 			var root = canvas.transform;
 
 			var content = Kit.Make("Content", root).transform;
