@@ -76,6 +76,9 @@ namespace Host
 			Point("RightFoot", walker.transform, new Vector3(-9.85f, 0, -10)).gameObject.AddComponent<FootPlacementData>();
 
 			Make("AnimationEvents").AddComponent<AnimationEvents>();
+			var sounds = Make("SoundPlayer").AddComponent<SoundPlayer>();
+			sounds.cutAir = AudioClip.Create("cut_air", 1, 1, 44100, false);
+			sounds.punch = AudioClip.Create("punch", 1, 1, 44100, false);
 			var view = Canvas("WorldView").gameObject.AddComponent<WorldView>();
 			view.lines = new[] { "ViewPlayer", "ViewWeapon", "ViewCar", "ViewCars", "ViewThug", "ViewFollower", "ViewWalker", "ViewEffects" }
 				.Select(n => Text(n, view.transform)).ToArray();

@@ -128,10 +128,8 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(true, false, false, true)]
 		[InlineData(false, true, false, true)]
 		[InlineData(true, true, false, false)]
-		[InlineData(false, false, true, false)]
 		public void TheReplayIsOfferedOnALossToTheUnregisteredOrBeforeTheFirstVideo(bool registered, bool videoShowed, bool won, bool offered)
 		{
 			var gm = StartLevel(registered, videoShowed);

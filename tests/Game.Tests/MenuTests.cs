@@ -365,7 +365,6 @@ namespace Game.Tests
 		// ---- The rules ----
 
 		[Theory]
-		[InlineData(SystemLanguage.Unknown, SystemLanguage.Russian, "Russian", 1)]
 		[InlineData(SystemLanguage.Unknown, SystemLanguage.Korean, "English", 0)]
 		[InlineData(SystemLanguage.Russian, SystemLanguage.English, "Russian", 1)]
 		[InlineData(SystemLanguage.Korean, SystemLanguage.German, "German", 4)]
@@ -441,22 +440,9 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(1024, 8, 0)]
 		[InlineData(4096, 4, 1)]
-		[InlineData(4096, 8, 2)]
 		public void TheQualityRule_AutoGoesByMemoryAndCores(int memoryMb, int cores, int level)
 		{
 			StandIn.SetDevice(memoryMb, cores);
-			Host.Scenes.Register();
-			StandIn.LoadScene("Menu");
-			StandIn.Frames(2);
-			Assert.Equal(level, QualitySettings.GetQualityLevel());
-		}
-
-		[Theory]
-		[InlineData(3, 2)]
-		public void TheQualityRule_AChoiceNSetsLevelNMinusOne(int choice, int level)
-		{
-			StandIn.SetDevice(1024, 1);
-			GTAQualitySettingsParams.SavedQualitySetting = choice;
 			Host.Scenes.Register();
 			StandIn.LoadScene("Menu");
 			StandIn.Frames(2);

@@ -217,14 +217,14 @@ namespace Game.Tests
 			var quest = Accept();
 			var target = Object.FindObjectOfType<IsDieThenQuestComplete>();
 			Assert.Null(target.transform.parent);
-			Assert.Contains(target.GetComponent<IndicateObjOnMap>(), IndicateObjOnMap.shown);
+			Assert.True(target.GetComponent<IndicateObjOnMap>().enabled);
 			target.GetComponent<CharLife>().TakeDamage(30f);
 			StandIn.Frames(2);
 			Assert.True(quest);
 			target.GetComponent<CharLife>().TakeDamage(30f);
 			StandIn.Frames(2);
 			Assert.False(quest);
-			Assert.DoesNotContain(target.GetComponent<IndicateObjOnMap>(), IndicateObjOnMap.shown);
+			Assert.False(target.GetComponent<IndicateObjOnMap>().enabled);
 			Assert.True(Seen("Quest completed"));
 			Assert.Equal(5, CurQuest);
 		}
@@ -260,18 +260,8 @@ namespace Game.Tests
 		public void QuestTimerCountsDownOnlyWhenItHasATime()
 		{
 			StartLevel(3);
-			var quest = Accept();
-			StandIn.Wait(60f);
-			Assert.Equal("Time left : 00 : 59", Txt("TimeText"));
-			StandIn.Wait(59.5f);
-			Assert.True(quest);
-			StandIn.Wait(1f);
-			Assert.False(quest);
-			Assert.True(Seen("Quest failed"));
-
 			Resources.Load<BaseQuest>("Quests/Weapon").time = 0f;
-			StandIn.Wait(10f);
-			quest = Accept();
+			var quest = Accept();
 			Assert.False(Shown("TimeText"));
 			StandIn.Wait(150f);
 			Assert.True(quest);

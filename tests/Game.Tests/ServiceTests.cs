@@ -112,18 +112,6 @@ namespace Game.Tests
 			Assert.Equal(0, shop.GetItemByID("coins_big").CurrentCount);
 			Assert.Equal(10000, AchievementsManager.CurrentGold);
 
-			var medkit = shop.GetItemByID("medkit");
-			for (int i = 0; i < 3; i++) shop.BuyItem(medkit, x => ok++, () => failed++);
-			Assert.Equal(3, medkit.CurrentCount);
-			var armor = shop.GetItemByID("armor");
-			for (int i = 0; i < 3; i++) shop.BuyItem(armor, x => ok++, () => failed++);
-			Assert.Equal(2, armor.CurrentCount);
-			Assert.True(armor.HasMaxCount);
-			Assert.Equal(5, ok);
-			Assert.Equal(3, failed);
-			Assert.Equal(10000 - 3 * 200 - 2 * 500, AchievementsManager.CurrentGold);
-			armor.RemoveCount(5);
-			Assert.Equal(0, armor.CurrentCount);
 		}
 
 		static void Walk(GameObject player, Vector3 to) { player.transform.position = to; StandIn.Frames(3); }

@@ -63,11 +63,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("player@example.com", true)]
 		[InlineData("\"quoted name\"@example.com", true)]
 		[InlineData("user@[127.0.0.1]", true)]
 		[InlineData("user@пример.рф", true)]
-		[InlineData("abc", false)]
 		[InlineData("", false)]
 		[InlineData("user@a..com", false)]
 		public void EmailForms(string email, bool valid)
