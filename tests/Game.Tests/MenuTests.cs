@@ -117,6 +117,17 @@ namespace Game.Tests
 			Assert.False(StandIn.QuitRequested);
 			Click("ExitButton");
 			Assert.True(StandIn.QuitRequested);
+
+			var count = typeof(LevelsManager).GetField("levelsCount", BindingFlags.NonPublic | BindingFlags.Instance);
+			count.SetValue(LevelsManager.Instance, 1);
+			try
+			{
+				Click("PlayButton");
+				StandIn.Wait(0.3f);
+				Assert.Equal("Level1", ActiveScene);
+				Assert.Equal(0, LevelsManager.CurrentLevel);
+			}
+			finally { count.SetValue(LevelsManager.Instance, 3); }
 		}
 
 		[Fact]

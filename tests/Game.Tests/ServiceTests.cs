@@ -76,10 +76,15 @@ namespace Game.Tests
 			Assert.Equal(4, All("ItemName").Length);
 			Assert.Equal(3, All("BuyButton").Length);
 
+			Click("BuyButton#2");
+			Click("FBButton");
+			Assert.Equal(5600, AchievementsManager.CurrentGold);
+			Assert.Equal(1, Shop.Instance.GetItemByID("coins_medium").CurrentCount);
+
 			Shop.Instance.RestorePurchase(string.Empty);
 			StandIn.Frames(2);
 			Assert.Contains("Restore complete\nSmall coin pack", Texts("Message"));
-			Assert.Equal(1600, AchievementsManager.CurrentGold);
+			Assert.Equal(6600, AchievementsManager.CurrentGold);
 		}
 
 		[Fact]

@@ -35,6 +35,13 @@ namespace Game.Tests
 			StandIn.Release(Go("MobileJoystick"));
 			StandIn.Frames(3);
 			Assert.Equal(0f, anim.GetFloat("Forward"), 2);
+			Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
+			StandIn.Drag(Go("MobileJoystick"), new Vector2(0, 100));
+			StandIn.Frames(1);
+			Assert.Equal(1f, anim.GetFloat("Turn"), 2);
+			StandIn.Release(Go("MobileJoystick"));
+			Camera.main.transform.rotation = Quaternion.identity;
+			StandIn.Frames(3);
 
 			Put("Player", 0, 5);
 			StandIn.Frames(2);
@@ -223,7 +230,9 @@ namespace Game.Tests
 			StandIn.Frames(2);
 			Assert.True(Go("CarEnterBtn").activeSelf);
 			CharLife gotIn = null;
+			CarLife leftCar = null;
 			CarEnterBtn.inst.OnGetInTheCar.AddListener((p, c) => gotIn = p);
+			CarEnterBtn.inst.OnGetOutTheCar.AddListener((p, c) => leftCar = c);
 			Click("CarEnterBtn");
 			var car = Go("ParkedCar");
 			Assert.Same(Kit.GetComponent<CharLife>(), gotIn);
@@ -243,6 +252,7 @@ namespace Game.Tests
 			Click("CarEnterBtn");
 			Assert.True(Kit.gameObject.activeSelf);
 			Assert.Null(CarEnterBtn.inst.GetTargetCar());
+			Assert.Same(car.GetComponent<CarLife>(), leftCar);
 			Assert.Equal(new Vector3(-8, 0, 6), Kit.transform.position);
 
 			var spawned = StayCar.listCarControllers.FindAll(c => c && c.name.EndsWith("(Clone)"));
