@@ -9,8 +9,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 
         public static void RegisterVirtualAxis(VirtualAxis axis) { axes[axis.name] = axis; }
 
-        public static void UnRegisterVirtualAxis(string name) { axes.Remove(name); }
-
         public static float GetAxis(string name)
         {
             VirtualAxis a;
@@ -20,21 +18,16 @@ namespace UnityStandardAssets.CrossPlatformInput
         public class VirtualAxis
         {
             public string name { get; private set; }
-            public bool matchWithInputManager { get; private set; }
             public float GetValue { get; private set; }
 
-            public VirtualAxis(string name, bool matchToInputSettings = true)
-            {
-                this.name = name;
-                matchWithInputManager = matchToInputSettings;
-            }
+            public VirtualAxis(string name) { this.name = name; }
 
             public void Update(float value) { GetValue = value; }
 
             public void Remove()
             {
                 VirtualAxis a;
-                if (axes.TryGetValue(name, out a) && a == this) UnRegisterVirtualAxis(name);
+                if (axes.TryGetValue(name, out a) && a == this) axes.Remove(name);
             }
         }
     }

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { linear, easeInQuad, easeOutQuad, easeInBack }
+public enum LeanTweenType { linear, easeInBack }
 
 public class LTDescr
 {
     public int id { get; internal set; }
-    public int uniqueId { get; internal set; }
     internal Text text;
     internal Color from, to;
     internal float time, delay, passed;
@@ -23,8 +22,6 @@ public class LTDescr
     {
         switch (ease)
         {
-            case LeanTweenType.easeInQuad: return t * t;
-            case LeanTweenType.easeOutQuad: return t * (2f - t);
             case LeanTweenType.easeInBack: return t * t * (2.70158f * t - 1.70158f);
             default: return t;
         }
@@ -52,7 +49,6 @@ public static class LeanTween
 {
     static readonly List<LTDescr> slots = new List<LTDescr>();
     static LeanTweenRunner runner;
-    static int nextUniqueId;
 
     public static LTDescr colorText(RectTransform rectTransform, Color to, float time)
     {
@@ -63,7 +59,7 @@ public static class LeanTween
             Object.DontDestroyOnLoad(go);
             runner = go.AddComponent<LeanTweenRunner>();
         }
-        var d = new LTDescr { text = rectTransform.GetComponent<Text>(), to = to, time = time, uniqueId = nextUniqueId++ };
+        var d = new LTDescr { text = rectTransform.GetComponent<Text>(), to = to, time = time };
         int i = slots.IndexOf(null);
         if (i < 0) { i = slots.Count; slots.Add(null); }
         d.id = i;

@@ -6,18 +6,6 @@ public class RCC_CarControllerV3 : MonoBehaviour
 {
     static readonly List<RCC_CarControllerV3> controllers = new List<RCC_CarControllerV3>();
 
-    public bool canControl = true;
-
-    // km/h, from the car's rigidbody.
-    public float speed
-    {
-        get
-        {
-            Rigidbody rb = GetComponentInParent<Rigidbody>();
-            return rb == null ? 0f : rb.velocity.magnitude * 3.6f;
-        }
-    }
-
     public static RCC_CarControllerV3 CompareDistanceToCar(Vector3 point, float radius)
     {
         foreach (RCC_CarControllerV3 car in controllers)
