@@ -32,8 +32,12 @@ namespace Game.Tests
 		public void J8_PauseResumeWinAndNextLevel()
 		{
 			var gm = StartLevel();
-			StandIn.PressKey(KeyCode.Escape);
-			StandIn.Step();
+			var log = new System.IO.StringWriter();
+			var console = System.Console.Out;
+			System.Console.SetOut(log);
+			try { StandIn.PressKey(KeyCode.Escape); StandIn.Step(); }
+			finally { System.Console.SetOut(console); }
+			Assert.Contains("[Ads] interstitial shown", log.ToString());
 			Assert.True(Shown("PausePanel"));
 			Assert.False(Shown("GamePanel"));
 			Assert.Equal(0f, Time.timeScale);
