@@ -13,7 +13,7 @@ namespace Multiplayer
 
     public class Users
     {
-        public enum Period { DAY, WEEK, MONTH }
+        public enum Period { DAY, WEEK }
 
         static readonly string[] syllables = { "ka", "ro", "mi", "tan", "vel", "zo", "dra", "ni", "gor", "lex" };
         static Users instance;

@@ -9,7 +9,6 @@ namespace com.playGenesis.VkUnityPlugin
 {
     public class VkSettings : ScriptableObject
     {
-        public int VkAppId;
     }
 
     public class VKToken

@@ -10,19 +10,13 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -56,13 +50,9 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutine(this, c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutine(this, c => c.routine == routine); }
-		public void StopCoroutine(string methodName) { Scene.StopCoroutine(this, c => c.methodName == methodName); }
 		public void StopAllCoroutines() { Scene.StopCoroutine(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Scene.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Scene.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Scene.invokes.Exists(i => i.owner == this && i.method == methodName); }
 	}
 }

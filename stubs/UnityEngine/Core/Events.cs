@@ -17,9 +17,6 @@ namespace UnityEngine.Events
 		internal readonly List<Delegate> listeners = new List<Delegate>();
 
 		public int GetPersistentEventCount() { return persistent.Count; }
-		public Object GetPersistentTarget(int index) { return persistent[index].Key; }
-		public string GetPersistentMethodName(int index) { return persistent[index].Value; }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		internal void AddPersistent(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
 
 		protected void Call(params object[] args)
@@ -47,7 +44,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { Call(arg0); }
 	}
 

@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
@@ -22,7 +21,6 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetActiveScene() { return active; }
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName).progress = 0.9f; }
 		public static void LoadScene(int sceneBuildIndex) { LoadScene(builders[sceneBuildIndex].Key); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(builders[sceneBuildIndex].Key); }
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			if (builders.All(b => b.Key != sceneName)) throw new ArgumentException("Scene '" + sceneName + "' is not registered");

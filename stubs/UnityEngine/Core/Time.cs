@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float fixedTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
 
@@ -52,7 +51,6 @@ namespace UnityEngine
 		public float progress { get; internal set; }
 		public bool isDone { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	public static class Input
@@ -62,13 +60,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; internal set; }
 		public static bool anyKey { get { return held.Count > 0 || Array.IndexOf(mouse, true) >= 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || Array.IndexOf(mouseDown, true) >= 0; } }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		internal static void EndFrame()
 		{
@@ -109,8 +102,6 @@ namespace UnityEngine
 		public byte[] bytes { get; }
 		// As in Unity, a UTF-8 byte order mark is not part of the text.
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] data) { bytes = data; }
 		public override string ToString() { return text; }
 	}

@@ -63,8 +63,5 @@ namespace UnityEngine
 		public Collider collider { get; }
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
-		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
-		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 }

@@ -75,11 +75,6 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = default(RaycastHit);
@@ -87,16 +82,6 @@ namespace UnityEngine
 			foreach (var hit in RaycastAll(origin, direction, maxDistance, layerMask))
 				if (!found || hit.distance < hitInfo.distance) { hitInfo = hit; found = true; }
 			return found;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(origin, direction, out _, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 
 		// Called on each fixed step: OnTriggerEnter/OnTriggerExit to both objects of a pair (one a trigger) whose boxes

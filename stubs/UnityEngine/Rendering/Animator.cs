@@ -3,16 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+	public enum AnimatorUpdateMode { AnimatePhysics = 1 }
 
 	public enum HumanBodyBones
 	{
-		Hips, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot, Spine, Chest, Neck, Head,
-		LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm, LeftLowerArm, RightLowerArm, LeftHand, RightHand,
-		LeftToes, RightToes, LeftEye, RightEye, Jaw, UpperChest = 54, LastBone = 55
+		Hips, Spine = 7, RightHand = 18
 	}
-
-	public class RuntimeAnimatorController : Object { }
 
 	public struct AnimatorStateInfo
 	{
@@ -27,7 +23,6 @@ namespace UnityEngine
 		public float speed = 1f;
 		public bool applyRootMotion;
 		public AnimatorUpdateMode updateMode;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		// Every parameter by name: bools and triggers as 0/1, integers and floats as they are.
 		readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 		readonly Dictionary<HumanBodyBones, Transform> bones = new Dictionary<HumanBodyBones, Transform>();
@@ -42,8 +37,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetFloat(string name, float value, float dampTime, float deltaTime) { parameters[name] = value; }
 		public float GetFloat(string name) { return Get(name); }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return (int)Get(name); }
 		public void SetTrigger(string name) { parameters[name] = 1f; }
 		public void ResetTrigger(string name) { parameters[name] = 0f; }
 

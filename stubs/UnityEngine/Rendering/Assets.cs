@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		Shader() { }
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -15,21 +14,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			foreach (var p in source.values) values[p.Key] = p.Value;
-		}
-
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		T Get<T>(string key, T fallback) { return values.TryGetValue(key, out var v) && v is T t ? t : fallback; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		public void SetColor(string name, Color value) { values[name] = value; }
-		public Color GetColor(string name) { return Get(name, Color.white); }
 		public void SetTexture(string name, Texture value) { values[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 	}
@@ -40,14 +26,10 @@ namespace UnityEngine
 		public int height { get; set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
 	// A blank texture of the given size.
 	public class Texture2D : Texture
 	{
-		public TextureFormat format = TextureFormat.RGBA32;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
 	}
 
 	public class RenderTexture : Texture
@@ -81,13 +63,11 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Font() { }
 		public Font(string name) { this.name = name; }
 	}
 
 	public class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 	}
 

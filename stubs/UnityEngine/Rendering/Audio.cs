@@ -8,7 +8,6 @@ namespace UnityEngine
 		public int samples { get; private set; }
 		public int frequency { get; private set; }
 		public int channels { get; private set; }
-		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 		AudioClip() { }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
@@ -19,19 +18,14 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop, mute;
-		public bool playOnAwake = true;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		// Every clip given to PlayOneShot, in order.
 		internal readonly List<AudioClip> oneShots = new List<AudioClip>();
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); Debug.Log("[Sound] " + (clip ? clip.name : "none")); }
 	}
 }

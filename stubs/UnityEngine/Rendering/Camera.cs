@@ -8,8 +8,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public float depth;
-		public RenderTexture targetTexture;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -37,24 +35,6 @@ namespace UnityEngine
 			var h = HalfSize(p.z);
 			var local = new Vector3((p.x / Screen.width * 2f - 1f) * h.x, (p.y / Screen.height * 2f - 1f) * h.y, p.z);
 			return transform.position + transform.rotation * local;
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			var h = HalfSize(l.z);
-			return new Vector3((l.x / h.x + 1f) * 0.5f * Screen.width, (l.y / h.y + 1f) * 0.5f * Screen.height, l.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 p)
-		{
-			return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
-		}
-
-		public Ray ScreenPointToRay(Vector3 p)
-		{
-			var origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-			return new Ray(origin, orthographic ? transform.forward : (origin - transform.position).normalized);
 		}
 	}
 }

@@ -27,12 +27,6 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { }
 		public static bool Button(Rect position, string text) { return Clicked(position, text); }
-		public static bool Button(Rect position, Texture image) { return Clicked(position); }
-
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
-		{
-			return BeginScrollView(position, scrollPosition, viewRect, false, false);
-		}
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
 		{

@@ -76,11 +76,8 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			public string text;
-			public Sprite image;
 			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
-			public OptionData(Sprite image) { this.image = image; }
-			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
 		}
 		[Serializable] public class DropdownEvent : UnityEvent<int> { }
 
@@ -105,25 +102,6 @@ namespace UnityEngine.UI
 		{
 			if (captionText) captionText.text = m_Value < options.Count ? options[m_Value].text ?? "" : "";
 		}
-
-		public void AddOptions(List<string> texts)
-		{
-			foreach (var t in texts) options.Add(new OptionData(t));
-			RefreshShownValue();
-		}
-
-		public void AddOptions(List<OptionData> list)
-		{
-			options.AddRange(list);
-			RefreshShownValue();
-		}
-
-		public void ClearOptions()
-		{
-			options.Clear();
-			m_Value = 0;
-			RefreshShownValue();
-		}
 	}
 
 	public class InputField : Selectable
@@ -132,7 +110,6 @@ namespace UnityEngine.UI
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
 		public Text textComponent;
-		public Graphic placeholder;
 		[SerializeField] string m_Text = "";
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public OnChangeEvent onValueChanged = new OnChangeEvent();

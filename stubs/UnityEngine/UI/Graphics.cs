@@ -3,14 +3,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public class Canvas : Behaviour
 	{
 		public int sortingOrder;
-		public bool overrideSorting;
-		public RenderMode renderMode;
-		public Camera worldCamera;
 	}
 }
 
@@ -19,7 +14,6 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -28,7 +22,6 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public Font font;
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic

@@ -16,7 +16,6 @@ namespace UnityEngine
 			OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 		public static bool isPlaying => true;
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-		public static string persistentDataPath => Path.Combine(AppContext.BaseDirectory, "persistent");
 		public static string productName { get; internal set; } = "City";
 		public static string bundleIdentifier { get; internal set; } = "com.example.city";
 		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
@@ -26,7 +25,6 @@ namespace UnityEngine
 
 		public static void Quit() { quitRequested = true; quitCount++; }
 		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("[Application] OpenURL " + url); }
-		public static void CaptureScreenshot(string filename) => capturedScreenshots.Add(filename);
 		public static void CaptureScreenshot(string filename, int superSize) => capturedScreenshots.Add(filename);
 
 		internal static void Reset()

@@ -15,14 +15,5 @@ namespace UnityEngine
 
 		public static implicit operator int(LayerMask m) => m.m_Mask;
 		public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
-
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? layerNames[layer] ?? "" : "";
-		public static int NameToLayer(string name) => string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(layerNames, name);
-		public static int GetMask(params string[] names)
-		{
-			int m = 0;
-			foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 }

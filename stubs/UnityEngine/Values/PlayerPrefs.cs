@@ -39,16 +39,12 @@ namespace UnityEngine
 
 		public static int GetInt(string key) => Get(key, 0);
 		public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-		public static float GetFloat(string key) => Get(key, 0f);
 		public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
 		public static string GetString(string key) => Get(key, "");
 		public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
 		public static void SetInt(string key, int value) => Values[key] = value;
 		public static void SetFloat(string key, float value) => Values[key] = value;
 		public static void SetString(string key, string value) => Values[key] = value;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
 
 		public static void Save()
 		{
