@@ -3,7 +3,6 @@ public class NpcTypes
 	public enum NpcType
 	{
 		footPassangers,
-		bandits,
-		police
+		bandits
 	}
 }
