@@ -109,43 +109,7 @@ namespace Host
 			q.doneText = Text("DoneText", q.transform);
 			Make("GTAQuestSystem").AddComponent<GTAQuestSystem>();
 
-			BuildLevelAchievements();
-		}
-
-		static void BuildLevelAchievements()
-		{
-			var canvas = Canvas("AchievementsUI");
-			var ach = canvas.gameObject.AddComponent<AchievementsUI>();
-			ach.debug = true;
-			var templates = Make("Templates", canvas.transform, false);
-			var row = Add<AchievementPanel>("AchievementPanel", templates.transform);
-			row.gameObject.AddComponent<Image>();
-			row.nameField = Text("AchName", row.transform);
-			row.descriptionField = Text("AchDescription", row.transform);
-			row.progressImage = Image("AchProgress", row.transform);
-			row.progressText = Text("AchProgressText", row.transform);
-			row.rewardButton = Button("RewardButton", row.transform, "+0");
-			row.lockedColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-			row.unlockedColor = Color.white;
-			ach.profileWindowHorizontal = ProfileWindow("ProfileWindowH", canvas.transform, row, ach);
-			ach.profileWindowVertical = ProfileWindow("ProfileWindowV", canvas.transform, row, ach);
-			var note = Add<AchievementPanel>("AchievementNotification", canvas.transform);
-			note.gameObject.AddComponent<Image>();
-			note.nameField = Text("NotificationName", note.transform);
-			ach.notification = note;
-		}
-
-		static ProfileWindow ProfileWindow(string name, Transform parent, AchievementPanel row, AchievementsUI ach)
-		{
-			var w = Add<ProfileWindow>(name, parent, false);
-			w.levelText = Text("LevelText", w.transform);
-			w.xpText = Text("XPText", w.transform);
-			w.xpProgress = Image("XPProgress", w.transform);
-			w.goldText = Text("GoldText", w.transform);
-			w.achievementsContainer = Make("AchievementsList", w.transform).GetComponent<RectTransform>();
-			w.achievementPanelPrefab = row;
-			Button("CloseProfileButton", w.transform, "Close", ach.CloseProfileWindow);
-			return w;
+			BuildAchievementsUI();
 		}
 	}
 }

@@ -166,15 +166,15 @@ namespace Game.Tests
 
 			Object.FindObjectOfType<AchievementsUI>().ShowProfileWindow();
 			StandIn.Step();
-			Assert.Equal("2", Go("ProfileWindowH/LevelText").GetComponent<Text>().text);
-			var rows = Go("ProfileWindowH/AchievementsList").GetComponentsInChildren<AchievementPanel>();
+			Assert.Equal("2", Go("ProfileWindowHorizontal/ProfileLevel").GetComponent<Text>().text);
+			var rows = Go("ProfileWindowHorizontal/AchievementsList").GetComponentsInChildren<AchievementPanel>();
 			Assert.Equal(new[] { "quests", "kills", "cars" }, rows.Select(r => r.achievement.id));
 			Assert.Equal("+100", rows[0].rewardButton.GetComponentInChildren<Text>().text);
 			Assert.False(rows[1].rewardButton.gameObject.activeSelf);
 			Assert.True(StandIn.Click(rows[0].rewardButton.gameObject));
 			StandIn.Frames(2);
 			Assert.Equal(100, AchievementsManager.CurrentGold);
-			rows = Go("ProfileWindowH/AchievementsList").GetComponentsInChildren<AchievementPanel>();
+			rows = Go("ProfileWindowHorizontal/AchievementsList").GetComponentsInChildren<AchievementPanel>();
 			Assert.Equal(3, rows.Length);
 			Assert.False(rows[0].rewardButton.gameObject.activeSelf);
 			Assert.Equal("100 %", rows[0].progressText.text);
@@ -187,14 +187,14 @@ namespace Game.Tests
 			AchievementsManager.AddProgress("cars", 1);
 			Object.FindObjectOfType<AchievementsUI>().ShowProfileWindow();
 			StandIn.Step();
-			var cars = Go("ProfileWindowH/AchievementsList").GetComponentsInChildren<AchievementPanel>()[2];
+			var cars = Go("ProfileWindowHorizontal/AchievementsList").GetComponentsInChildren<AchievementPanel>()[2];
 			Assert.True(StandIn.Click(cars.rewardButton.gameObject));
 			StandIn.Frames(2);
 			var ach = AchievementsManager.GetAchievementByID("cars");
 			Assert.Equal(50, AchievementsManager.CurrentGold);
 			Assert.Equal(1, ach.currentLevel);
 			Assert.False(ach.Unlocked);
-			cars = Go("ProfileWindowH/AchievementsList").GetComponentsInChildren<AchievementPanel>()[2];
+			cars = Go("ProfileWindowHorizontal/AchievementsList").GetComponentsInChildren<AchievementPanel>()[2];
 			Assert.False(cars.rewardButton.gameObject.activeSelf);
 			Assert.Equal("20 %", cars.progressText.text);
 		}
