@@ -42,15 +42,15 @@ namespace UnityEngine
 	{
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			return Scene.StartCoroutine(this, (IEnumerator)Messages.Send(this, methodName, value), methodName);
+			return Scene.StartCoroutine(this, (IEnumerator)Messages.Send(this, methodName, value));
 		}
-		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutine(this, c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutine(this, c => c.routine == routine); }
-		public void StopAllCoroutines() { Scene.StopCoroutine(this, c => true); }
+		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutines(c => c.owner == this && c == routine); }
+		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutines(c => c.owner == this && c.routine == routine); }
+		public void StopAllCoroutines() { Scene.StopCoroutines(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) { Scene.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.Invoke(this, methodName, time, repeatRate); }

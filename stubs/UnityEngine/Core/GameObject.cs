@@ -54,7 +54,7 @@ namespace UnityEngine
 		{
 			foreach (var c in components.ToArray())
 				if (c is Behaviour b && b.awakened && b.enabled) Messages.Send(b, "OnDisable");
-			Scene.StopCoroutines(this);
+			Scene.StopCoroutines(c => c.owner.gameObject == this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -89,8 +89,7 @@ namespace UnityEngine
 		}
 		IEnumerable<GameObject> Branch(bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy && !isAsset) yield break;
-			if (!includeInactive && !active) yield break;
+			if (!includeInactive && (!active || !isAsset && !activeInHierarchy)) yield break;
 			yield return this;
 			foreach (var child in transform.children.ToArray())
 				foreach (var g in child.gameObject.Branch(includeInactive)) yield return g;

@@ -69,27 +69,22 @@ namespace UnityEngine
 		{
 			if (c is Behaviour b && b.awakened) Messages.Send(b, "OnDestroy");
 			c.destroyed = true;
-			if (c is MonoBehaviour m) { coroutines.RemoveAll(r => r.owner == m); invokes.RemoveAll(i => i.owner == m); }
+			if (c is MonoBehaviour m) { StopCoroutines(r => r.owner == m); invokes.RemoveAll(i => i.owner == m); }
 			if (remove) c.gameObject.components.Remove(c);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = owner, routine = routine };
 			if (routine == null || !owner.gameObject.activeInHierarchy) { c.done = true; return c; }
 			coroutines.Add(c);
 			Advance(c);
 			return c;
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines(Func<Coroutine, bool> which)
 		{
-			foreach (var c in coroutines.Where(c => c.owner == owner && which(c)).ToList()) { c.done = true; coroutines.Remove(c); }
-		}
-
-		internal static void StopCoroutines(GameObject go)
-		{
-			foreach (var c in coroutines.Where(c => c.owner.gameObject == go).ToList()) { c.done = true; coroutines.Remove(c); }
+			foreach (var c in coroutines.Where(which).ToList()) { c.done = true; coroutines.Remove(c); }
 		}
 
 		static void Advance(Coroutine c)
@@ -100,7 +95,7 @@ namespace UnityEngine
 			if (!more) { c.done = true; coroutines.Remove(c); return; }
 			c.waitFor = c.routine.Current;
 			if (c.waitFor is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-			else if (c.waitFor is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested, null);
+			else if (c.waitFor is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested);
 			c.frame = Time.frameCount;
 		}
 
@@ -131,11 +126,21 @@ namespace UnityEngine
 		static void Starts()
 		{
 			foreach (var m in Live())
-				if (!m.started && !pendingDestroys.Any(d => d.Value <= Time.time && ((object)d.Key == m || (object)d.Key == m.gameObject || (object)d.Key == m.transform.root.gameObject)))
+				if (!m.started && !DestroyedThisFrame(m))
 				{
 					m.started = true;
-					if (Messages.Send(m, "Start") is IEnumerator routine) StartCoroutine(m, routine, null);
+					if (Messages.Send(m, "Start") is IEnumerator routine) StartCoroutine(m, routine);
 				}
+		}
+
+		// A script whose object (or an object above it) is to be destroyed at the end of this frame gets no Start.
+		static bool DestroyedThisFrame(MonoBehaviour m)
+		{
+			foreach (var d in pendingDestroys)
+				if (d.Value <= Time.time)
+					for (var t = m.transform; t != null; t = t.parent)
+						if ((object)d.Key == m || (object)d.Key == t.gameObject) return true;
+			return false;
 		}
 
 		internal static void Frame(float dt)
@@ -161,7 +166,7 @@ namespace UnityEngine
 				|| c.waitFor is WaitForSeconds && Time.time >= c.resumeAt
 				|| c.waitFor is Coroutine n && n.done
 				|| c.waitFor is AsyncOperation op && op.isDone
-				|| !(c.waitFor is YieldInstruction) && !(c.waitFor is AsyncOperation)));
+				|| !(c.waitFor is YieldInstruction)));
 			foreach (var i in invokes.ToList())
 			{
 				if (Time.time < i.time || !i.owner || !i.owner.gameObject.activeInHierarchy) continue;

@@ -40,7 +40,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal object waitFor;
 		internal float resumeAt;
 		internal int frame;
