@@ -38,7 +38,7 @@ namespace UnityEngine
 			return fieldCache[type] = list.ToArray();
 		}
 
-		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays = true)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			var map = new Dictionary<object, object>();
 			if (original is ScriptableObject so)
@@ -54,7 +54,6 @@ namespace UnityEngine
 			foreach (var pair in map.ToList())
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
 			root.name = source.name + "(Clone)";
-			if (parent != null) root.transform.SetParent(parent, worldPositionStays);
 			if (position.HasValue) root.transform.position = position.Value;
 			if (rotation.HasValue) root.transform.rotation = rotation.Value;
 			Scene.Activate(root.Hierarchy().Where(g => g.activeInHierarchy));

@@ -26,12 +26,12 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Cloner.Clone(original, null, position, rotation);
+			return (T)Cloner.Clone(original, position, rotation);
 		}
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)

@@ -62,11 +62,9 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key)
 		{
-			Input.held.Add(key);
-			Input.down.Add(key);
+			HoldKey(key, true);
 			Step();
-			Input.held.Remove(key);
-			Input.up.Add(key);
+			HoldKey(key, false);
 		}
 		public static void HoldKey(KeyCode key, bool held) { if (held) { Input.held.Add(key); Input.down.Add(key); } else { Input.held.Remove(key); Input.up.Add(key); } }
 		public static void SetMouse(int button, bool pressed, Vector2 position)

@@ -39,11 +39,11 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
-		public Vector3 InverseTransformPoint(Vector3 p)
+		public Vector3 InverseTransformPoint(Vector3 p) { return Divide(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
+		// Component-wise a / s, 0 along an axis scaled to 0.
+		static Vector3 Divide(Vector3 a, Vector3 s)
 		{
-			var s = lossyScale;
-			var v = Quaternion.Inverse(rotation) * (p - position);
-			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+			return new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
@@ -58,8 +58,7 @@ namespace UnityEngine
 			if (!worldPositionStays) return;
 			position = pos;
 			rotation = rot;
-			var ps = p == null ? Vector3.one : p.lossyScale;
-			localScale = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
+			localScale = Divide(scale, p == null ? Vector3.one : p.lossyScale);
 		}
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public void SetSiblingIndex(int index)
@@ -86,16 +85,11 @@ namespace UnityEngine
 			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 		}
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			var q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate(Vector3 eulers, Space relativeTo) { Rotate(Quaternion.Euler(eulers), relativeTo); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		public void Rotate(Vector3 axis, float angle, Space relativeTo) { Rotate(Quaternion.AngleAxis(angle, axis), relativeTo); }
+		void Rotate(Quaternion q, Space relativeTo)
 		{
-			var q = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}

@@ -14,15 +14,17 @@ namespace UnityEngine
 
 		static Vector2 Offset { get { return views.Count > 0 ? views.Peek().Value : Vector2.zero; } }
 
-		static bool Clicked(Rect position, string label = "")
+		// A rect of the current scroll view's content placed in GUI coordinates.
+		static Rect Placed(Rect r) { var o = Offset; return new Rect(r.x + o.x, r.y + o.y, r.width, r.height); }
+
+		static bool Clicked(Rect position, string label)
 		{
-			var o0 = Offset;
-			drawn.Add(new KeyValuePair<string, Rect>(label, new Rect(position.x + o0.x, position.y + o0.y, position.width, position.height)));
+			var area = Placed(position);
+			drawn.Add(new KeyValuePair<string, Rect>(label, area));
 			if (clickPoint == null) return false;
 			var p = new Vector2(clickPoint.Value.x, Screen.height - clickPoint.Value.y);
 			foreach (var v in views) if (!v.Key.Contains(p)) return false;
-			var o = Offset;
-			return new Rect(position.x + o.x, position.y + o.y, position.width, position.height).Contains(p);
+			return area.Contains(p);
 		}
 
 		public static void Label(Rect position, string text) { }
@@ -30,8 +32,7 @@ namespace UnityEngine
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
 		{
-			var o = Offset;
-			var area = new Rect(position.x + o.x, position.y + o.y, position.width, position.height);
+			var area = Placed(position);
 			views.Push(new KeyValuePair<Rect, Vector2>(area, new Vector2(area.x - scrollPosition.x, area.y - scrollPosition.y)));
 			return scrollPosition;
 		}

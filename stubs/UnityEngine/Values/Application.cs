@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static bool quitRequested;
-		internal static int quitCount;
 		internal static readonly List<string> openedUrls = new List<string>();
 		internal static readonly List<string> capturedScreenshots = new List<string>();
 
@@ -18,18 +17,20 @@ namespace UnityEngine
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 		public static string productName { get; internal set; } = "City";
 		public static string bundleIdentifier { get; internal set; } = "com.example.city";
-		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
-		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static SystemLanguage systemLanguage { get; internal set; }
+		public static NetworkReachability internetReachability { get; internal set; }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
+		public static int targetFrameRate { get; set; }
 
-		public static void Quit() { quitRequested = true; quitCount++; }
+		static Application() { Reset(); }
+
+		public static void Quit() { quitRequested = true; }
 		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("[Application] OpenURL " + url); }
 		public static void CaptureScreenshot(string filename, int superSize) => capturedScreenshots.Add(filename);
 
 		internal static void Reset()
 		{
-			quitRequested = false; quitCount = 0; openedUrls.Clear(); capturedScreenshots.Clear();
+			quitRequested = false; openedUrls.Clear(); capturedScreenshots.Clear();
 			systemLanguage = SystemLanguage.English; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			runInBackground = false; targetFrameRate = -1;
 		}

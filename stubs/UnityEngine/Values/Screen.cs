@@ -3,11 +3,13 @@ namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
-		public static float dpi { get; internal set; } = 160f;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool fullScreen { get; set; } = true;
+		public static int width { get; internal set; }
+		public static int height { get; internal set; }
+		public static float dpi { get; internal set; }
+		public static int sleepTimeout { get; set; }
+		public static bool fullScreen { get; set; }
+
+		static Screen() { Reset(); }
 
 		internal static void Reset() { width = 1280; height = 720; dpi = 160f; sleepTimeout = SleepTimeout.SystemSetting; fullScreen = true; }
 	}

@@ -5,16 +5,20 @@ namespace UnityEngine
 {
 	public static class SystemInfo
 	{
-		public static int processorCount { get; internal set; } = Environment.ProcessorCount;
-		public static int systemMemorySize { get; internal set; } = 4096;
+		public static int processorCount { get; internal set; }
+		public static int systemMemorySize { get; internal set; }
+
+		static SystemInfo() { Reset(); }
 
 		internal static void Reset() { processorCount = Environment.ProcessorCount; systemMemorySize = 4096; }
 	}
 
 	public static class QualitySettings
 	{
-		internal static int currentLevel = 2;
-		public static string[] names { get; internal set; } = { "Fast", "Simple", "Good" };
+		internal static int currentLevel;
+		public static string[] names { get; internal set; }
+
+		static QualitySettings() { Reset(); }
 
 		public static int GetQualityLevel() => currentLevel;
 		public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
