@@ -26,7 +26,8 @@ namespace Host
 			box.size = new Vector3(4, 4, 4);
 			cinema.AddComponent<CityObjectMessageTrigger>().OnShowCinima = new UnityEvent();
 
-			Kit.Canvas("QuestView").gameObject.AddComponent<QuestView>().line = Kit.Text("QuestWorld", StandIn.Find("QuestView").transform);
+			var view = Kit.Canvas("QuestView").gameObject.AddComponent<QuestView>();
+			view.line = Kit.Text("QuestWorld", view.transform);
 		}
 	}
 

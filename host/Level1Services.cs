@@ -8,7 +8,7 @@ namespace Host
 	{
 		static partial void BuildMenuServices()
 		{
-			if (!Object.FindObjectOfType<AdsManager>()) Kit.Make("AdsManager").AddComponent<AdsManager>();
+			Kit.Make("AdsManager").AddComponent<AdsManager>();
 		}
 
 		static partial void BuildLevel1Services()
