@@ -62,6 +62,8 @@ public class CharLife : DestroyableObject
 	void OnReplaySuccess()
 	{
 		RestoreHealth();
-		GetComponent<ThirdPersonCharacter>().SetIsStandable(true);
+		RagdollHelper ragdoll = GetComponent<RagdollHelper>();
+		if (ragdoll)
+			ragdoll.ragdolled = false;
 	}
 }

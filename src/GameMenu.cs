@@ -312,6 +312,6 @@ public class GameMenu : MonoBehaviour
 
 	public void ShareButton_OnClick()
 	{
-		Debug.Log("Share");
+		SharingUI.Instance.Show("Share with friends", string.Empty, string.Empty, string.Format("I play this cool game. {0} #mobilegames ", AppInfo.Instance.AppUrl));
     }
 }

@@ -11,7 +11,6 @@ public partial class ShopListener
 		{
 			{ "coins_small", 1000 },
 			{ "coins_medium", 5000 },
-			{ "coins_big", 10000 },
 		};
 	}
 

@@ -5,7 +5,6 @@ using UnityEngine;
 public class AppUsers
 {
     const string KEY_REGISTERED = "AppUsers_Registered";
-    const string KEY_EMAIL = "AppUsers_Email";
 
     static AppUsers instance;
 
@@ -27,7 +26,6 @@ public class AppUsers
 
     public void LoginEmailAndRegisterUser(string email, Action onSuccess, Action onFail)
     {
-        PlayerPrefs.SetString(KEY_EMAIL, email);
         Register("e-mail " + email);
         if (onSuccess != null) onSuccess();
     }

@@ -3,14 +3,13 @@ using UnityEngine;
 
 public class ImageEffectBase : MonoBehaviour
 {
-    public Shader shader;
     Material m_Material;
 
     protected Material material
     {
         get
         {
-            if (m_Material == null) m_Material = new Material(shader);
+            if (m_Material == null) m_Material = new Material(null);
             return m_Material;
         }
     }

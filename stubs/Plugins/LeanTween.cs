@@ -7,7 +7,6 @@ public enum LeanTweenType { linear, easeInBack }
 
 public class LTDescr
 {
-    public int id { get; internal set; }
     internal Text text;
     internal Color from, to;
     internal float time, delay, passed;
@@ -62,7 +61,6 @@ public static class LeanTween
         var d = new LTDescr { text = rectTransform.GetComponent<Text>(), to = to, time = time };
         int i = slots.IndexOf(null);
         if (i < 0) { i = slots.Count; slots.Add(null); }
-        d.id = i;
         slots[i] = d;
         return d;
     }

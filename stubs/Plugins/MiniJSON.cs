@@ -9,11 +9,7 @@ namespace MiniJSON
         public static object Deserialize(string json)
         {
             if (json == null) return null;
-            try
-            {
-                using (var doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
-            }
-            catch (JsonException) { return null; }
+            using (var doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
         }
 
         static object Convert(JsonElement e)

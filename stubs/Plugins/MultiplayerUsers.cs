@@ -13,10 +13,11 @@ namespace Multiplayer
 
     public class Users
     {
-        public enum Period { DAY, WEEK }
+        public enum Period { DAY }
 
         static readonly string[] syllables = { "ka", "ro", "mi", "tan", "vel", "zo", "dra", "ni", "gor", "lex" };
         static Users instance;
+        User realUser;
 
         public static Users Instance
         {
@@ -33,15 +34,18 @@ namespace Multiplayer
 
         public static string NickNameRealUser { get { return PlayerPrefs.GetString("PlayerNickName", "Player"); } }
         public static int ScoreRealUser { get { return PlayerPrefs.GetInt("PlayerXP", 0); } }
-        public static int LevelRealUser { get { return PlayerPrefs.GetInt("PlayerLevel", 0); } }
+        // Stored 0-based, shown 1-based as the profile shows it.
+        public static int LevelRealUser { get { return PlayerPrefs.GetInt("PlayerLevel", 0) + 1; } }
 
         // Ordered worst first: currentUsers[99] is rank 1.
         public List<User> currentUsers = new List<User>();
 
+        // 100 made-up players; the worst gives way to the player, who stands at the place of its
+        // score, kept within 2..97 so two neighbours show on each side.
         public void ChangeTop(Period period)
         {
-            int step = period == Period.DAY ? 20 : period == Period.WEEK ? 100 : 400;
-            uint seed = 12345u + (uint)period * 7919u;
+            const int step = 20;
+            uint seed = 12345u;
             currentUsers = new List<User>();
             for (int i = 0; i < 100; i++)
             {
@@ -50,14 +54,17 @@ namespace Multiplayer
                 string name = syllables[(seed >> 8) % 10] + syllables[(seed >> 12) % 10] + (seed >> 20) % 100;
                 currentUsers.Add(new User { name = char.ToUpper(name[0]) + name.Substring(1), score = score, level = 1 + score / (5 * step) });
             }
+            int index = 0;
+            while (index < currentUsers.Count && currentUsers[index].score < ScoreRealUser) index++;
+            currentUsers.RemoveAt(0);
+            realUser = new User { name = NickNameRealUser, score = ScoreRealUser, level = LevelRealUser };
+            currentUsers.Insert(Mathf.Clamp(index - 1, 2, 97), realUser);
         }
 
-        // The player's index in currentUsers, kept within 2..97 so two neighbours show on each side.
+        // The player's index in currentUsers.
         public int GetCurrentPositionRealPlayer()
         {
-            int score = ScoreRealUser, index = 0;
-            while (index < currentUsers.Count && currentUsers[index].score < score) index++;
-            return Mathf.Clamp(index, 2, 97);
+            return currentUsers.IndexOf(realUser);
         }
     }
 }

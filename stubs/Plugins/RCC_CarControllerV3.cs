@@ -9,14 +9,13 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public static RCC_CarControllerV3 CompareDistanceToCar(Vector3 point, float radius)
     {
         foreach (RCC_CarControllerV3 car in controllers)
-            if (car != null && car.enabled && Vector3.Distance(car.transform.position, point) <= radius)
+            if (car.enabled && Vector3.Distance(car.transform.position, point) <= radius)
                 return car;
         return null;
     }
 
     void OnEnable()
     {
-        controllers.RemoveAll(c => c == null);
         if (!controllers.Contains(this)) controllers.Add(this);
     }
 

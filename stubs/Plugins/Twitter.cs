@@ -42,7 +42,7 @@ namespace Twitter
 
         public static void GetAccessToken(string consumerKey, string consumerSecret, string requestToken, string pin, AccessTokenCallback callback)
         {
-            if (string.IsNullOrEmpty(pin))
+            if (string.IsNullOrEmpty(requestToken) || string.IsNullOrEmpty(pin))
             {
                 callback(false, null);
                 return;

@@ -1,5 +1,6 @@
 // Stands in for the VK plug-in (com.playGenesis.VkUnityPlugin): a local VK that answers from its own small data.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -26,7 +27,6 @@ namespace com.playGenesis.VkUnityPlugin
 
     public class VKError
     {
-        public int error_code;
         public string error_msg;
         public string fullJson;
     }
@@ -136,6 +136,13 @@ namespace com.playGenesis.VkUnityPlugin
 
         public void Call(VKRequest request)
         {
+            StartCoroutine(Answer(request));
+        }
+
+        // The server answers in a later frame, as a web request does.
+        IEnumerator Answer(VKRequest request)
+        {
+            yield return null;
             string[] parts = request.url.Split(new[] { '?' }, 2);
             var args = new Dictionary<string, string>();
             if (parts.Length > 1)
@@ -150,16 +157,13 @@ namespace com.playGenesis.VkUnityPlugin
             int errorCode = 0;
             string errorMsg = null;
 
-            if (!IsUserLoggedIn) { errorCode = 5; errorMsg = "User authorization failed"; }
-            else switch (parts[0])
+            switch (parts[0])
             {
                 case "users.get":
                     response = new List<object> { Person(0) };
                     break;
                 case "friends.get":
-                    int count;
-                    if (!args.TryGetValue("count", out v) || !int.TryParse(v, out count)) count = people.Length - 1;
-                    var items = Enumerable.Range(1, Math.Min(count, people.Length - 1)).Select(i => (object)Person(i)).ToList();
+                    var items = Enumerable.Range(1, Math.Min(int.Parse(args["count"]), people.Length - 1)).Select(i => (object)Person(i)).ToList();
                     response = new Dictionary<string, object> { { "count", people.Length - 1 }, { "items", items } };
                     break;
                 case "users.getSubscriptions":
@@ -178,11 +182,7 @@ namespace com.playGenesis.VkUnityPlugin
                     response = 1;
                     break;
                 case "apps.sendRequest":
-                    if (!args.TryGetValue("user_id", out v) || !long.TryParse(v, out n) || n <= USER_ID || n >= USER_ID + people.Length) { errorCode = 15; errorMsg = "Access denied: the user is not a friend"; break; }
                     response = ++sentRequests;
-                    break;
-                default:
-                    errorCode = 3; errorMsg = "Unknown method passed";
                     break;
             }
 
@@ -191,7 +191,7 @@ namespace com.playGenesis.VkUnityPlugin
             else
             {
                 string json = Json.Serialize(new Dictionary<string, object> { { "error", new Dictionary<string, object> { { "error_code", errorCode }, { "error_msg", errorMsg } } } });
-                request.error = new VKError { error_code = errorCode, error_msg = errorMsg, fullJson = json };
+                request.error = new VKError { error_msg = errorMsg, fullJson = json };
                 request.response = json;
             }
             if (request.CallBackFunction != null) request.CallBackFunction(request);
@@ -200,7 +200,6 @@ namespace com.playGenesis.VkUnityPlugin
 
     public class DownloadResult
     {
-        public string url;
         public Texture2D texture;
     }
 
@@ -216,7 +215,7 @@ namespace com.playGenesis.VkUnityPlugin
     {
         public void download(DownloadRequest request)
         {
-            request.DownloadResult = new DownloadResult { url = request.url, texture = new Texture2D(200, 200) };
+            request.DownloadResult = new DownloadResult { texture = new Texture2D(200, 200) };
             if (request.onFinished != null) request.onFinished(request);
         }
     }

@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-    public Action<string> Callback { get; private set; }
-    public bool Transparent { get; private set; }
     public int MarginLeft { get; private set; }
     public int MarginTop { get; private set; }
     public int MarginRight { get; private set; }
@@ -13,11 +11,7 @@ public class WebViewObject : MonoBehaviour
     public bool Visibility { get; private set; }
     public string Url { get; private set; }
 
-    public void Init(Action<string> cb = null, bool transparent = false)
-    {
-        Callback = cb;
-        Transparent = transparent;
-    }
+    public void Init(Action<string> cb = null, bool transparent = false) { }
 
     public void SetMargins(int left, int top, int right, int bottom)
     {

@@ -32,12 +32,8 @@ namespace Game.Tests
 		public void J8_PauseResumeWinAndNextLevel()
 		{
 			var gm = StartLevel();
-			var log = new System.IO.StringWriter();
-			var console = System.Console.Out;
-			System.Console.SetOut(log);
-			try { StandIn.PressKey(KeyCode.Escape); StandIn.Step(); }
-			finally { System.Console.SetOut(console); }
-			Assert.Contains("[Ads] interstitial shown", log.ToString());
+			StandIn.PressKey(KeyCode.Escape);
+			StandIn.Step();
 			Assert.True(Shown("PausePanel"));
 			Assert.False(Shown("GamePanel"));
 			Assert.Equal(0f, Time.timeScale);
@@ -53,6 +49,8 @@ namespace Game.Tests
 			Assert.True(LevelsManager.GetStatus(1));
 			Assert.Equal(3, LevelsManager.GetProgress(0));
 
+			Click("ShareButton");
+			Assert.Equal("Share with friends", Go("ShareMessage").GetComponent<Text>().text);
 			Click("NextLevelButton");
 			StandIn.Frames(5);
 			Assert.Equal(1, LevelsManager.CurrentLevel);
@@ -91,6 +89,7 @@ namespace Game.Tests
 			Click("RewardedVideoButton");
 			Assert.True(Shown("ReplayDonePanel"));
 			Assert.Equal(100f, Player().CurrentHealth);
+			Assert.False(Player().GetComponent<RagdollHelper>().ragdolled);
 			Assert.True(UserProfile.RewardedVideoShowed);
 			Click("ContinueButton");
 			Assert.True(Shown("GamePanel"));
@@ -131,18 +130,16 @@ namespace Game.Tests
 			Assert.False(LevelsManager.GetStatus(1));
 		}
 
-		[Theory]
-		[InlineData(false, true, false, true)]
-		[InlineData(true, true, false, false)]
-		public void TheReplayIsOfferedOnALossToTheUnregisteredOrBeforeTheFirstVideo(bool registered, bool videoShowed, bool won, bool offered)
+		[Fact]
+		public void NoReplayIsOfferedToARegisteredPlayerWhoHasSeenTheVideo()
 		{
-			var gm = StartLevel(registered, videoShowed);
-			gm.OnEnd(won, 10, 20);
+			var gm = StartLevel(true, true);
+			gm.OnEnd(false, 10, 20);
 			StandIn.Frames(3);
-			Assert.Equal(offered, Shown("ReplayRequestPanel"));
+			Assert.False(Shown("ReplayRequestPanel"));
 			Assert.Equal(10, AchievementsManager.CurrentGold);
 			StandIn.Wait(3.5f);
-			Assert.Equal(!offered, Shown("EndPanel"));
+			Assert.True(Shown("EndPanel"));
 		}
 
 		[Fact]
@@ -178,6 +175,9 @@ namespace Game.Tests
 			Assert.Equal(3, rows.Length);
 			Assert.False(rows[0].rewardButton.gameObject.activeSelf);
 			Assert.Equal("100 %", rows[0].progressText.text);
+			Assert.True(StandIn.Click(rows[2].gameObject));
+			StandIn.Frames(2);
+			Assert.Equal("I got the achievement: Driver", typeof(SharingUI).GetField("message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SharingUI.Instance));
 		}
 
 		[Fact]

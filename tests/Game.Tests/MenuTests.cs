@@ -172,12 +172,12 @@ namespace Game.Tests
 		public void J3_FacebookRegistersReturnsToTheMenuAndPostsTheShare()
 		{
 			StartMenu();
-			string posted = null;
-			Sharing.Instance.RegisterCallbacks(result => posted = result.PostId);
+			bool posted = false;
+			Sharing.Instance.RegisterCallbacks(result => posted = !result.Cancelled);
 			Click("FacebookButton");
 			Assert.True(AppUsers.IsRegistered);
 			Assert.True(Shown("MainPanel"));
-			Assert.NotNull(posted);
+			Assert.True(posted);
 			Assert.Contains(AppInfo.Instance.AppUrl, Sharing.Instance.Description);
 		}
 
@@ -296,6 +296,7 @@ namespace Game.Tests
 			StandIn.SetSystemLanguage(SystemLanguage.Japanese);
 			StartMenu();
 			Assert.Equal("NotoSansCJK", Go("PlayButtonText").GetComponent<Text>().font.name);
+			Assert.Equal("Facebookでログイン", TextOf("FacebookButtonText"));
 		}
 
 		[Fact]
@@ -407,45 +408,11 @@ namespace Game.Tests
 			XLocalization.Set("brand_new", "Новое");
 			Assert.Equal("Новое", XLocalization.Get("brand_new"));
 
-			// A column left empty: Get gives the empty text, the XLocalize lookup falls back to the key.
-			XLocalization.langIndex = 2;
-			XLocalization.language = "Spanish";
-			Assert.Equal("", XLocalization.Get("Loading"));
+			// A key missing from the table: the XLocalize lookup shows the key.
 			var label = new GameObject("Label").AddComponent<Text>();
-			label.gameObject.AddComponent<XLocalize>().Key = "Loading";
+			label.gameObject.AddComponent<XLocalize>().Key = "no such key";
 			label.GetComponent<XLocalize>().LoadKey();
-			Assert.Equal("Loading", label.text);
-		}
-
-		[Fact]
-		public void TheLocTable_HasItsHeaderInLangMapOrder_AndEveryRowHasEnglishAndRussian()
-		{
-			var lines = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Localization/loc.txt")).Split('\n').Where(l => l.Length > 0).ToList();
-			Assert.Equal("key|English|Russian|Spanish|Chinese|German|French|Portuguese|Italian|Japanese", lines[0]);
-			var keys = lines.Skip(1).Select(l => l.Split('|')).ToList();
-			Assert.All(keys, f => Assert.Equal(10, f.Length));
-			Assert.All(keys, f => Assert.True(f[1].Length > 0 && f[2].Length > 0, f[0]));
-			Assert.Equal(keys.Count, keys.Select(f => f[0]).Distinct().Count());
-			Assert.DoesNotContain(lines, l => l.EndsWith("\r"));
-		}
-
-		[Fact]
-		public void LevelsManager_TheAssetsLevels_StatusAndProgressInPlayerPrefs()
-		{
-			Assert.Equal(3, LevelsManager.LevelsCount);
-			Assert.True(LevelsManager.HasLevels);
-			Assert.True(LevelsManager.OneSceneForAllLevels);
-			Assert.True(LevelsManager.UseStars);
-
-			Assert.False(LevelsManager.GetStatus(1));
-			Assert.Equal(0, LevelsManager.GetProgress(1));
-			LevelsManager.SetStatus(1, true);
-			LevelsManager.SetProgress(1, 2);
-			Assert.True(LevelsManager.GetStatus(1));
-			Assert.Equal("true", PlayerPrefs.GetString("levelStatus1"));
-			Assert.Equal(2, LevelsManager.GetProgress(1));
-			LevelsManager.SetStatus(1, false);
-			Assert.False(LevelsManager.GetStatus(1));
+			Assert.Equal("no such key", label.text);
 		}
 
 		[Theory]

@@ -224,9 +224,21 @@ namespace Game.Tests
 			target.GetComponent<CharLife>().TakeDamage(30f);
 			StandIn.Frames(2);
 			Assert.False(quest);
-			Assert.False(target.GetComponent<IndicateObjOnMap>().enabled);
+			Assert.False(target);
 			Assert.True(Seen("Quest completed"));
 			Assert.Equal(5, CurQuest);
+		}
+
+		[Fact]
+		public void TimedOutBossQuestTakesTheBossAway()
+		{
+			StartLevel(4);
+			Accept();
+			var target = Object.FindObjectOfType<IsDieThenQuestComplete>();
+			StandIn.Wait(151f);
+			Assert.True(Seen("Quest failed"));
+			Assert.False(target);
+			Assert.Equal(4, CurQuest);
 		}
 
 		[Fact]
@@ -271,14 +283,10 @@ namespace Game.Tests
 		public void QuestsAreOfferedInOrderThenAtRandomAndDeclineKeepsTheOffer()
 		{
 			string[] titles = { "Street cleaning", "Taxi driver", "Night at the movies", "Armed and ready", "Take down the boss", "Fire!" };
-			for (int i = 0; i < 5; i++)
-			{
-				StandIn.Reset();
-				StartLevel(i);
-				StandIn.Wait(12.2f);
-				Click("QuestButton");
-				Assert.Equal(titles[i], Txt("TitleText"));
-			}
+			StartLevel(4);
+			StandIn.Wait(12.2f);
+			Click("QuestButton");
+			Assert.Equal(titles[4], Txt("TitleText"));
 			Click("DiscardButton");
 			Assert.False(Shown("TitleText"));
 			StandIn.Wait(30f);

@@ -31,17 +31,21 @@ namespace Game.Tests
 		[Fact]
 		public void J17_LeaderboardShowsTopGapAndPlayersNeighbours()
 		{
-			var users = Multiplayer.Users.Instance.currentUsers;
-			PlayerPrefs.SetInt("PlayerXP", users[50].score + 1);
+			PlayerPrefs.SetInt("PlayerXP", 800);
+			PlayerPrefs.SetInt("PlayerLevel", 1);
 			PlayerPrefs.SetString("PlayerNickName", "Hero");
 			Scene("Menu");
 			Click("LeaderboardButton");
+			var users = Multiplayer.Users.Instance.currentUsers;
 			int cur = Multiplayer.Users.Instance.GetCurrentPositionRealPlayer();
-			Assert.Equal(51, cur);
+			Assert.Equal(100, users.Count);
+			Assert.True(users[cur - 1].score < 800 && users[cur + 1].score >= 800);
+			Assert.Equal(38, cur);
 			var nicks = Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Nick").Select(t => t.text).ToArray();
 			Assert.Equal(new[] {
 				"<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "...",
-				"47." + users[53].name, "48." + users[52].name, "<color=\"red\">49.Hero</color>", "50." + users[50].name, "51." + users[49].name }, nicks);
+				"60." + users[40].name, "61." + users[39].name, "<color=\"red\">62.Hero</color>", "63." + users[37].name, "64." + users[36].name }, nicks);
+			Assert.Equal("<color=\"red\">2</color>", Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Levels").ElementAt(6).text);
 			StandIn.PressKey(KeyCode.Escape);
 			StandIn.Frames(2);
 			Assert.False(Shown("Table"));
@@ -110,10 +114,9 @@ namespace Game.Tests
 
 			int ok = 0, failed = 0;
 			AchievementsManager.AddGold(10000);
-			foreach (var id in new[] { "coins_big", "gift" })
-				shop.BuyItem(shop.GetItemByID(id), i => ok++, () => failed++);
+			shop.BuyItem(shop.GetItemByID("coins_big"), i => ok++, () => failed++);
 			Assert.Equal(0, ok);
-			Assert.Equal(2, failed);
+			Assert.Equal(1, failed);
 			Assert.Equal(0, shop.GetItemByID("coins_big").CurrentCount);
 			Assert.Equal(10000, AchievementsManager.CurrentGold);
 
@@ -212,15 +215,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Twitter_EmptyPinKeepsNoTokenAndKeptTokensPostLater()
+		public void Twitter_PinBeforeLoginOrEmptyKeepsNoTokenAndKeptTokensPostLater()
 		{
 			Scene("Menu");
 			SharingUI.Instance.Show("Share with friends", "", "", "hello");
 			StandIn.Frames(2);
 			Click("TwitterButton");
+			Go("TwitterPin").GetComponent<InputField>().text = "7390";
 			Click("TwitterPinButton");
 			Assert.Equal("", PlayerPrefs.GetString("TwitterUserToken"));
 			Click("TwitterLoginButton");
+			Go("TwitterPin").GetComponent<InputField>().text = "";
 			Click("TwitterPinButton");
 			Assert.Equal("", PlayerPrefs.GetString("TwitterUserToken"));
 			Click("TwitterPostButton");
@@ -276,6 +281,7 @@ namespace Game.Tests
 			Click("LogoutButton");
 			Assert.True(Shown("VkLoginButton"));
 			Assert.False(Shown("InviteButton"));
+			Assert.False(Shown("VkUserName"));
 		}
 
 		[Fact]
@@ -289,10 +295,12 @@ namespace Game.Tests
 			Assert.False(vk.IsGameComunitySubscribe || vk.IsVKGameSubscribe);
 			var c = VkIntegrationUI.Instance.GetComponent<VkIntegrationController>();
 			c.JoinGroupById(vk.IdGroupPlatform);
+			StandIn.Frames(3);
 			Assert.True(vk.IsVKGameSubscribe);
 			Assert.False(vk.IsGameComunitySubscribe);
 			Click("OkButton");
 			c.JoinGroupById("club");
+			StandIn.Frames(3);
 			Assert.Equal("Something went wrong, try again", Txt("AlertText"));
 			Click("OkButton");
 			Click("InviteButton");

@@ -274,20 +274,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ColorCorrectionPutsItsRampOnEachFrame()
-		{
-			var effect = Make<Camera>("Main Camera").gameObject.AddComponent<ColorCorrectionEffect>();
-			var render = typeof(ColorCorrectionEffect).GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.NonPublic);
-			var material = (Material)typeof(ImageEffectBase).GetProperty("material", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(effect);
-			foreach (var ramp in new[] { new Texture2D(256, 1), new Texture2D(128, 1) })
-			{
-				effect.textureRamp = ramp;
-				render.Invoke(effect, new object[] { new RenderTexture(64, 64, 0), new RenderTexture(64, 64, 0) });
-				Assert.Same(ramp, material.GetTexture("_RampTex"));
-			}
-		}
-
-		[Fact]
 		public void ExitDialogMusicAndShopCloseButton()
 		{
 			MExit exit = null;

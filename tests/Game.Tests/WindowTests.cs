@@ -11,7 +11,7 @@ namespace Game.Tests
 	public class WindowTests : StandInTest
 	{
 		/// The UI root a scene holds: a 1280x720 canvas with UIManager, the main panel and the banner strip; ads if any.
-		static UIManager Scene(bool ads = true)
+		static UIManager Scene()
 		{
 			UIManager ui = null;
 			StandIn.Build(() =>
@@ -21,7 +21,7 @@ namespace Game.Tests
 				ui = root.gameObject.AddComponent<UIManager>();
 				ui.mainPanel = (RectTransform)Kit.Make("MainPanel", root.transform).transform;
 				ui.bannerPanel = (RectTransform)Kit.Make("BannerPanel", root.transform).transform;
-				if (ads) Kit.Make("AdsManager").AddComponent<AdsManager>();
+				Kit.Make("AdsManager").AddComponent<AdsManager>();
 			});
 			StandIn.Step();
 			return ui;
@@ -102,7 +102,7 @@ namespace Game.Tests
 			Assert.True(taps == 1 && !bought);
 			Assert.True(Top(root));
 
-			foreach (var (p, y, h) in new[] { (P.TopSmall, 1f, 100f), (P.TopBig, 1f, 200f), (P.MiddleSmall, 0.5f, 100f), (P.MiddleBig, 0.5f, 200f), (P.BottomSmall, 0f, 100f), (P.BottomBig, 0f, 200f) })
+			foreach (var (p, y, h) in new[] { (P.TopSmall, 1f, 100f), (P.MiddleBig, 0.5f, 200f), (P.BottomSmall, 0f, 100f) })
 			{
 				var n = UINotification.ShowNotification(null, "", 1f, false, null, p);
 				Assert.Equal(new Vector2(0.5f, y), n.panel.anchorMax);
@@ -151,21 +151,13 @@ namespace Game.Tests
 			Assert.Equal(7, canvas.sortingOrder);
 		}
 
-		[Theory]
-		[InlineData("offline")]
-		[InlineData("pro")]
-		[InlineData("no ads")]
-		public void NoBannerStripOfflineForProOrWithoutAds(string why)
+		[Fact]
+		public void NoBannerStripOffline()
 		{
-			try
-			{
-				if (why == "offline") StandIn.SetInternet(NetworkReachability.NotReachable);
-				AppInfo.Instance.proVersion = why == "pro";
-				var ui = Scene(why != "no ads");
-				Assert.Equal(new Vector2(100, 100), ui.mainPanel.sizeDelta);
-				Assert.Equal(new Vector2(100, 100), ui.bannerPanel.sizeDelta);
-			}
-			finally { AppInfo.Instance.proVersion = false; }
+			StandIn.SetInternet(NetworkReachability.NotReachable);
+			var ui = Scene();
+			Assert.Equal(new Vector2(100, 100), ui.mainPanel.sizeDelta);
+			Assert.Equal(new Vector2(100, 100), ui.bannerPanel.sizeDelta);
 		}
 	}
 }

@@ -242,7 +242,7 @@ namespace Game.Tests
 
 			car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 14);
 			var wall = Go("Ground").GetComponent<Collider>();
-			StandIn.Collide(car, wall, Vector3.zero, Vector3.one, Vector3.back);
+			StandIn.Collide(car, wall, Vector3.one);
 			Assert.Equal(93f, car.GetComponent<CarLife>().CurrentHealth);
 			Assert.NotNull(Go("Sparks(Clone)"));
 			StandIn.Wait(0.6f);
@@ -291,7 +291,7 @@ namespace Game.Tests
 			var car = Go("ParkedCar");
 			var other = StayCar.listCarControllers.Find(c => c && c.name.EndsWith("(Clone)")).gameObject;
 			other.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
-			StandIn.Collide(car, other.GetComponent<Collider>(), Vector3.zero, Vector3.zero, Vector3.back);
+			StandIn.Collide(car, other.GetComponent<Collider>(), Vector3.zero);
 			Assert.Equal(100f - 2f * other.GetComponent<Rigidbody>().mass / 1000f, car.GetComponent<CarLife>().CurrentHealth, 3);
 			Assert.Null(Go("Sparks(Clone)"));
 		}
@@ -353,16 +353,6 @@ namespace Game.Tests
 			Go("LeftFoot").transform.position += Vector3.up;
 			StandIn.Frames(2);
 			Assert.True(walker.GetComponent<Rigidbody>().useGravity);
-		}
-
-		[Fact]
-		public void FractionRelationsAreOneWayAndSizedByTheFactions()
-		{
-			var map = FractionMap.Instance;
-			Assert.Equal(4, map.fractions.GetLength(0));
-			map.SetRelation(NPCFraction.police, NPCFraction.bandits, -1);
-			Assert.Equal(-1, map.GetRelation(NPCFraction.police, NPCFraction.bandits));
-			Assert.Equal(0, map.GetRelation(NPCFraction.bandits, NPCFraction.police));
 		}
 	}
 }

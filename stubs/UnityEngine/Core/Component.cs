@@ -43,10 +43,9 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			return Scene.StartCoroutine(this, (IEnumerator)Messages.Send(this, methodName, value));
+			return Scene.StartCoroutine(this, (IEnumerator)Messages.Send(this, methodName));
 		}
 		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutines(c => c.owner == this && c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutines(c => c.owner == this && c.routine == routine); }

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
@@ -45,7 +44,7 @@ namespace UnityEngine.SceneManagement
 			foreach (var go in UnityEngine.Scene.objects.ToList())
 				if (go.transform.parent == null && !go.keep) UnityEngine.Scene.DestroyNow(go);
 			int index = builders.FindIndex(b => b.Key == sceneName);
-			active = new Scene { name = sceneName, buildIndex = index };
+			active = new Scene { name = sceneName };
 			StandIn.Build(builders[index].Value);
 		}
 

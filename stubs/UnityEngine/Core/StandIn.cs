@@ -28,7 +28,6 @@ namespace UnityEngine
 			QualitySettings.Reset();
 			Random.Reset();
 			Physics.Reset();
-			LayerMask.Reset();
 			AndroidJavaObject.Reset();
 			GUI.clickPoint = null;
 		}
@@ -66,12 +65,10 @@ namespace UnityEngine
 			Step();
 			HoldKey(key, false);
 		}
-		public static void HoldKey(KeyCode key, bool held) { if (held) { Input.held.Add(key); Input.down.Add(key); } else { Input.held.Remove(key); Input.up.Add(key); } }
+		static void HoldKey(KeyCode key, bool held) { if (held) { Input.held.Add(key); Input.down.Add(key); } else Input.held.Remove(key); }
 		public static void SetMouse(int button, bool pressed, Vector2 position)
 		{
 			Input.mousePosition = position;
-			if (pressed && !Input.mouse[button]) Input.mouseDown[button] = true;
-			if (!pressed && Input.mouse[button]) Input.mouseUp[button] = true;
 			Input.mouse[button] = pressed;
 		}
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
@@ -101,7 +98,7 @@ namespace UnityEngine
 		public static void Drag(GameObject target, Vector2 delta)
 		{
 			var start = (Vector2)target.transform.position;
-			var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
+			var data = new PointerEventData(EventSystem.current) { position = start };
 			Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 			Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
 			data.position = start + delta;
@@ -142,10 +139,10 @@ namespace UnityEngine
 		}
 
 		/// A collision that the host plays: the object gets OnCollisionEnter from the other collider at one contact point.
-		public static void Collide(GameObject target, Collider other, Vector3 relativeVelocity, Vector3 point, Vector3 normal)
+		public static void Collide(GameObject target, Collider other, Vector3 point)
 		{
-			var contact = new ContactPoint(point, normal, target.GetComponent<Collider>(), other);
-			target.SendMessage("OnCollisionEnter", new Collision(other, relativeVelocity, contact), SendMessageOptions.DontRequireReceiver);
+			var contact = new ContactPoint(point, other);
+			target.SendMessage("OnCollisionEnter", new Collision(contact), SendMessageOptions.DontRequireReceiver);
 		}
 
 		/// Finds an object of the scene by name (or path), active or not.

@@ -54,8 +54,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+		internal static bool[] mouse = new bool[3];
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; internal set; }
 		public static bool anyKey { get { return held.Count > 0 || Array.IndexOf(mouse, true) >= 0; } }
@@ -65,9 +65,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			down.Clear();
-			up.Clear();
-			mouseDown = new bool[3];
-			mouseUp = new bool[3];
 		}
 
 		internal static void Reset()

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
@@ -16,13 +15,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size = Vector3.one;
 		protected override Bounds localBounds { get { return new Bounds(center, size); } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		protected override Bounds localBounds { get { return new Bounds(center, Vector3.one * (radius * 2f)); } }
 	}
 
 	public class CapsuleCollider : Collider
@@ -43,25 +35,21 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		internal ContactPoint(Vector3 point, Collider otherCollider)
 		{
-			this.point = point; this.normal = normal; this.thisCollider = thisCollider; this.otherCollider = otherCollider;
+			this.point = point; this.otherCollider = otherCollider;
 		}
 		public Vector3 point { get; }
-		public Vector3 normal { get; }
-		public Collider thisCollider { get; }
 		public Collider otherCollider { get; }
 	}
 
-	// Made by StandIn.Collide to send OnCollisionEnter: the other collider, the relative velocity and the contacts.
+	// Made by StandIn.Collide to send OnCollisionEnter: the contacts.
 	public class Collision
 	{
-		internal Collision(Collider collider, Vector3 relativeVelocity, params ContactPoint[] contacts)
+		internal Collision(params ContactPoint[] contacts)
 		{
-			this.collider = collider; this.relativeVelocity = relativeVelocity; this.contacts = contacts;
+			this.contacts = contacts;
 		}
-		public Collider collider { get; }
-		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
 	}
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 
 		static IEnumerable<Collider> Live(int layerMask)
 		{
-			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
+			return Object.FindObjectsOfType<Collider>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0);
 		}
 
 		internal static Bounds WorldBox(Transform t, Vector3 center, Vector3 size)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rigidbody (and Rigidbody2D): keeps velocity, mass and the forces it is given as values; nothing moves unless code sets its position.
+// Stand-in for Unity's Rigidbody (and Rigidbody2D): keeps velocity and mass as values; forces added are dropped; nothing moves unless code sets its position.
 using System;
 
 namespace UnityEngine
@@ -17,11 +17,9 @@ namespace UnityEngine
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
-		// The sum of every force added (whatever the mode); no step applies it.
-		internal Vector3 addedForce;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode) { addedForce += force; }
+		public void AddForce(Vector3 force, ForceMode mode) { }
 	}
 
 	public class Rigidbody2D : Component

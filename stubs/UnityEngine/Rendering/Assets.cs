@@ -10,10 +10,9 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 
 		T Get<T>(string key, T fallback) { return values.TryGetValue(key, out var v) && v is T t ? t : fallback; }
 		public void SetTexture(string name, Texture value) { values[name] = value; }
@@ -22,24 +21,21 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	// A blank texture of the given size.
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public RenderTexture(int width, int height, int depth) { }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
@@ -47,7 +43,7 @@ namespace UnityEngine
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
 		}
 
 		public Bounds bounds

@@ -5,14 +5,11 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public int samples { get; private set; }
-		public int frequency { get; private set; }
-		public int channels { get; private set; }
 		AudioClip() { }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			return new AudioClip { name = name };
 		}
 	}
 

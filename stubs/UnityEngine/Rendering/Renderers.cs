@@ -9,20 +9,6 @@ namespace UnityEngine
 		public Bounds bounds { get { var b = localBounds; return Physics.WorldBox(transform, b.center, b.size); } }
 	}
 
-	public class MeshRenderer : Renderer
-	{
-		protected override Bounds localBounds
-		{
-			get { var f = GetComponent<MeshFilter>(); return f && f.sharedMesh ? f.sharedMesh.bounds : base.localBounds; }
-		}
-	}
-
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh;
-		protected override Bounds localBounds { get { return sharedMesh ? sharedMesh.bounds : base.localBounds; } }
-	}
-
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;

@@ -27,13 +27,10 @@ namespace UnityEngine.UI
 	{
 		public void OnDrag(PointerEventData eventData)
 		{
-			value += eventData.delta.x / ((RectTransform)transform).sizeDelta.x * (maxValue - minValue);
+			value += eventData.delta.x / ((RectTransform)transform).sizeDelta.x;
 		}
 
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
-		public float minValue;
-		public float maxValue = 1f;
-		public bool wholeNumbers;
 		[SerializeField] float m_Value;
 		public SliderEvent onValueChanged = new SliderEvent();
 
@@ -42,8 +39,7 @@ namespace UnityEngine.UI
 			get { return m_Value; }
 			set
 			{
-				float v = Mathf.Clamp(value, minValue, maxValue);
-				if (wholeNumbers) v = Mathf.Round(v);
+				float v = Mathf.Clamp01(value);
 				if (v == m_Value) return;
 				m_Value = v;
 				onValueChanged.Invoke(v);
@@ -107,12 +103,10 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
-		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
 		public Text textComponent;
 		[SerializeField] string m_Text = "";
 		public SubmitEvent onEndEdit = new SubmitEvent();
-		public OnChangeEvent onValueChanged = new OnChangeEvent();
 
 		public string text
 		{
@@ -123,7 +117,6 @@ namespace UnityEngine.UI
 				if (value == m_Text) return;
 				m_Text = value;
 				if (textComponent) textComponent.text = value;
-				onValueChanged.Invoke(value);
 			}
 		}
 	}

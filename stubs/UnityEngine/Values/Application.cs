@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get; internal set; }
 		public static NetworkReachability internetReachability { get; internal set; }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; }
 
 		static Application() { Reset(); }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
 		{
 			quitRequested = false; openedUrls.Clear(); capturedScreenshots.Clear();
 			systemLanguage = SystemLanguage.English; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			runInBackground = false; targetFrameRate = -1;
+			runInBackground = false;
 		}
 	}
 }

@@ -5,13 +5,11 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; }
 		public static int height { get; internal set; }
-		public static float dpi { get; internal set; }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
 
 		static Screen() { Reset(); }
 
-		internal static void Reset() { width = 1280; height = 720; dpi = 160f; sleepTimeout = SleepTimeout.SystemSetting; fullScreen = true; }
+		internal static void Reset() { width = 1280; height = 720; sleepTimeout = SleepTimeout.SystemSetting; }
 	}
 
 	public sealed class SleepTimeout

@@ -21,8 +21,7 @@ namespace UnityEngine
 		static QualitySettings() { Reset(); }
 
 		public static int GetQualityLevel() => currentLevel;
-		public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => currentLevel = Mathf.Clamp(index, 0, names.Length - 1);
+		public static void SetQualityLevel(int index) => currentLevel = Mathf.Clamp(index, 0, names.Length - 1);
 
 		internal static void Reset() { currentLevel = 2; names = new[] { "Fast", "Simple", "Good" }; }
 	}
