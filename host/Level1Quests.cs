@@ -44,7 +44,7 @@ namespace Host
 			var things = FindObjectsOfType<TaxiJob>().SelectMany(j => j.positions).SelectMany(p => new[] { p.startPosition, p.endPosition }).Where(m => m.activeInHierarchy).Select(m => At(m.transform))
 				.Concat(FindObjectsOfType<IsQuestCompleteThenDestroyGO>().Select(Life))
 				.Concat(FindObjectsOfType<AIChar>().Where(a => a.name.StartsWith("Bandit")).Select(Life))
-				.Concat(FindObjectsOfType<IsDieThenQuestComplete>().Select(Life))
+				.Concat(FindObjectsOfType<IsDieThenQuestComplete>().Where(d => !d.GetComponent<IsQuestCompleteThenDestroyGO>()).Select(Life))
 				.Concat(FindObjectsOfType<FireStartPoint>().Select(At))
 				.Concat(FindObjectsOfType<FlameObject>().Select(f => At(f) + " resistance " + f.FireResistance)).ToArray();
 			line.text = "Quest world: " + (things.Length > 0 ? string.Join("; ", things) : "nothing");

@@ -218,13 +218,16 @@ namespace Game.Tests
 			var target = Object.FindObjectOfType<IsDieThenQuestComplete>();
 			Assert.Null(target.transform.parent);
 			Assert.True(target.GetComponent<IndicateObjOnMap>().enabled);
+			Assert.Equal("Quest world: Boss (0, -30) health 50", Txt("QuestWorld"));
 			target.GetComponent<CharLife>().TakeDamage(30f);
 			StandIn.Frames(2);
 			Assert.True(quest);
+			Assert.Equal("Quest world: Boss (0, -30) health 20", Txt("QuestWorld"));
 			target.GetComponent<CharLife>().TakeDamage(30f);
 			StandIn.Frames(2);
 			Assert.False(quest);
 			Assert.False(target);
+			Assert.Equal("Quest world: nothing", Txt("QuestWorld"));
 			Assert.True(Seen("Quest completed"));
 			Assert.Equal(5, CurQuest);
 		}
