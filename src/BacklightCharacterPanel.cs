@@ -28,6 +28,8 @@ public class BacklightCharacterPanel : MonoBehaviour
     void OnDisable()
     {
         AchievementsManager.OnLevelUp -= ChangeLevelUp;
+        // Disabling stops the blink, so the next level-up starts it again.
+        CurrentCoroutine = null;
     }
 
     void Start()

@@ -80,9 +80,9 @@ public class Collection : ScriptableObject
     /// </summary>
     public void AddFragmentNextCard(int countFragment = 1)
     {
-        // Requires at least one card not in Success or Open state, because the lookup returns null
-        // when every card is finished or the list is empty.
+        // The lookup returns null when every card is finished or the list is empty; nothing is added then.
         CollectionItem NewDataItem = GetNextItemNoSuccess();
+        if (NewDataItem == null) return;
         NewDataItem.AddProgress(countFragment);
 
         if (OnAddFragment != null) OnAddFragment(NewDataItem);

@@ -184,7 +184,7 @@ public class FollowToPlayerNPC : MonoBehaviour
             if (!player)
                 player = FindObjectOfType<CharParameters>().transform;
 
-            if (!player && player.gameObject.activeSelf)
+            if (!player || !player.gameObject.activeSelf)
             {
                 yield return new WaitForSeconds(1);
                 continue;
@@ -192,7 +192,7 @@ public class FollowToPlayerNPC : MonoBehaviour
 
             if (Vector3.Distance(transform.position, player.position) <= maxFollowRadius)
             {
-                if (OnTargetToMainPlayer != null && OnTargetToMainPlayer.GetPersistentEventCount() < 0)
+                if (OnTargetToMainPlayer != null && OnTargetToMainPlayer.GetPersistentEventCount() > 0)
                     OnTargetToMainPlayer.Invoke(gameObject);
             }
             else

@@ -2,12 +2,13 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Matrix of relations between NPCFraction values, indexed [a, b] by the enum's integer value.
+/// Matrix of relations between NPCFraction values, indexed [a, b] by the enum's integer value and
+/// kept row by row in a flat array, since a two-dimensional array is not serialized.
 /// </summary>
 public class FractionMap : ScriptableObject {
 
     static FractionMap instance;
-    public int[,] fractions;
+    public int[] fractions;
 
     FractionMap() {
     }
@@ -26,8 +27,8 @@ public class FractionMap : ScriptableObject {
             // relations are lost after adding or removing a faction.
             int n = Enum.GetNames(typeof(NPCFraction)).Length;
 
-            if (instance.fractions == null || instance.fractions.GetLength(0) != n) {
-                instance.fractions = new int[n, n];
+            if (instance.fractions == null || instance.fractions.Length != n * n) {
+                instance.fractions = new int[n * n];
             }
 
             return instance;
@@ -40,11 +41,11 @@ public class FractionMap : ScriptableObject {
     public int GetRelation(NPCFraction a, NPCFraction b) {
         // Order matters: [a, b] and [b, a] are separate cells, so a relation can differ by
         // direction.
-        return fractions[(int)a, (int)b];
+        return fractions[(int)a * Enum.GetNames(typeof(NPCFraction)).Length + (int)b];
     }
 
     public void SetRelation(NPCFraction a, NPCFraction b, int relation) {
-        fractions[(int)a, (int)b] = relation;
+        fractions[(int)a * Enum.GetNames(typeof(NPCFraction)).Length + (int)b] = relation;
     }
 
 }

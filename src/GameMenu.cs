@@ -178,7 +178,6 @@ public class GameMenu : MonoBehaviour
     public void OnMenu()
 	{
 		LevelsManager.LoadLevel("Menu");
-		ChangeState(State.Loading);
 		if (state == State.ReplayRequest)
 		{
 			if (AdsManager.Instance != null)
@@ -186,6 +185,7 @@ public class GameMenu : MonoBehaviour
 				AdsManager.Instance.ShowInterstitial();
 			}
 		}
+		ChangeState(State.Loading);
 	}
 
 	public void FBButton_OnClick()

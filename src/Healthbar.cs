@@ -35,8 +35,10 @@ public class Healthbar : MonoBehaviour
     {
         if (dObj != null)
         {
-            // OnEnable runs before Start, so if dObj was found in Awake this adds a second
-            // subscription and each health change calls UpdateHealthBar twice.
+            // OnEnable runs before Start and may already have subscribed when dObj was found in
+            // Awake, so that subscription is removed first and each health change calls
+            // UpdateHealthBar once.
+            dObj.OnHealthChanged -= UpdateHealthBar;
             dObj.OnHealthChanged += UpdateHealthBar;
         }
 

@@ -49,7 +49,8 @@ public class LevelLoader : MonoBehaviour
             {
                 // While activation is held back, Unity stops progress at 0.9. So 0.9 is the point
                 // where loading is done and the scene waits for a key.
-                async.allowSceneActivation = false;
+                // Held back only until loading reaches 0.9, so a tap that allows activation is kept.
+                if (async.progress < 0.9f) async.allowSceneActivation = false;
                 if (async.progress >= 0.9f)
                 {
                     

@@ -71,16 +71,17 @@ public class LevelsManager : ScriptableObject {
 	
 	public static void LoadLevel(string levelID)
 	{
-		// Substring(5) drops the five characters of "Level" from the active scene name, e.g.
-		// "Level12" gives 12; a failed parse leaves the current level as it was.
+		// Substring(5) drops the five characters of "Level" from the requested scene name, e.g.
+		// "Level12" gives 12, which is level 11 since scene names start at 1; a failed parse leaves
+		// the current level as it was.
 		if(levelID.IndexOf("Level") > -1)
 		{
 			int lvl = 0;
-			int.TryParse(SceneManager.GetActiveScene().name.Substring(5), out lvl);
+			int.TryParse(levelID.Substring(5), out lvl);
 			
 			if(lvl > 0)
 			{
-				currentLevel = lvl;
+				currentLevel = lvl - 1;
 			}
 		}
 		

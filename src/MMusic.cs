@@ -63,6 +63,8 @@ public class MMusic : MonoBehaviour
 	}
 
 	void OnDestroy(){
-		musics.Remove (name);
+		// Only the registered object removes the entry, so a same-named duplicate leaves it.
+		if ((MMusic)musics [name] == this)
+			musics.Remove (name);
 	}
 }

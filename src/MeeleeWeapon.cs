@@ -29,7 +29,7 @@ public class MeeleeWeapon : Weapon
                     opponent.TakeDamage(damage * strength, gameObject, 0.2f);
                     // Pushes forward and up at 45 degrees. Example: strength 1 gives a force of
                     // 7500.
-                    hit.collider.GetComponent<Rigidbody>().AddForce((transform.forward + Vector3.up * 1f).normalized * 15000 * (strength / 2));
+                    hit.rigidbody.AddForce((transform.forward + Vector3.up * 1f).normalized * 15000 * (strength / 2));
                 }
             }
         }

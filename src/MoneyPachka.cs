@@ -28,6 +28,8 @@ public class MoneyPachka : MonoBehaviour {
         }
         Vector3 pos = transform.position;
 
+        // Found anew each frame, so a character who walks away no longer holds the pickup.
+        currentCharacter = null;
         foreach (ThirdPersonUserControl character in characters) {
             // When several characters are within one unit, the last one in the array wins.
             if(character && character.enabled && Vector3.Distance(character.transform.position, pos)<1) {

@@ -23,8 +23,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
     /// <summary>
     /// The list is indexed from worst to best, so index i shows as rank 100 - i. With count = 100,
-    /// users[99] is rank 1. The code requires at least 100 entries and a current index from 2 to
-    /// 97, otherwise users[cur + 2] or users[cur - 2] throws an out-of-range exception.
+    /// users[99] is rank 1. The code requires at least 100 entries; a neighbour row whose index
+    /// falls outside the list, above rank 1 or below the last place, is left out.
     /// </summary>
     public void LoadKey()
     {
@@ -202,82 +202,88 @@ public class MultiplayerLeaderboard : MonoBehaviour
             Debug.LogError("[MultiplayerPanel] Missing prefab");
         }
 
-        GameObject originalResource4 = Resources.Load("LineLeaderBoard") as GameObject;
-        GameObject resource4 = Object.Instantiate(originalResource4);
-        if (originalResource4 != null)
+        if (cur + 2 < users.Count)
         {
-            originalResource4.transform.localScale = new Vector3(1, 1, 1);
-            resource4.transform.localScale = new Vector3(1, 1, 1);
-            Text[] texts4 = resource4.GetComponentsInChildren<Text>();
-
-            foreach (var item in texts4)
+            GameObject originalResource4 = Resources.Load("LineLeaderBoard") as GameObject;
+            GameObject resource4 = Object.Instantiate(originalResource4);
+            if (originalResource4 != null)
             {
-                Debug.Log("item" + item);
-                Debug.Log("name:" + item.name);
+                originalResource4.transform.localScale = new Vector3(1, 1, 1);
+                resource4.transform.localScale = new Vector3(1, 1, 1);
+                Text[] texts4 = resource4.GetComponentsInChildren<Text>();
 
-                if (item.name == "Nick")
+                foreach (var item in texts4)
                 {
-                    // A higher index is a better rank, so cur + 2 is two places above the player.
-                    // For example, cur = 95 gives rank 5 for the player and rank 3 here (100 - 95
-                    // - 2 = 3).
-                    item.text = (100 - cur - 2) + "." + users[cur + 2].name;
-                }
+                    Debug.Log("item" + item);
+                    Debug.Log("name:" + item.name);
 
-                if (item.name == "Levels")
-                {
-                    item.text = users[cur + 2].level.ToString();
-                }
+                    if (item.name == "Nick")
+                    {
+                        // A higher index is a better rank, so cur + 2 is two places above the player.
+                        // For example, cur = 95 gives rank 5 for the player and rank 3 here (100 - 95
+                        // - 2 = 3).
+                        item.text = (100 - cur - 2) + "." + users[cur + 2].name;
+                    }
 
-                if (item.name == "Score")
-                {
-                    item.text = users[cur + 2].score.ToString();
-                }
+                    if (item.name == "Levels")
+                    {
+                        item.text = users[cur + 2].level.ToString();
+                    }
 
-                item.transform.localScale = resource4.transform.localScale = new Vector3(1, 1, 1);
+                    if (item.name == "Score")
+                    {
+                        item.text = users[cur + 2].score.ToString();
+                    }
+
+                    item.transform.localScale = resource4.transform.localScale = new Vector3(1, 1, 1);
+                }
+                resource4.transform.SetParent(textTable.transform);
             }
-            resource4.transform.SetParent(textTable.transform);
-        }
-        else
-        {
-            Debug.LogError("[MultiplayerPanel] Missing prefab");
-        }
-
-        GameObject originalResource5 = Resources.Load("LineLeaderBoard") as GameObject;
-        GameObject resource5 = Object.Instantiate(originalResource5);
-        if (originalResource5 != null)
-        {
-            originalResource5.transform.localScale = new Vector3(1, 1, 1);
-            resource5.transform.localScale = new Vector3(1, 1, 1);
-            Text[] texts5 = resource5.GetComponentsInChildren<Text>();
-
-            foreach (var item in texts5)
+            else
             {
-                Debug.Log("item" + item);
-                Debug.Log("name:" + item.name);
-
-                if (item.name == "Nick")
-                {
-                    // One place above the player. For cur = 95 this shows rank 4 from users[96].
-                    item.text = (100 - cur - 1) + "." + users[cur + 1].name;
-                }
-
-                if (item.name == "Levels")
-                {
-                    item.text = users[cur + 1].level.ToString();
-                }
-
-                if (item.name == "Score")
-                {
-                    item.text = users[cur + 1].score.ToString();
-                }
-
-                item.transform.localScale = resource5.transform.localScale = new Vector3(1, 1, 1);
+                Debug.LogError("[MultiplayerPanel] Missing prefab");
             }
-            resource5.transform.SetParent(textTable.transform);
         }
-        else
+
+        if (cur + 1 < users.Count)
         {
-            Debug.LogError("[MultiplayerPanel] Missing prefab");
+            GameObject originalResource5 = Resources.Load("LineLeaderBoard") as GameObject;
+            GameObject resource5 = Object.Instantiate(originalResource5);
+            if (originalResource5 != null)
+            {
+                originalResource5.transform.localScale = new Vector3(1, 1, 1);
+                resource5.transform.localScale = new Vector3(1, 1, 1);
+                Text[] texts5 = resource5.GetComponentsInChildren<Text>();
+
+                foreach (var item in texts5)
+                {
+                    Debug.Log("item" + item);
+                    Debug.Log("name:" + item.name);
+
+                    if (item.name == "Nick")
+                    {
+                        // One place above the player. For cur = 95 this shows rank 4 from users[96].
+                        item.text = (100 - cur - 1) + "." + users[cur + 1].name;
+                    }
+
+                    if (item.name == "Levels")
+                    {
+                        item.text = users[cur + 1].level.ToString();
+                    }
+
+                    if (item.name == "Score")
+                    {
+                        item.text = users[cur + 1].score.ToString();
+                    }
+
+                    item.transform.localScale = resource5.transform.localScale = new Vector3(1, 1, 1);
+                }
+                resource5.transform.SetParent(textTable.transform);
+            }
+            else
+            {
+                Debug.LogError("[MultiplayerPanel] Missing prefab");
+            }
         }
 
         GameObject originalResource6 = Resources.Load("LineLeaderBoard") as GameObject;
@@ -319,80 +325,86 @@ public class MultiplayerLeaderboard : MonoBehaviour
             Debug.LogError("[MultiplayerPanel] Missing prefab");
         }
 
-        GameObject originalResource7 = Resources.Load("LineLeaderBoard") as GameObject;
-        GameObject resource7 = Object.Instantiate(originalResource7);
-        if (originalResource7 != null)
+        if (cur - 1 >= 0)
         {
-            originalResource7.transform.localScale = new Vector3(1, 1, 1);
-            resource7.transform.localScale = new Vector3(1, 1, 1);
-            Text[] texts7 = resource7.GetComponentsInChildren<Text>();
-
-            foreach (var item in texts7)
+            GameObject originalResource7 = Resources.Load("LineLeaderBoard") as GameObject;
+            GameObject resource7 = Object.Instantiate(originalResource7);
+            if (originalResource7 != null)
             {
-                Debug.Log("item" + item);
-                Debug.Log("name:" + item.name);
+                originalResource7.transform.localScale = new Vector3(1, 1, 1);
+                resource7.transform.localScale = new Vector3(1, 1, 1);
+                Text[] texts7 = resource7.GetComponentsInChildren<Text>();
 
-                if (item.name == "Nick")
+                foreach (var item in texts7)
                 {
-                    // One place below the player. For cur = 95 this shows rank 6 from users[94].
-                    item.text = (100 - cur + 1) + "." + users[cur - 1].name;
-                }
+                    Debug.Log("item" + item);
+                    Debug.Log("name:" + item.name);
 
-                if (item.name == "Levels")
-                {
-                    item.text = users[cur - 1].level.ToString();
-                }
+                    if (item.name == "Nick")
+                    {
+                        // One place below the player. For cur = 95 this shows rank 6 from users[94].
+                        item.text = (100 - cur + 1) + "." + users[cur - 1].name;
+                    }
 
-                if (item.name == "Score")
-                {
-                    item.text = users[cur - 1].score.ToString();
-                }
+                    if (item.name == "Levels")
+                    {
+                        item.text = users[cur - 1].level.ToString();
+                    }
 
-                item.transform.localScale = resource7.transform.localScale = new Vector3(1, 1, 1);
+                    if (item.name == "Score")
+                    {
+                        item.text = users[cur - 1].score.ToString();
+                    }
+
+                    item.transform.localScale = resource7.transform.localScale = new Vector3(1, 1, 1);
+                }
+                resource7.transform.SetParent(textTable.transform);
             }
-            resource7.transform.SetParent(textTable.transform);
-        }
-        else
-        {
-            Debug.LogError("[MultiplayerPanel] Missing prefab");
-        }
-
-        GameObject originalResource8 = Resources.Load("LineLeaderBoard") as GameObject;
-        GameObject resource8 = Object.Instantiate(originalResource8);
-        if (originalResource8 != null)
-        {
-            originalResource8.transform.localScale = new Vector3(1, 1, 1);
-            resource8.transform.localScale = new Vector3(1, 1, 1);
-            Text[] texts8 = resource8.GetComponentsInChildren<Text>();
-
-            foreach (var item in texts8)
+            else
             {
-                Debug.Log("item" + item);
-                Debug.Log("name:" + item.name);
-
-                if (item.name == "Nick")
-                {
-                     // Two places below the player. For cur = 95 this shows rank 7 from users[93].
-                     item.text = (100 - cur + 2) + "." + users[cur - 2].name;
-                }
-
-                if (item.name == "Levels")
-                {
-                    item.text = users[cur - 2].level.ToString();
-                }
-
-                if (item.name == "Score")
-                {
-                    item.text = users[cur - 2].score.ToString();
-                }
-
-                item.transform.localScale = resource8.transform.localScale = new Vector3(1, 1, 1);
+                Debug.LogError("[MultiplayerPanel] Missing prefab");
             }
-            resource8.transform.SetParent(textTable.transform);
         }
-        else
+
+        if (cur - 2 >= 0)
         {
-            Debug.LogError("[MultiplayerPanel] Missing prefab");
+            GameObject originalResource8 = Resources.Load("LineLeaderBoard") as GameObject;
+            GameObject resource8 = Object.Instantiate(originalResource8);
+            if (originalResource8 != null)
+            {
+                originalResource8.transform.localScale = new Vector3(1, 1, 1);
+                resource8.transform.localScale = new Vector3(1, 1, 1);
+                Text[] texts8 = resource8.GetComponentsInChildren<Text>();
+
+                foreach (var item in texts8)
+                {
+                    Debug.Log("item" + item);
+                    Debug.Log("name:" + item.name);
+
+                    if (item.name == "Nick")
+                    {
+                         // Two places below the player. For cur = 95 this shows rank 7 from users[93].
+                         item.text = (100 - cur + 2) + "." + users[cur - 2].name;
+                    }
+
+                    if (item.name == "Levels")
+                    {
+                        item.text = users[cur - 2].level.ToString();
+                    }
+
+                    if (item.name == "Score")
+                    {
+                        item.text = users[cur - 2].score.ToString();
+                    }
+
+                    item.transform.localScale = resource8.transform.localScale = new Vector3(1, 1, 1);
+                }
+                resource8.transform.SetParent(textTable.transform);
+            }
+            else
+            {
+                Debug.LogError("[MultiplayerPanel] Missing prefab");
+            }
         }
 
         // Only direct children of this object are reset. Deeper descendants keep whatever scale

@@ -21,8 +21,10 @@ public class RandomText : MonoBehaviour
     {
         if (locKeys.Length == 0)
             return;
-        // Enabling again restarts the cycle from a new random key.
-        StopAllCoroutines();
+        // Enabling again restarts the cycle from a new random key, after the last cycle's fade is
+        // cancelled and its start colour restored.
+        if (tween != null) Stop();
+        else StopAllCoroutines();
         StartCoroutine(ChangeText());
     }
 
@@ -56,7 +58,8 @@ public class RandomText : MonoBehaviour
     public void Stop()
     {
         StopAllCoroutines();
-        LeanTween.removeTween(0);
+        if (tween != null)
+            LeanTween.cancel(tween.id);
         // Restores the colour recorded when ChangeText started, so Stop should follow at least one
         // OnEnable.
         m_Text.color = startColor;

@@ -160,6 +160,9 @@ public class TaxiJob : MonoBehaviour
             if (Vector3.Distance(positions[indexPosition].endPosition.transform.position, tr_playerCar.position) <= 2f)
             {
                 GetOutPassenger();
+                // Delivered passengers are removed after 10 seconds; one put out mid-ride stays
+                // to be picked up again.
+                Destroy(tr_passenger.gameObject, 10f);
                 var io = tr_passenger.GetComponent<IndicateObjOnMap>();
                 if (io)
                 {
@@ -209,8 +212,6 @@ public class TaxiJob : MonoBehaviour
         float mul = (UnityEngine.Random.Range(0, 100) <= 50) ? -1f : 1f;
         tr_passenger.position = new Ray(pos, tr_playerCar.right).GetPoint(1.5f * mul);
         tr_passenger.gameObject.SetActive(true);
-        // Dropped passengers are removed after 10 seconds.
-        Destroy(tr_passenger.gameObject, 10f);
         
     }
 

@@ -149,7 +149,7 @@ public class VkIntegrationController : MonoBehaviour
                       VkApi vkapi = VkApi.VkApiInstance;
 
                       VKRequest vkrequest = new VKRequest();
-                      vkrequest.url = string.Format("apps.sendRequest?user_id={0}&text='{1}'&type=invite", idFriend, text);
+                      vkrequest.url = string.Format("apps.sendRequest?user_id={0}&text={1}&type=invite", idFriend, Uri.EscapeDataString(text));
 
                       vkrequest.CallBackFunction = OnInvite;
 
@@ -211,7 +211,9 @@ public class VkIntegrationController : MonoBehaviour
             {
                 var values = Json.Deserialize(arg1.response) as Dictionary<string, System.Object>;
                 System.Collections.Generic.List<System.Object> itemsList = values["response"] as System.Collections.Generic.List<System.Object>;
-                // Only the first element is used, since users.get is asked for a single id.
+                // Only the first element is used, since users.get is asked for a single id. It
+                // replaces the user stored before, who may belong to an account logged out since.
+                currentUser.Clear();
                 currentUser.Add(VKUser.Deserialize(itemsList[0]));
 
                 // The first UserManager found shows the player. Any exception here, such as a
@@ -227,8 +229,7 @@ public class VkIntegrationController : MonoBehaviour
                 };
 
 
-                // Always shows currentUser[0], the first user added since this component was
-                // created.
+                // Shows currentUser[0], the user just fetched.
                 lookAtScript[0].t.text = currentUser[0].first_name + " " + currentUser[0].last_name;
                 lookAtScript[0].friend = currentUser[0];
                 DownloadRequest dq = new DownloadRequest
@@ -261,9 +262,12 @@ public class VkIntegrationController : MonoBehaviour
 
     public void Login(System.Action LogedInHandler)
     {
+        // The handlers of an earlier call are removed first, so each login adds them once.
+        vkapi.LoggedIn -= LoggedInHandlerBase;
         LoggedInHandlerBase = LogedInHandler;
         vkapi.LoggedIn += LoggedInHandlerBase;
         // Each new token reloads profile, friends and groups through startWorkingWithVk.
+        vkapi.ReceivedNewToken -= new System.EventHandler<VKToken>(OnReceiveNewToken);
         vkapi.ReceivedNewToken += new System.EventHandler<VKToken>(OnReceiveNewToken);
 
         sets = VkApi.VkSetts;
@@ -337,6 +341,8 @@ public class VkIntegrationController : MonoBehaviour
 
     private void OnGetGroupsUserCompleted(VKRequest arg1)
     {
+        // After an error the stored membership flags stay as they were.
+        if (arg1.error != null) return;
         // The response shape is response.groups.items, a list of group ids that are cast to long
         // below.
         var values = Json.Deserialize(arg1.response) as Dictionary<string, System.Object>;

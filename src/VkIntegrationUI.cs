@@ -247,7 +247,7 @@ public class VkIntegrationUI : MonoBehaviour
 
         // Checked every frame, so a session that becomes active reveals the main window without a
         // callback.
-        if (VKController.IsUserLoggedIn())
+        if (VKController != null && VKController.IsUserLoggedIn())
         {
             mainWindow.gameObject.SetActive(true);
         }

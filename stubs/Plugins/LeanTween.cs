@@ -12,6 +12,7 @@ public class LTDescr
     internal float time, delay, passed;
     internal bool started, pingPong, backward;
     internal LeanTweenType ease = LeanTweenType.linear;
+    public int id { get; internal set; }
 
     public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
     public LTDescr setLoopPingPong() { pingPong = true; return this; }
@@ -48,6 +49,7 @@ public static class LeanTween
 {
     static readonly List<LTDescr> slots = new List<LTDescr>();
     static LeanTweenRunner runner;
+    static int lastId;
 
     public static LTDescr colorText(RectTransform rectTransform, Color to, float time)
     {
@@ -58,16 +60,17 @@ public static class LeanTween
             Object.DontDestroyOnLoad(go);
             runner = go.AddComponent<LeanTweenRunner>();
         }
-        var d = new LTDescr { text = rectTransform.GetComponent<Text>(), to = to, time = time };
+        var d = new LTDescr { text = rectTransform.GetComponent<Text>(), to = to, time = time, id = ++lastId };
         int i = slots.IndexOf(null);
         if (i < 0) { i = slots.Count; slots.Add(null); }
         slots[i] = d;
         return d;
     }
 
-    public static void removeTween(int id)
+    public static void cancel(int id)
     {
-        if (id >= 0 && id < slots.Count) slots[id] = null;
+        int i = slots.FindIndex(d => d != null && d.id == id);
+        if (i >= 0) slots[i] = null;
     }
 
     internal static void Step(float dt)

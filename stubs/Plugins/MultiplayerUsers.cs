@@ -41,7 +41,7 @@ namespace Multiplayer
         public List<User> currentUsers = new List<User>();
 
         // 100 made-up players; the worst gives way to the player, who stands at the place of its
-        // score, kept within 2..97 so two neighbours show on each side.
+        // score.
         public void ChangeTop(Period period)
         {
             const int step = 20;
@@ -58,7 +58,7 @@ namespace Multiplayer
             while (index < currentUsers.Count && currentUsers[index].score < ScoreRealUser) index++;
             currentUsers.RemoveAt(0);
             realUser = new User { name = NickNameRealUser, score = ScoreRealUser, level = LevelRealUser };
-            currentUsers.Insert(Mathf.Clamp(index - 1, 2, 97), realUser);
+            currentUsers.Insert(Mathf.Max(index - 1, 0), realUser);
         }
 
         // The player's index in currentUsers.

@@ -157,7 +157,9 @@ namespace com.playGenesis.VkUnityPlugin
             int errorCode = 0;
             string errorMsg = null;
 
-            switch (parts[0])
+            // Without a session every method is refused, as the server refuses a missing token.
+            if (!IsUserLoggedIn) { errorCode = 5; errorMsg = "User authorization failed: no access_token passed."; }
+            else switch (parts[0])
             {
                 case "users.get":
                     response = new List<object> { Person(0) };

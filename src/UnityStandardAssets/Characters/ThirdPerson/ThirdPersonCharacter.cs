@@ -265,7 +265,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         public void MakeUdar()
         {
 
-			if((int)currentWeapon.weaponID == 0 || currentWeapon.weaponID == Weapon.WeaponID.knife || currentWeapon.weaponID == Weapon.WeaponID.molotov)
+			if(currentWeapon == null || (int)currentWeapon.weaponID == 0 || currentWeapon.weaponID == Weapon.WeaponID.knife || currentWeapon.weaponID == Weapon.WeaponID.molotov)
 			{
                 SoundPlayer.Instance.CutAir(m_Animator.GetBoneTransform(HumanBodyBones.RightHand).transform.position);
             }
@@ -278,7 +278,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			if(isSuperAttake)
 				usth*=3f;
             staminaParam -= 0.025f*usth;
-            RaycastHit[] raycastHits = Physics.RaycastAll(transform.position + Vector3.up, transform.forward, playerMask.value);
+            // The blow reaches 1.5 units ahead and hits only the layers in playerMask.
+            RaycastHit[] raycastHits = Physics.RaycastAll(transform.position + Vector3.up, transform.forward, 1.5f, playerMask.value);
 			
             foreach(var hit in raycastHits) {
 				if(hit.transform.root != this.transform && hit.transform.root.GetComponent<Rigidbody>() != null) {
@@ -716,8 +717,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             reloading = true;
             // The Reload animator flag follows this flag until the wait ends.
             currentWeapon.reloading = true;
+            Weapon reloadingWeapon = currentWeapon;
             yield return new WaitForSeconds(currentWeapon.reloadingTime);
-            int _ammo = m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo);
+            // A weapon switched in meanwhile keeps the rounds it was loaded with.
+            int _ammo = reloadingWeapon == currentWeapon ? m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo) : currentWeapon.WeaponAmmo;
             currentWeapon.WeaponAmmo = _ammo;
             reloading = false;
             currentWeapon.reloading = false;
