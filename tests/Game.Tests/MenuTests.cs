@@ -222,6 +222,13 @@ namespace Game.Tests
 			Assert.Equal(1f, MSound.volume);
 			Assert.True(Shown("SoundOn"));
 
+			// A second music object of the same name is left out, and its end keeps the first registered.
+			var copy = new GameObject("MenuMusic");
+			copy.AddComponent<AudioSource>();
+			copy.AddComponent<MMusic>();
+			UnityEngine.Object.Destroy(copy);
+			StandIn.Step();
+
 			// The slider is 200 wide: a drag of 50 to the left takes a quarter off.
 			StandIn.Drag(Go("MusicSlider"), new Vector2(-50, 0));
 			StandIn.Frames(3);
@@ -316,6 +323,15 @@ namespace Game.Tests
 			Assert.True(text.color.a < 0.9f, "fading: " + text.color.a);
 			StandIn.Wait(0.4f);
 			Assert.Equal(hints[(first + 1) % hints.Count], text.text);
+
+			// Shown again mid-fade, the cycle starts from the full colour; Stop ends the fade.
+			menu.loadingPanel.SetActive(false);
+			menu.loadingPanel.SetActive(true);
+			Assert.Equal(1f, text.color.a);
+			StandIn.Wait(2.7f);
+			text.GetComponent<RandomText>().Stop();
+			StandIn.Wait(1f);
+			Assert.Equal(1f, text.color.a);
 		}
 
 		// ---- J6 Levels ----
@@ -340,6 +356,12 @@ namespace Game.Tests
 			StandIn.Frames(8);
 			Assert.Equal("Menu", ActiveScene);
 			Assert.True(Shown("MainPanel"));
+
+			// A level asked for by its scene name sets the level from that name.
+			LevelsManager.LoadLevel("Level1");
+			StandIn.Frames(8);
+			Assert.Equal("Level1", ActiveScene);
+			Assert.Equal(0, LevelsManager.CurrentLevel);
 		}
 
 		// ---- J7 Lottery page ----

@@ -134,6 +134,9 @@ namespace Game.Tests
 					Click("CarEnterBtn");
 					Assert.True(passenger.gameObject.activeSelf);
 					Assert.False(Shown("Route/End1"));
+					// Put out mid-ride, the passenger waits to be picked up again.
+					StandIn.Wait(11f);
+					Assert.True(passenger != null);
 					Click("CarEnterBtn");
 					car.position = passenger.position + Vector3.forward;
 					StandIn.Frames(2);

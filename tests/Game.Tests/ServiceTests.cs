@@ -41,14 +41,26 @@ namespace Game.Tests
 			Assert.Equal(100, users.Count);
 			Assert.True(users[cur - 1].score < 800 && users[cur + 1].score >= 800);
 			Assert.Equal(38, cur);
-			var nicks = Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Nick").Select(t => t.text).ToArray();
-			Assert.Equal(new[] {
-				"<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "...",
-				"60." + users[40].name, "61." + users[39].name, "<color=\"red\">62.Hero</color>", "63." + users[37].name, "64." + users[36].name }, nicks);
+			string[] Nicks() { return Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Nick").Select(t => t.text).ToArray(); }
+			string[] top = { "<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "..." };
+			Assert.Equal(top.Concat(new[] { "60." + users[40].name, "61." + users[39].name, "<color=\"red\">62.Hero</color>", "63." + users[37].name, "64." + users[36].name }), Nicks());
 			Assert.Equal("<color=\"red\">2</color>", Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Levels").ElementAt(6).text);
 			StandIn.PressKey(KeyCode.Escape);
 			StandIn.Frames(2);
 			Assert.False(Shown("Table"));
+
+			// The best player has no one above, the worst no one below: those rows are left out.
+			PlayerPrefs.SetInt("PlayerXP", 5000);
+			Click("LeaderboardButton");
+			users = Multiplayer.Users.Instance.currentUsers;
+			Assert.Equal(new[] { "<color=\"lime\">1.Hero</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "...",
+				"<color=\"red\">1.Hero</color>", "2." + users[98].name, "3." + users[97].name }, Nicks());
+			StandIn.PressKey(KeyCode.Escape);
+			StandIn.Frames(2);
+			PlayerPrefs.SetInt("PlayerXP", 0);
+			Click("LeaderboardButton");
+			users = Multiplayer.Users.Instance.currentUsers;
+			Assert.Equal(new[] { "98." + users[2].name, "99." + users[1].name, "<color=\"red\">100.Hero</color>" }, Nicks().Skip(4));
 		}
 
 		[Fact]
@@ -306,6 +318,25 @@ namespace Game.Tests
 			Click("InviteButton");
 			Click("NoButton");
 			Assert.False(Shown("AlertText"));
+
+			// A logout before the answers come back makes them errors, which change nothing; a
+			// window placed in the scene waits for Show.
+			var log = new System.IO.StringWriter();
+			var console = System.Console.Out;
+			System.Console.SetOut(log);
+			try
+			{
+				Assert.True(StandIn.Click(Go("LogoutButton")));
+				Assert.True(StandIn.Click(Go("VkLoginButton")));
+				Assert.True(StandIn.Click(Go("LogoutButton")));
+				StandIn.Frames(3);
+				Assert.True(vk.IsVKGameSubscribe);
+				Object.Destroy(VkIntegrationUI.Instance.gameObject);
+				Object.Instantiate(Resources.Load<VkIntegrationUI>("VkIntegration/VkIntegrationUI"));
+				StandIn.Frames(3);
+			}
+			finally { System.Console.SetOut(console); }
+			Assert.DoesNotContain("Exception", log.ToString());
 		}
 
 		[Fact]
@@ -337,6 +368,11 @@ namespace Game.Tests
 			Assert.Null(Collection.GetNextOnlyBuyItemNoSuccessStatic());
 			Click("CollectionButton");
 			Assert.Equal(new[] { "Sports car 3/3 Collected", "Golden gun 1/2 In progress", "City tower 0/5 Open" }, Texts("CardText"));
+
+			// Once every card is collected or open, a fragment has no card to go to.
+			Collection.AddFragmentNextCardStatic();
+			Assert.Null(Collection.GetNextItemNoSuccessStatic());
+			Collection.AddFragmentNextCardStatic();
 		}
 	}
 }

@@ -43,7 +43,8 @@ namespace Game.Tests
 			Camera.main.transform.rotation = Quaternion.identity;
 			StandIn.Frames(3);
 
-			Put("Player", 0, 5);
+			// 1.1 units from the thug's front: within the blow's reach.
+			Put("Player", 0, 4.6f);
 			StandIn.Frames(2);
 			Click("AttackButton");
 			Assert.Equal(80f, Health("Thug"));
@@ -69,6 +70,16 @@ namespace Game.Tests
 			Assert.Equal(1f, fill.color.a);
 			StandIn.Wait(3.2f);
 			Assert.True(fill.color.a < 0.1f);
+
+			// A character with no inventory holds no weapon: its blow is bare-handed.
+			var brawler = new GameObject("Brawler");
+			new GameObject("RightHand").transform.SetParent(brawler.transform);
+			brawler.transform.position = tpc.transform.position - tpc.transform.forward;
+			brawler.transform.rotation = tpc.transform.rotation;
+			brawler.AddComponent<ThirdPersonCharacter>().playerMask = 1;
+			StandIn.Frames(2);
+			brawler.SendMessage("MakeUdar");
+			Assert.Equal(50f, Kit.GetComponent<CharLife>().CurrentHealth);
 		}
 
 		[Fact]
@@ -151,6 +162,19 @@ namespace Game.Tests
 			Assert.Equal(2, Kit.InventarPatronsPistol);
 			Assert.Equal(1, tpc.currentWeapon.WeaponAmmo);
 			Assert.Equal(1, Kit.InventarPatronsRockets);
+
+			// A weapon switched in while the rocket gun reloads keeps the round it was loaded with.
+			Kit.InventarMolotov = 3;
+			tpc.Attake();
+			StandIn.Frames(2);
+			tpc.StopAttake();
+			Assert.True(tpc.currentWeapon.reloading);
+			Click("TakeGunButton");
+			Assert.Equal(Weapon.WeaponID.molotov, tpc.currentWeapon.weaponID);
+			StandIn.Wait(2.5f);
+			Assert.Equal(1, tpc.currentWeapon.WeaponAmmo);
+			Assert.Equal(2, Kit.InventarMolotov);
+			Assert.Equal(1, Kit.InventarPatronsRockets);
 		}
 
 		[Fact]
@@ -176,6 +200,11 @@ namespace Game.Tests
 		public void J24_BundlePatronsGiftAndCharacterPanel()
 		{
 			StartLevel();
+			Put("Player", 5, 0);
+			StandIn.Wait(1f);
+			Put("Player", 10, 0);
+			StandIn.Wait(2.2f);
+			Assert.Equal(0, Kit.Money);
 			Put("Player", 5, 0);
 			StandIn.Wait(2.2f);
 			Assert.Equal(100, Kit.Money);
