@@ -24,7 +24,7 @@ public class RandomText : MonoBehaviour
         // Enabling again restarts the cycle from a new random key, after the last cycle's fade is
         // cancelled and its start colour restored.
         if (tween != null) Stop();
-        else StopAllCoroutines();
+        StopAllCoroutines();
         StartCoroutine(ChangeText());
     }
 
