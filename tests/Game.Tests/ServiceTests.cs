@@ -42,8 +42,9 @@ namespace Game.Tests
 			Assert.True(users[cur - 1].score < 800 && users[cur + 1].score >= 800);
 			Assert.Equal(38, cur);
 			string[] Nicks() { return Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Nick").Select(t => t.text).ToArray(); }
-			string[] top = { "<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "..." };
-			Assert.Equal(top.Concat(new[] { "60." + users[40].name, "61." + users[39].name, "<color=\"red\">62.Hero</color>", "63." + users[37].name, "64." + users[36].name }), Nicks());
+			Assert.Equal(new[] {
+				"<color=\"lime\">1." + users[99].name + "</color>", "<color=\"yellow\">2." + users[98].name + "</color>", "3." + users[97].name, "...",
+				"60." + users[40].name, "61." + users[39].name, "<color=\"red\">62.Hero</color>", "63." + users[37].name, "64." + users[36].name }, Nicks());
 			Assert.Equal("<color=\"red\">2</color>", Go("Table").GetComponentsInChildren<Text>().Where(t => t.name == "Levels").ElementAt(6).text);
 			StandIn.PressKey(KeyCode.Escape);
 			StandIn.Frames(2);
