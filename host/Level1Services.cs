@@ -1,4 +1,4 @@
-// The services of the scenes (J17-J22): the ad service the menu's shop pays video items with, and in Level1 the
+// The services of the scenes: the ad service the menu's shop pays video items with, and in Level1 the
 // casino building's trigger, which offers the casino when the player walks in.
 using UnityEngine;
 

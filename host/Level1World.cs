@@ -1,4 +1,4 @@
-// Level1's world (J23–J26): ground, the player's hand, kit and tilt control, attack and weapon buttons, pickups and the
+// Level1's world: ground, the player's hand, kit and tilt control, attack and weapon buttons, pickups and the
 // gift panel, a parked car, a car generator with spawn points, a road of waypoints, a thug, a follower, a walker on foot
 // IK, and WorldView: the host's print of what the renderer would show of the 3-D world.
 using System.Globalization;

@@ -29,7 +29,7 @@ namespace Game.Tests
 		static CharLife Player() { return CharParameters.inst.GetComponent<CharLife>(); }
 
 		[Fact]
-		public void J8_PauseResumeWinAndNextLevel()
+		public void PauseResumeWinAndNextLevel()
 		{
 			var gm = StartLevel();
 			StandIn.PressKey(KeyCode.Escape);
@@ -79,7 +79,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J8_DeathOffersAReplayAndTheRewardedVideoRevivesThePlayer()
+		public void DeathOffersAReplayAndTheRewardedVideoRevivesThePlayer()
 		{
 			var gm = StartLevel();
 			Player().TakeDamage(150f, null, 0f);
@@ -143,7 +143,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J16_UnlockNotifiesLevelsUpBlinksAndThePanelPaysOnce()
+		public void UnlockNotifiesLevelsUpBlinksAndThePanelPaysOnce()
 		{
 			StartLevel();
 			var glow = Go("CharacterGlow").GetComponent<Image>();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// J1–J7: the Menu scene of host/ as the player meets it, then the rules those jobs rest on.
+	/// The Menu scene of host/ as the player meets it, then the rules it rests on.
 	public class MenuTests : StandInTest, IDisposable
 	{
 		/// The loc table is left in English for the tests that follow.
@@ -50,10 +50,10 @@ namespace Game.Tests
 			return menu;
 		}
 
-		// ---- J1 Boot ----
+		// ---- Boot ----
 
 		[Fact]
-		public void J1_BootOffersSignInOnceARunThenTheMenu_InTheLocTablesEnglish()
+		public void BootOffersSignInOnceARunThenTheMenu_InTheLocTablesEnglish()
 		{
 			StartMenu();
 			Assert.Equal("English", XLocalization.language);
@@ -68,7 +68,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J1_OfflineBootShowsTheConnectionNoticeAndItsConfirmButton()
+		public void OfflineBootShowsTheConnectionNoticeAndItsConfirmButton()
 		{
 			StandIn.SetInternet(NetworkReachability.NotReachable);
 			StartMenu();
@@ -83,7 +83,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J1_ARegisteredPlayerBootsStraightToTheMenu()
+		public void ARegisteredPlayerBootsStraightToTheMenu()
 		{
 			AppUsers.Instance.LoginEmailAndRegisterUser("player@example.com", null, null);
 			StartMenu();
@@ -91,10 +91,10 @@ namespace Game.Tests
 			Assert.False(Shown("SocialPanel"));
 		}
 
-		// ---- J2 Menu ----
+		// ---- Menu ----
 
 		[Fact]
-		public void J2_PlaySettingsBackEscapeAndExit()
+		public void PlaySettingsBackEscapeAndExit()
 		{
 			StartAtMainPanel();
 			Click("PlayButton");
@@ -131,7 +131,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J2_TheWindowButtonsOpenTheirWindows_AndEscapeClosesThem()
+		public void TheWindowButtonsOpenTheirWindows_AndEscapeClosesThem()
 		{
 			StartAtMainPanel();
 
@@ -158,7 +158,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J2_TheLinkButtonsOpenTheAppInfoPages()
+		public void TheLinkButtonsOpenTheAppInfoPages()
 		{
 			StartAtMainPanel();
 			Click("FollowUsButton");
@@ -166,10 +166,10 @@ namespace Game.Tests
 			Assert.Equal(new[] { AppInfo.Instance.FacebookPublicUrl, AppInfo.Instance.AccountUrl }, StandIn.OpenedUrls);
 		}
 
-		// ---- J3 Register ----
+		// ---- Register ----
 
 		[Fact]
-		public void J3_FacebookRegistersReturnsToTheMenuAndPostsTheShare()
+		public void FacebookRegistersReturnsToTheMenuAndPostsTheShare()
 		{
 			StartMenu();
 			bool posted = false;
@@ -182,7 +182,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J3_EmailRejectsAnInvalidAddressThenRegistersAValidOne()
+		public void EmailRejectsAnInvalidAddressThenRegistersAValidOne()
 		{
 			var menu = StartMenu();
 			Click("EmailButton");
@@ -201,10 +201,10 @@ namespace Game.Tests
 			Assert.True(Shown("MainPanel"));
 		}
 
-		// ---- J4 Settings ----
+		// ---- Settings ----
 
 		[Fact]
-		public void J4_SoundAndMusicTogglesAndSlidersSetTheVolumesIconsAndStoredValues()
+		public void SoundAndMusicTogglesAndSlidersSetTheVolumesIconsAndStoredValues()
 		{
 			StartAtMainPanel();
 			var music = Go("MenuMusic").GetComponent<AudioSource>();
@@ -248,7 +248,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J4_TheQualityDropdownListsAutoAndThreeNames_StoresTheChoice_AndItIsApplied()
+		public void TheQualityDropdownListsAutoAndThreeNames_StoresTheChoice_AndItIsApplied()
 		{
 			StandIn.SetDevice(4096, 8);
 			StartAtMainPanel();
@@ -271,10 +271,10 @@ namespace Game.Tests
 			Assert.Equal(2, QualitySettings.GetQualityLevel());
 		}
 
-		// ---- J5 Localization ----
+		// ---- Localization ----
 
 		[Fact]
-		public void J5_XLocalizeLabelsFollowALanguageChange_LocaLabelIsReadOnce()
+		public void XLocalizeLabelsFollowALanguageChange_LocaLabelIsReadOnce()
 		{
 			StartAtMainPanel();
 			Assert.Equal("Play", TextOf("PlayButtonText"));
@@ -290,7 +290,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_ARussianDeviceGetsRussianTextsAndTheFontsManagerGivesEveryTextItsFont()
+		public void ARussianDeviceGetsRussianTextsAndTheFontsManagerGivesEveryTextItsFont()
 		{
 			StandIn.SetSystemLanguage(SystemLanguage.Russian);
 			StartMenu();
@@ -307,7 +307,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_TheLoadingHintsCycleWithTheFade()
+		public void TheLoadingHintsCycleWithTheFade()
 		{
 			var menu = StartAtMainPanel();
 			menu.loadingPanel.SetActive(true);
@@ -334,10 +334,10 @@ namespace Game.Tests
 			Assert.Equal(1f, text.color.a);
 		}
 
-		// ---- J6 Levels ----
+		// ---- Levels ----
 
 		[Fact]
-		public void J6_ALevelButtonFillsTheBarWhileLevel1Loads_AndMenuComesBack()
+		public void ALevelButtonFillsTheBarWhileLevel1Loads_AndMenuComesBack()
 		{
 			StartAtMainPanel();
 			Click("PlayButton");
@@ -364,10 +364,10 @@ namespace Game.Tests
 			Assert.Equal(0, LevelsManager.CurrentLevel);
 		}
 
-		// ---- J7 Lottery page ----
+		// ---- Lottery page ----
 
 		[Fact]
-		public void J7_TheLotteryButtonOpensTheWebPageAndBackReturnsToTheMenu()
+		public void TheLotteryButtonOpensTheWebPageAndBackReturnsToTheMenu()
 		{
 			StartAtMainPanel();
 			int unlockHandlers = UnlockHandlers();

@@ -37,7 +37,7 @@ namespace Game.Tests
 		static AIChar[] Enemies() { return Object.FindObjectsOfType<AIChar>().Where(a => a.name.StartsWith("Bandit")).ToArray(); }
 
 		[Fact]
-		public void J9_OfferAcceptFailByTimeThenCompleteWithRewardsAndNextOffer()
+		public void OfferAcceptFailByTimeThenCompleteWithRewardsAndNextOffer()
 		{
 			StartLevel();
 			StandIn.Wait(11.5f);
@@ -80,7 +80,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J10_EnemiesSpawnFromNpcAssetAttackWithin20AndQuestEndsWhenNoneLeft()
+		public void EnemiesSpawnFromNpcAssetAttackWithin20AndQuestEndsWhenNoneLeft()
 		{
 			StartLevel();
 			var quest = Accept();
@@ -109,7 +109,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J11_TaxiCarriesEachPassengerToTheEndMarkerThenCompletes()
+		public void TaxiCarriesEachPassengerToTheEndMarkerThenCompletes()
 		{
 			StartLevel(1);
 			Accept();
@@ -165,7 +165,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J12_CinemaRestoresHealthAndStaminaAndCompletesTheQuestOnceEvery30s()
+		public void CinemaRestoresHealthAndStaminaAndCompletesTheQuestOnceEvery30s()
 		{
 			StartLevel(2);
 			var quest = Accept();
@@ -198,7 +198,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J13_WeaponQuestGives100GoldAndCompletesWhenAWeaponIsGained()
+		public void WeaponQuestGives100GoldAndCompletesWhenAWeaponIsGained()
 		{
 			StartLevel(3);
 			int gold = AchievementsManager.CurrentGold;
@@ -214,7 +214,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J14_TargetDiesAndTheQuestEnds()
+		public void TargetDiesAndTheQuestEnds()
 		{
 			StartLevel(4);
 			var quest = Accept();
@@ -248,7 +248,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J15_FireStartPointShowsTheFlamesWhichFireDamageEatsThenPutsOut()
+		public void FireStartPointShowsTheFlamesWhichFireDamageEatsThenPutsOut()
 		{
 			StartLevel(5);
 			GTAQuestSystem.inst.randomQuests = new[] { Resources.Load<BaseQuest>("Quests/Fire") };

@@ -29,7 +29,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J17_LeaderboardShowsTopGapAndPlayersNeighbours()
+		public void LeaderboardShowsTopGapAndPlayersNeighbours()
 		{
 			PlayerPrefs.SetInt("PlayerXP", 800);
 			PlayerPrefs.SetInt("PlayerLevel", 1);
@@ -65,7 +65,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J18_ShopGoldBuyCoinPackCapAndRestore()
+		public void ShopGoldBuyCoinPackCapAndRestore()
 		{
 			Scene("Menu");
 			AchievementsManager.AddGold(600);
@@ -138,7 +138,7 @@ namespace Game.Tests
 		static void Walk(GameObject player, Vector3 to) { player.transform.position = to; StandIn.Frames(3); }
 
 		[Fact]
-		public void J19_CasinoFromTheTriggerBetAndPlay()
+		public void CasinoFromTheTriggerBetAndPlay()
 		{
 			Scene("Level1");
 			AchievementsManager.AddGold(100);
@@ -196,7 +196,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J20_SharingFacebookAndTwitter()
+		public void SharingFacebookAndTwitter()
 		{
 			Scene("Menu");
 			Click("AchievementsButton");
@@ -258,7 +258,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J21_VkLoginFriendsGroupsInviteLogout()
+		public void VkLoginFriendsGroupsInviteLogout()
 		{
 			Scene("Menu");
 			Click("VKButton");
@@ -341,7 +341,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J22_CollectionCardsFragmentsAndBuying()
+		public void CollectionCardsFragmentsAndBuying()
 		{
 			Scene("Menu");
 			Click("CollectionButton");

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// J28: the utilities, each run through the calls its users make.
+	/// The utilities, each run through the calls its users make.
 	public class UtilityTests : StandInTest
 	{
 		static T Make<T>(string name, Transform parent = null) where T : Component

@@ -7,7 +7,7 @@ using P = UINotificationParameters;
 
 namespace Game.Tests
 {
-	/// J27: UIManager and the windows, each opened as its callers open it.
+	/// UIManager and the windows, each opened as its callers open it.
 	public class WindowTests : StandInTest
 	{
 		/// The UI root a scene holds: a 1280x720 canvas with UIManager, the main panel and the banner strip; ads if any.

@@ -25,7 +25,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J23_JoystickWalksThePlayerWhoPunchesAndShootsTheThug()
+		public void JoystickWalksThePlayerWhoPunchesAndShootsTheThug()
 		{
 			var tpc = StartLevel();
 			var anim = tpc.GetComponent<Animator>();
@@ -197,7 +197,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J24_BundlePatronsGiftAndCharacterPanel()
+		public void BundlePatronsGiftAndCharacterPanel()
 		{
 			StartLevel();
 			Put("Player", 5, 0);
@@ -251,7 +251,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J25_EnterAndLeaveTheParkedCarCrashItAndSeeTheGeneratedCars()
+		public void EnterAndLeaveTheParkedCarCrashItAndSeeTheGeneratedCars()
 		{
 			StartLevel();
 			Assert.False(Go("CarEnterBtn").activeSelf);
@@ -352,7 +352,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26_FollowerWakesFollowsStopsCloseAndHolds_TheGunmanPoseAndTheWalkersFeet()
+		public void FollowerWakesFollowsStopsCloseAndHolds_TheGunmanPoseAndTheWalkersFeet()
 		{
 			StartLevel();
 			var buddy = Go("Follower");
