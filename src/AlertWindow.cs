@@ -14,7 +14,7 @@ public class AlertWindow : MonoBehaviour
     public static AlertWindow Show(string text)
     {
         var window = Resources.Load<AlertWindow>("AlertWindow");
-        var alert = Instantiate(window) as AlertWindow;
+        var alert = Instantiate(window);
         UIManager.SetToFront(alert.GetComponent<Canvas>());
         alert.transform.localScale = Vector3.one;
         alert.transform.SetAsLastSibling();

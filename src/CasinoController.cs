@@ -35,7 +35,7 @@ public class CasinoController
 	public void Show()
 	{
 		if (window == null)
-			window = UnityEngine.Object.Instantiate(Resources.Load<CasinoUI>(PREFAB_NAME)) as CasinoUI;
+			window = UnityEngine.Object.Instantiate(Resources.Load<CasinoUI>(PREFAB_NAME));
 		UIManager.SetToFront(window.GetComponent<Canvas>());
 		sessionCount = 0;
 		if (OnEnterCasino != null) OnEnterCasino();

@@ -20,7 +20,7 @@ public class CollectionUI : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			instance = Instantiate(Resources.Load<CollectionUI>(PREFAB_NAME)) as CollectionUI;
+			instance = Instantiate(Resources.Load<CollectionUI>(PREFAB_NAME));
 			instance.canvas = instance.GetComponent<Canvas>();
 			instance.closeButton.onClick.AddListener(instance.Close);
 		}
@@ -40,7 +40,7 @@ public class CollectionUI : MonoBehaviour
 		foreach (var item in Collection.Instance.items)
 		{
 			CollectionItemState state = item.CurrentItemState;
-			Image row = Instantiate(itemPrefab) as Image;
+			Image row = Instantiate(itemPrefab);
 			row.transform.SetParent(itemsContainer);
 			row.transform.localScale = Vector3.one;
 			row.sprite = state == CollectionItemState.Success || state == CollectionItemState.Open ? item.icon : Collection.Instance.CloseSpite;

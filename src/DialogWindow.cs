@@ -14,7 +14,7 @@ public class DialogWindow : MonoBehaviour
 	public static DialogWindow Show(string text, Action onYes, Action onNo)
 	{
 		var window = Resources.Load<DialogWindow>("DialogWindow");
-		var dialog = Instantiate(window) as DialogWindow;
+		var dialog = Instantiate(window);
 		UIManager.SetToFront(dialog.GetComponent<Canvas>());
 		dialog.transform.localScale = Vector3.one;
 		dialog.yesButton.onClick.AddListener(() => { if (onYes != null) onYes(); dialog.Close(); });

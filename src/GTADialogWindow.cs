@@ -25,7 +25,7 @@ public class GTADialogWindow : MonoBehaviour {
 		TimeOpenQuestPanel = (int)Time.unscaledTime;
 		
 		GTADialogWindow g = Resources.Load<GTADialogWindow>("GTADialogWindow");
-		GTADialogWindow d = (GTADialogWindow)Instantiate(g);
+		GTADialogWindow d = Instantiate(g);
 		
 		UIManager.SetToFront(d.GetComponent<Canvas>());
 		

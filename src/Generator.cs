@@ -56,6 +56,6 @@ public class Generator : MonoBehaviour
 	protected Transform SpawnNewObject(Transform point, out int id)
 	{
 		id = Random.Range(0, prefabs.Length);
-		return (Transform)Instantiate(prefabs[id], point.position, point.rotation);
+		return Instantiate(prefabs[id], point.position, point.rotation);
 	}
 }

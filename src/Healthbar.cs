@@ -85,9 +85,7 @@ public class Healthbar : MonoBehaviour
     {
         // Example: 30 of 120 HP fills a quarter of the bar. A maxHP of zero gives an infinite or
         // NaN fill.
-        float amount = currentHP / maxHP;
-
-        healthbar.fillAmount = amount;
+        healthbar.fillAmount = currentHP / maxHP;
 
         // Restarting the fade on every change keeps the bar fully shown while damage keeps coming.
         if (coroutine != null)

@@ -35,7 +35,7 @@ public class KillEnemiesJob : MonoBehaviour
 			{
 				for(int i = j; i < j+cnt; i++)
 				{
-					enems[i] = (Transform)Instantiate(NpcAsset.Instance.GetRandomNpc(ei.npcType), transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f), new Quaternion());
+					enems[i] = Instantiate(NpcAsset.Instance.GetRandomNpc(ei.npcType), transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f), new Quaternion());
 					enems[i].GetComponent<AIChar>().SetTarget(transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f));
 				}
 				j+=cnt;
@@ -44,7 +44,7 @@ public class KillEnemiesJob : MonoBehaviour
 			{
 				for(int i = j; i < j+cnt; i++)
 				{
-					enems[i] = (Transform)Instantiate(NpcAsset.Instance.GetExactNpc(ei.keyName), transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f), new Quaternion());
+					enems[i] = Instantiate(NpcAsset.Instance.GetExactNpc(ei.keyName), transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f), new Quaternion());
 					enems[i].GetComponent<AIChar>().SetTarget(transform.position + Vector3.forward*Random.Range(-5f, 5f)+ Vector3.right*Random.Range(-5f, 5f));
 				}
 				j+=cnt;

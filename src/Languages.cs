@@ -22,8 +22,7 @@ public class Languages
 		else
 		{
 			//or from system language
-			SystemLanguage sl = Application.systemLanguage;
-			if (CheckLanguage(sl.ToString()))
+			if (CheckLanguage(Application.systemLanguage.ToString()))
 			{
 				result = Application.systemLanguage.ToString();
 			}
@@ -39,7 +38,6 @@ public class Languages
 	private static bool CheckLanguage(string lang)
 	{
 		// Exact, case-sensitive match against the SystemLanguage enum names.
-		string res = langMap.Find(x => x == lang);
-		return res != null;
+		return langMap.Find(x => x == lang) != null;
 	}
 }

@@ -17,7 +17,7 @@ public class MultiplayerPanel : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			instance = Instantiate(Resources.Load<MultiplayerPanel>(PREFAB_NAME)) as MultiplayerPanel;
+			instance = Instantiate(Resources.Load<MultiplayerPanel>(PREFAB_NAME));
 			instance.canvas = instance.GetComponent<Canvas>();
 			instance.transform.localScale = Vector3.one;
 			instance.closeButton.onClick.AddListener(instance.Close);

@@ -31,7 +31,7 @@ public class ProfileWindow : MonoBehaviour
 
 		foreach (var ach in AchievementsManager.achs)
 		{
-			AchievementPanel panel = Instantiate(achievementPanelPrefab) as AchievementPanel;
+			AchievementPanel panel = Instantiate(achievementPanelPrefab);
 			panel.transform.SetParent(achievementsContainer);
 			panel.transform.localScale = Vector3.one;
 			panel.Setup(ach);

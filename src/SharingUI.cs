@@ -65,7 +65,7 @@ public class SharingUI : MonoBehaviour
 				else
 				{
 					go = Resources.Load<SharingUI> (PREFAB_NAME);
-					instance = (SharingUI)Instantiate(go);
+					instance = Instantiate(go);
 					// A freshly loaded prefab starts hidden until Show is called.
 					instance.sharingPanel.transform.gameObject.SetActive(false);
 				}

@@ -89,7 +89,7 @@ public class ShopUI : MonoBehaviour
             else
             {
                 var prefab = Resources.Load<ShopUI>(PREFAB_NAME);
-                instance = GameObject.Instantiate(prefab) as ShopUI;
+                instance = GameObject.Instantiate(prefab);
             }
 
         }
@@ -153,7 +153,7 @@ public class ShopUI : MonoBehaviour
                 if (!CheckUseItem(item))
                     continue;
 
-                ShopItemButton shopItemButton = Instantiate(shopItemButtonPrefab) as ShopItemButton;
+                ShopItemButton shopItemButton = Instantiate(shopItemButtonPrefab);
                 // Parenting the button can change its scale, so the scale is reset to one after
                 // SetParent.
                 shopItemButton.transform.SetParent(itemsContainer);

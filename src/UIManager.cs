@@ -31,12 +31,8 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			float height = 1;
-		
-			height = AndroidScreenInfo.Density;
-			
 			// Banner height in canvas units, e.g. 50 dp at density 2 with delta 1.5 gives 150.
-			return bannerSizeInDP * height * ScreenSizeDelta;
+			return bannerSizeInDP * AndroidScreenInfo.Density * ScreenSizeDelta;
 		}
 	}
 	

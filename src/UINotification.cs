@@ -25,7 +25,7 @@ public class UINotification : MonoBehaviour
 	public static UINotification ShowNotification(Sprite icon, string text, float time, bool modal, Action onClick, UINotificationParameters parameters)
 	{
 		var prefab = Resources.Load<UINotification>(PREFAB_NAME);
-		var notification = Instantiate(prefab) as UINotification;
+		var notification = Instantiate(prefab);
 		Canvas canvas = notification.GetComponent<Canvas>();
 		notification.modal = modal;
 		if (modal)

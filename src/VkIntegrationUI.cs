@@ -98,7 +98,7 @@ public class VkIntegrationUI : MonoBehaviour
 
         result = Resources.Load<VkIntegrationUI>(Path.Combine(PATH_TO_PREFAB, PREFAB_NAME));
 
-        instance = Instantiate(result) as VkIntegrationUI;
+        instance = Instantiate(result);
 
     }
 
@@ -124,10 +124,8 @@ public class VkIntegrationUI : MonoBehaviour
 
         AppInfo.Instance.Pause = true;
 
-        VkIntegrationController VKController = gameObject.GetComponent<VkIntegrationController>();
-
         // Update reads this field, and it stays null until Show runs.
-        this.VKController = gameObject.GetComponent<VkIntegrationController>();
+        VKController = gameObject.GetComponent<VkIntegrationController>();
         if (VKController != null)
         {
 

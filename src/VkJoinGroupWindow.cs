@@ -18,7 +18,7 @@ public class VkJoinGroupWindow : MonoBehaviour
     {
         // The prefab is loaded from Resources by exactly this name.
         var window = Resources.Load<VkJoinGroupWindow>("VkjoinGroupWindow");
-        var alert = Instantiate(window) as VkJoinGroupWindow;
+        var alert = Instantiate(window);
         UIManager.SetToFront(alert.GetComponent<Canvas>());
         alert.transform.localScale = Vector3.one;
         if (OnRedirect == null)

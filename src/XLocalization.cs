@@ -72,7 +72,7 @@ public static class XLocalization
 			{
 				var line = lineArray[i];
 
-				var splitedLine = line.Split(lineSplitter, StringSplitOptions.None).ToArray();
+				var splitedLine = line.Split(lineSplitter, StringSplitOptions.None);
 
 				// Lines with no "|", such as an empty trailing line, are skipped; a line with
 				// fewer fields than langIndex + 2 throws.

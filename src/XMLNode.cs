@@ -45,8 +45,7 @@ public class XMLNode : Hashtable
             if (temp is ArrayList)
             {
                 // The stored list must really be an XMLNodeList, or the cast throws.
-                tnodeList = (XMLNodeList)(temp 
-                    as ArrayList);
+                tnodeList = (XMLNodeList)temp;
                 bList = true;
             }
             else

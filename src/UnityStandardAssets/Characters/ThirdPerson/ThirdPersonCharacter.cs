@@ -173,8 +173,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
             if (m_Inventory)
             {
-                Weapon weap = m_Inventory.GiveWeapon(startingWeapon);
-                SetCurrentWeapon(weap);
+                SetCurrentWeapon(m_Inventory.GiveWeapon(startingWeapon));
             }
         }
 
@@ -617,7 +616,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             // The ray starts 1 unit above the pivot and is 1.1 long, so distToGround runs from -1
             // to 0.1. Any hit counts as grounded, and a miss becomes 0.2, which counts as
             // airborne.
-            RaycastHit[] raycastHits = Physics.RaycastAll(transform.position + Vector3.up, Vector3.down, rayCastDistance, (int)groundMask);
+            RaycastHit[] raycastHits = Physics.RaycastAll(transform.position + Vector3.up, Vector3.down, rayCastDistance, groundMask);
             // Sort nearest first, so the first hit not on this character's own hierarchy is the
             // closest ground.
             SortRaycastHit(raycastHits);
@@ -677,7 +676,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         void SetCurrentWeapon(Weapon weapon) {
 
             // The hand holds a copy, and the inventory keeps its own object.
-            GameObject weaponGO = (GameObject)Instantiate(weapon.gameObject);
+            GameObject weaponGO = Instantiate(weapon.gameObject);
             currentWeapon = weaponGO.GetComponent<Weapon>();
             currentWeapon.OnReloading += ReloadHandler;
             currentWeapon.OnStaminaConsuming += ConsumeStamina;
@@ -686,8 +685,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             currentWeapon.transform.localRotation = new Quaternion(0,0,0,0);
 
             // Load up to a full magazine from the inventory. This may be fewer bullets, or none.
-            int _ammo = m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo);
-            currentWeapon.WeaponAmmo = _ammo;
+            currentWeapon.WeaponAmmo = m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo);
             // Push the new WeaponID to the animator right away, without waiting for the next
             // physics step.
             UpdateAnimator(new Vector3(0,0,0));
@@ -720,8 +718,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             Weapon reloadingWeapon = currentWeapon;
             yield return new WaitForSeconds(currentWeapon.reloadingTime);
             // A weapon switched in meanwhile keeps the rounds it was loaded with.
-            int _ammo = reloadingWeapon == currentWeapon ? m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo) : currentWeapon.WeaponAmmo;
-            currentWeapon.WeaponAmmo = _ammo;
+            if (reloadingWeapon == currentWeapon)
+                currentWeapon.WeaponAmmo = m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo);
             reloading = false;
             currentWeapon.reloading = false;
         
