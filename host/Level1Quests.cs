@@ -17,7 +17,7 @@ namespace Host
 		{
 			var system = StandIn.Find("GTAQuestSystem").GetComponent<GTAQuestSystem>();
 			system.quests = LoadQuests(5);
-			system.randomQuests = LoadQuests(6);
+			system.randomQuests = LoadQuests(questNames.Length);
 
 			var cinema = Kit.Make("Cinema");
 			cinema.transform.position = new Vector3(30, 0, 0);

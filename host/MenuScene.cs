@@ -165,7 +165,7 @@ namespace Host
 			panel.progressImage = Kit.Image(name + "Progress", go.transform, 0f);
 			panel.progressText = Kit.Text(name + "ProgressText", go.transform);
 			panel.rewardButton = Kit.Button(name + "RewardButton", go.transform, "", null, false);
-			panel.lockedColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+			panel.lockedColor = Color.gray;
 			panel.unlockedColor = Color.white;
 			return panel;
 		}

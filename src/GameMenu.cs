@@ -89,7 +89,7 @@ public class GameMenu : MonoBehaviour
 		{
 			// Any state other than Normal pauses the game, but only while this canvas is the top
 			// window.
-			AppInfo.Instance.Pause = state > 0;
+			AppInfo.Instance.Pause = state > State.Normal;
 			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				switch (state)

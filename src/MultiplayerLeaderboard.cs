@@ -22,7 +22,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
     }
 
     /// <summary>
-    /// The list is indexed from worst to best, so index i shows as rank 100 - i. With count = 100,
+    /// The list is indexed from worst to best, so index i shows as rank count - i. With count = 100,
     /// users[99] is rank 1. The code requires at least 100 entries; a neighbour row whose index
     /// falls outside the list, above rank 1 or below the last place, is left out.
     /// </summary>
@@ -31,8 +31,6 @@ public class MultiplayerLeaderboard : MonoBehaviour
         // The period is switched to DAY first, so currentUsers and the position are read only
         // after that call.
         Multiplayer.Users.Instance.ChangeTop(Multiplayer.Users.Period.DAY);
-        // This must match the 100 in the rank labels below. Changing one without the other shifts
-        // every displayed rank.
         int count = 100;
         var users = Multiplayer.Users.Instance.currentUsers;
         int cur = Multiplayer.Users.Instance.GetCurrentPositionRealPlayer();
@@ -45,8 +43,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
         GameObject resource0 = Object.Instantiate(originalResource0);
         if (originalResource0 != null)
         {
-            originalResource0.transform.localScale = new Vector3(1, 1, 1);
-            resource0.transform.localScale = new Vector3(1, 1, 1);
+            originalResource0.transform.localScale = Vector3.one;
+            resource0.transform.localScale = Vector3.one;
             // Cells are matched by child object name: "Nick", "Levels" and "Score". Any other Text
             // child keeps its prefab text.
             Text[] texts00 = resource0.GetComponentsInChildren<Text>();
@@ -75,7 +73,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
                 // This chained assignment resets both the cell's scale and the row's scale to 1 on
                 // every pass.
-                item.transform.localScale = resource0.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = resource0.transform.localScale = Vector3.one;
             }
             resource0.transform.SetParent(textTable.transform);
         }
@@ -88,8 +86,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
         GameObject resource = Object.Instantiate(originalResource);
         if (originalResource != null)
         {
-            originalResource.transform.localScale = new Vector3(1, 1, 1);
-            resource.transform.localScale = new Vector3(1, 1, 1);
+            originalResource.transform.localScale = Vector3.one;
+            resource.transform.localScale = Vector3.one;
             Text[] texts = resource.GetComponentsInChildren<Text>();
 
             foreach (var item in texts)
@@ -112,7 +110,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = "<color=\"yellow\">" + users[count - 2].score + "</color>";
                 }
 
-                item.transform.localScale = resource.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = resource.transform.localScale = Vector3.one;
             }
             resource.transform.SetParent(textTable.transform);
         }
@@ -125,8 +123,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
         GameObject resource2 = Object.Instantiate(originalResource);
         if (originalResource2 != null)
         {
-            originalResource2.transform.localScale = new Vector3(1, 1, 1);
-            resource2.transform.localScale = new Vector3(1, 1, 1);
+            originalResource2.transform.localScale = Vector3.one;
+            resource2.transform.localScale = Vector3.one;
             Text[] texts2 = resource2.GetComponentsInChildren<Text>();
 
             foreach (var item in texts2)
@@ -150,7 +148,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = users[count - 3].score.ToString();
                 }
 
-                item.transform.localScale = resource2.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = resource2.transform.localScale = Vector3.one;
             }
             resource2.transform.SetParent(textTable.transform);
         }
@@ -167,8 +165,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
         GameObject resource3 = Object.Instantiate(originalResource3);
         if (originalResource3 != null)
         {
-            originalResource3.transform.localScale = new Vector3(1, 1, 1);
-            resource3.transform.localScale = new Vector3(1, 1, 1);
+            originalResource3.transform.localScale = Vector3.one;
+            resource3.transform.localScale = Vector3.one;
             Text[] texts3 = resource3.GetComponentsInChildren<Text>();
 
             foreach (var item in texts3)
@@ -193,7 +191,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = string.Empty;
                 }
 
-                item.transform.localScale = resource3.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = resource3.transform.localScale = Vector3.one;
             }
             resource3.transform.SetParent(textTable.transform);
         }
@@ -208,8 +206,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
             GameObject resource4 = Object.Instantiate(originalResource4);
             if (originalResource4 != null)
             {
-                originalResource4.transform.localScale = new Vector3(1, 1, 1);
-                resource4.transform.localScale = new Vector3(1, 1, 1);
+                originalResource4.transform.localScale = Vector3.one;
+                resource4.transform.localScale = Vector3.one;
                 Text[] texts4 = resource4.GetComponentsInChildren<Text>();
 
                 foreach (var item in texts4)
@@ -222,7 +220,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                         // A higher index is a better rank, so cur + 2 is two places above the player.
                         // For example, cur = 95 gives rank 5 for the player and rank 3 here (100 - 95
                         // - 2 = 3).
-                        item.text = (100 - cur - 2) + "." + users[cur + 2].name;
+                        item.text = (count - cur - 2) + "." + users[cur + 2].name;
                     }
 
                     if (item.name == "Levels")
@@ -235,7 +233,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                         item.text = users[cur + 2].score.ToString();
                     }
 
-                    item.transform.localScale = resource4.transform.localScale = new Vector3(1, 1, 1);
+                    item.transform.localScale = resource4.transform.localScale = Vector3.one;
                 }
                 resource4.transform.SetParent(textTable.transform);
             }
@@ -251,8 +249,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
             GameObject resource5 = Object.Instantiate(originalResource5);
             if (originalResource5 != null)
             {
-                originalResource5.transform.localScale = new Vector3(1, 1, 1);
-                resource5.transform.localScale = new Vector3(1, 1, 1);
+                originalResource5.transform.localScale = Vector3.one;
+                resource5.transform.localScale = Vector3.one;
                 Text[] texts5 = resource5.GetComponentsInChildren<Text>();
 
                 foreach (var item in texts5)
@@ -263,7 +261,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     if (item.name == "Nick")
                     {
                         // One place above the player. For cur = 95 this shows rank 4 from users[96].
-                        item.text = (100 - cur - 1) + "." + users[cur + 1].name;
+                        item.text = (count - cur - 1) + "." + users[cur + 1].name;
                     }
 
                     if (item.name == "Levels")
@@ -276,7 +274,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                         item.text = users[cur + 1].score.ToString();
                     }
 
-                    item.transform.localScale = resource5.transform.localScale = new Vector3(1, 1, 1);
+                    item.transform.localScale = resource5.transform.localScale = Vector3.one;
                 }
                 resource5.transform.SetParent(textTable.transform);
             }
@@ -290,8 +288,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
         GameObject resource6 = Object.Instantiate(originalResource6);
         if (originalResource6 != null)
         {
-            originalResource6.transform.localScale = new Vector3(1, 1, 1);
-            resource6.transform.localScale = new Vector3(1, 1, 1);
+            originalResource6.transform.localScale = Vector3.one;
+            resource6.transform.localScale = Vector3.one;
             Text[] texts6 = resource6.GetComponentsInChildren<Text>();
 
             foreach (var item in texts6)
@@ -301,9 +299,9 @@ public class MultiplayerLeaderboard : MonoBehaviour
 
                 if (item.name == "Nick")
                 {
-                    // The player's rank is 100 - cur, shown in red between the neighbours above
+                    // The player's rank is count - cur, shown in red between the neighbours above
                     // and below.
-                    item.text = "<color=\"red\">" + (100 - cur) + "." + nickRealUSer + "</color>";
+                    item.text = "<color=\"red\">" + (count - cur) + "." + nickRealUSer + "</color>";
                 }
 
                 if (item.name == "Levels")
@@ -316,7 +314,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     item.text = "<color=\"red\">" + scoreRealUser + "</color>";
                 }
 
-                item.transform.localScale = resource6.transform.localScale = new Vector3(1, 1, 1);
+                item.transform.localScale = resource6.transform.localScale = Vector3.one;
             }
             resource6.transform.SetParent(textTable.transform);
         }
@@ -331,8 +329,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
             GameObject resource7 = Object.Instantiate(originalResource7);
             if (originalResource7 != null)
             {
-                originalResource7.transform.localScale = new Vector3(1, 1, 1);
-                resource7.transform.localScale = new Vector3(1, 1, 1);
+                originalResource7.transform.localScale = Vector3.one;
+                resource7.transform.localScale = Vector3.one;
                 Text[] texts7 = resource7.GetComponentsInChildren<Text>();
 
                 foreach (var item in texts7)
@@ -343,7 +341,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     if (item.name == "Nick")
                     {
                         // One place below the player. For cur = 95 this shows rank 6 from users[94].
-                        item.text = (100 - cur + 1) + "." + users[cur - 1].name;
+                        item.text = (count - cur + 1) + "." + users[cur - 1].name;
                     }
 
                     if (item.name == "Levels")
@@ -356,7 +354,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                         item.text = users[cur - 1].score.ToString();
                     }
 
-                    item.transform.localScale = resource7.transform.localScale = new Vector3(1, 1, 1);
+                    item.transform.localScale = resource7.transform.localScale = Vector3.one;
                 }
                 resource7.transform.SetParent(textTable.transform);
             }
@@ -372,8 +370,8 @@ public class MultiplayerLeaderboard : MonoBehaviour
             GameObject resource8 = Object.Instantiate(originalResource8);
             if (originalResource8 != null)
             {
-                originalResource8.transform.localScale = new Vector3(1, 1, 1);
-                resource8.transform.localScale = new Vector3(1, 1, 1);
+                originalResource8.transform.localScale = Vector3.one;
+                resource8.transform.localScale = Vector3.one;
                 Text[] texts8 = resource8.GetComponentsInChildren<Text>();
 
                 foreach (var item in texts8)
@@ -384,7 +382,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                     if (item.name == "Nick")
                     {
                          // Two places below the player. For cur = 95 this shows rank 7 from users[93].
-                         item.text = (100 - cur + 2) + "." + users[cur - 2].name;
+                         item.text = (count - cur + 2) + "." + users[cur - 2].name;
                     }
 
                     if (item.name == "Levels")
@@ -397,7 +395,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                         item.text = users[cur - 2].score.ToString();
                     }
 
-                    item.transform.localScale = resource8.transform.localScale = new Vector3(1, 1, 1);
+                    item.transform.localScale = resource8.transform.localScale = Vector3.one;
                 }
                 resource8.transform.SetParent(textTable.transform);
             }
@@ -411,7 +409,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
         // they have.
         for (int i = 0; i < gameObject.transform.childCount; i++)
         {
-            gameObject.transform.GetChild(i).localScale = new Vector3(1, 1, 1);
+            gameObject.transform.GetChild(i).localScale = Vector3.one;
         }
     }
 

@@ -64,9 +64,7 @@ public class ShopUI : MonoBehaviour
     {
         SoundPlayer.Instance.Play(success);
         UpdateShopUI();
-        UINotificationParameters paramets = new UINotificationParameters(new Vector2(400, 100),
-                                                      UINotificationParameters.NotificationAchor.TOP, UINotificationParameters.AnimationType.FROMTOP);
-        UINotification.ShowNotification(_item.icon, XLocalization.Get("Restore complete") + "\n" + XLocalization.Get(_item.name),0,true,null,paramets);
+        UINotification.ShowNotification(_item.icon, XLocalization.Get("Restore complete") + "\n" + XLocalization.Get(_item.name),0,true,null,UINotificationParameters.TopSmall);
     }
 
     /// <summary>
@@ -114,9 +112,7 @@ public class ShopUI : MonoBehaviour
     {
         SoundPlayer.Instance.Play(success);
         UpdateShopUI();
-        UINotificationParameters paramets = new UINotificationParameters(new Vector2(400, 100),
-                                                      UINotificationParameters.NotificationAchor.TOP, UINotificationParameters.AnimationType.FROMTOP);
-        UINotification.ShowNotification(item.icon, XLocalization.Get("The item was bought") + "\n" + XLocalization.Get(item.name),0,true,null,paramets);
+        UINotification.ShowNotification(item.icon, XLocalization.Get("The item was bought") + "\n" + XLocalization.Get(item.name),0,true,null,UINotificationParameters.TopSmall);
     }
 
     private void BuyItemFailure()

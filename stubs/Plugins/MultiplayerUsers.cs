@@ -51,7 +51,7 @@ namespace Multiplayer
             {
                 seed = seed * 1103515245u + 12345u;
                 int score = (i + 1) * step + (int)(seed >> 16) % step;
-                string name = syllables[(seed >> 8) % 10] + syllables[(seed >> 12) % 10] + (seed >> 20) % 100;
+                string name = syllables[(seed >> 8) % syllables.Length] + syllables[(seed >> 12) % syllables.Length] + (seed >> 20) % 100;
                 currentUsers.Add(new User { name = char.ToUpper(name[0]) + name.Substring(1), score = score, level = 1 + score / (5 * step) });
             }
             int index = 0;

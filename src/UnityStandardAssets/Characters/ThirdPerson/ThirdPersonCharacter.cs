@@ -264,7 +264,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         public void MakeUdar()
         {
 
-			if(currentWeapon == null || (int)currentWeapon.weaponID == 0 || currentWeapon.weaponID == Weapon.WeaponID.knife || currentWeapon.weaponID == Weapon.WeaponID.molotov)
+			if(currentWeapon == null || currentWeapon.weaponID == Weapon.WeaponID.noWeapon || currentWeapon.weaponID == Weapon.WeaponID.knife || currentWeapon.weaponID == Weapon.WeaponID.molotov)
 			{
                 SoundPlayer.Instance.CutAir(m_Animator.GetBoneTransform(HumanBodyBones.RightHand).transform.position);
             }
@@ -304,9 +304,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             
             
             if(this.m_ragdolThis.ragdolled == false && currentWeapon) {
-                // Weapon IDs 3 to 5 twist the spine 70° after animation. A pistol adds 35° while
+                // The automatic, shotgun and rocket gun twist the spine 70° after animation. A pistol adds 35° while
                 // attacking.
-                if(((int)currentWeapon.weaponID > 2 && (int)currentWeapon.weaponID < 6)) {
+                if((currentWeapon.weaponID >= Weapon.WeaponID.automatic && currentWeapon.weaponID <= Weapon.WeaponID.rocketgun)) {
                     spine.Rotate(this.transform.up, 70, Space.World);
                 }
                 if(currentWeapon.weaponID == Weapon.WeaponID.pistol && m_Animator.GetBool(sAttack)) {
@@ -688,7 +688,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             currentWeapon.WeaponAmmo = m_Inventory.TakeBullets(currentWeapon.weaponID, currentWeapon.maxWeaponAmmo);
             // Push the new WeaponID to the animator right away, without waiting for the next
             // physics step.
-            UpdateAnimator(new Vector3(0,0,0));
+            UpdateAnimator(Vector3.zero);
         }
 
         void ConsumeStamina() {
@@ -727,8 +727,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
         public void Attake()
 		{
-			// Weapon ID 0 means unarmed and goes to the kick and punch attack.
-			if((int)currentWeapon.weaponID == 0) {
+			// Unarmed, it goes to the kick and punch attack.
+			if(currentWeapon.weaponID == Weapon.WeaponID.noWeapon) {
 				Attake(1);
 				return;
 			}
@@ -740,7 +740,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
         public void StopAttake()
         {
-			if((int)currentWeapon.weaponID == 0) {
+			if(currentWeapon.weaponID == Weapon.WeaponID.noWeapon) {
 				Attake(0);
 				return;
 			}
