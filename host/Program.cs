@@ -13,8 +13,8 @@ namespace Host
 		public static void Main(string[] args)
 		{
 			if (args.Contains("--offline")) StandIn.SetInternet(NetworkReachability.NotReachable);
-			int language = Array.IndexOf(args, "--language");
-			if (language >= 0) StandIn.SetSystemLanguage((SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[language + 1], true));
+			int languageOption = Array.IndexOf(args, "--language");
+			if (languageOption >= 0) StandIn.SetSystemLanguage((SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[languageOption + 1], true));
 			Scenes.Register();
 			StandIn.LoadScene("Menu");
 			StandIn.Frames(5);

@@ -64,8 +64,8 @@ public class AchievementPanel : MonoBehaviour, IPointerClickHandler
 		if(progressText)
 		{
 			// For example, 3 of 4 gives 75 %. The value is clamped to 0–100 for display.
-			var variable = (float)ach.CurrentProgress / (float)ach.MaxProgress * 100f;
-			progressText.text = string.Format("{0} %",Mathf.Clamp(variable,0,100));
+			var percent = (float)ach.CurrentProgress / (float)ach.MaxProgress * 100f;
+			progressText.text = string.Format("{0} %",Mathf.Clamp(percent,0,100));
 		}
 	}
 

@@ -35,12 +35,12 @@ public static class AndroidScreenInfo
             YDPI = DensityDPI;
 
         // Pixels divided by dots per inch gives the length in inches.
-        float centimetersXDPI = WidthPixels/XDPI;
-        float centimetersYDPI = HeightPixels/YDPI;
+        float widthInches = WidthPixels/XDPI;
+        float heightInches = HeightPixels/YDPI;
 
         // The diagonal decides tablet mode at 7 or more. For example, 1080x1920 at 420 dpi gives
         // 2.57 and 4.57, about 5.24, so it is not a tablet.
-        size = Mathf.Sqrt(centimetersXDPI* centimetersXDPI + centimetersYDPI*centimetersYDPI);
+        size = Mathf.Sqrt(widthInches* widthInches + heightInches*heightInches);
 
         isTablet = (size >= 7) ? true:false;
     }

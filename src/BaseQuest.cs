@@ -60,17 +60,17 @@ public class BaseQuest : MonoBehaviour {
         }
     }
 
-    public void Completed(bool vol)
+    public void Completed(bool success)
     {
         // Progress is still the pre-completion value here, so zero means this is the first quest.
         if (GTAQuestSystem.GetCurrentNumberQuest() == 0)
         {
             MediatorUnityAnalytics.TimeCompletionOfTheFirstQuest((int)Time.unscaledTime - TimeStartQuest);
         }
-        GTAQuestSystem.inst.QuestCompletedInter(vol);
+        GTAQuestSystem.inst.QuestCompletedInter(success);
 		// Destroy takes effect after this frame, so the rewards below still run.
 		Destroy (this.gameObject);
-		if (vol) {
+		if (success) {
 			AchievementsManager.AddGold (gold);
             if (xp > 0)
             {

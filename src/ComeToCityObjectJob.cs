@@ -10,7 +10,7 @@ public class ComeToCityObjectJob: MonoBehaviour
 		// the listener.
 		foreach (CityObjectMessageTrigger cmc in CityObjectMessageTrigger.listCinimas){
 			if (cmc.goName == key_compareMessage){
-				cmc.OnShowCinima.AddListener(OnShowCinimа);
+				cmc.OnShowCinima.AddListener(OnShowCinima);
 			}
 		}
 	}
@@ -19,12 +19,12 @@ public class ComeToCityObjectJob: MonoBehaviour
 	{
 		foreach (CityObjectMessageTrigger cmc in CityObjectMessageTrigger.listCinimas){
 			if (cmc.goName == key_compareMessage){
-				cmc.OnShowCinima.RemoveListener(OnShowCinimа);
+				cmc.OnShowCinima.RemoveListener(OnShowCinima);
 			}
 		}
 	}
 
-	void OnShowCinimа()
+	void OnShowCinima()
 	{
 		// The BaseQuest on this object takes priority. Otherwise the nearest one on a parent is
 		// completed.

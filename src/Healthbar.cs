@@ -14,7 +14,7 @@ public class Healthbar : MonoBehaviour
     public float showTime;
     public float disappearingTime;
 
-    CharLife dObj;
+    CharLife charLife;
     IEnumerator coroutine;
 
     Image[] healthImages;
@@ -23,23 +23,23 @@ public class Healthbar : MonoBehaviour
     {
         healthImages = GetComponentsInChildren<Image>();
 
-        if (dObj == null)
+        if (charLife == null)
         {
             // Searches from the root, so the health source may sit anywhere in the same character
             // hierarchy.
-            dObj = transform.root.GetComponentInChildren<CharLife>();
+            charLife = transform.root.GetComponentInChildren<CharLife>();
         }
     }
 
     void Start()
     {
-        if (dObj != null)
+        if (charLife != null)
         {
-            // OnEnable runs before Start and may already have subscribed when dObj was found in
+            // OnEnable runs before Start and may already have subscribed when charLife was found in
             // Awake, so that subscription is removed first and each health change calls
             // UpdateHealthBar once.
-            dObj.OnHealthChanged -= UpdateHealthBar;
-            dObj.OnHealthChanged += UpdateHealthBar;
+            charLife.OnHealthChanged -= UpdateHealthBar;
+            charLife.OnHealthChanged += UpdateHealthBar;
         }
 
         foreach (Image img in healthImages)
@@ -59,25 +59,25 @@ public class Healthbar : MonoBehaviour
 
     void OnEnable()
     {
-        if (dObj != null)
+        if (charLife != null)
         {
-            dObj.OnHealthChanged += UpdateHealthBar;
+            charLife.OnHealthChanged += UpdateHealthBar;
         }
     }
 
     void OnDisable()
     {
-        if (dObj != null)
+        if (charLife != null)
         {
-            dObj.OnHealthChanged -= UpdateHealthBar;
+            charLife.OnHealthChanged -= UpdateHealthBar;
         }
     }
 
     void OnDestroy()
     {
-        if (dObj != null)
+        if (charLife != null)
         {
-            dObj.OnHealthChanged -= UpdateHealthBar;
+            charLife.OnHealthChanged -= UpdateHealthBar;
         }
     }
 

@@ -9,7 +9,7 @@ public class Inventory : MonoBehaviour
         Weapon.WeaponID nextWeaponID = WeaponAsset.Instance.weapons[((int)currentWeaponID + 1) % WeaponAsset.Instance.weapons.Count].weaponID;
         // Recursion skips weapons the player does not own. noWeapon always passes, so the loop
         // stops if it is in the list; otherwise it never ends.
-        if (!Switcher(nextWeaponID))
+        if (!IsWeaponOwned(nextWeaponID))
         {
             return NextWeapon(nextWeaponID);
         }
@@ -88,7 +88,7 @@ public class Inventory : MonoBehaviour
         return WeaponAsset.Instance.GetWeapon(weaponID);
     }
 
-    bool Switcher(Weapon.WeaponID weaponID)
+    bool IsWeaponOwned(Weapon.WeaponID weaponID)
     {
         switch (weaponID)
         {

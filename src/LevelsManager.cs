@@ -106,10 +106,10 @@ public class LevelsManager : ScriptableObject {
 	
 	public static bool GetStatus(int levelID)
 	{
-		string status = "levelStatus" + levelID.ToString();
+		string key = "levelStatus" + levelID.ToString();
 		
 		// Status is stored as the strings "true"/"false"; a missing key reads as locked.
-		if(PlayerPrefs.GetString(status, "false") == "true")
+		if(PlayerPrefs.GetString(key, "false") == "true")
 			return true;
 		else
 			return false;
@@ -117,9 +117,9 @@ public class LevelsManager : ScriptableObject {
 	
 	public static int GetProgress(int levelID)
 	{
-		string progress = "levelProgress" + levelID.ToString();
+		string key = "levelProgress" + levelID.ToString();
 		
-		return PlayerPrefs.GetInt(progress, 0);
+		return PlayerPrefs.GetInt(key, 0);
 	}
 
 	public static void SetStatus(int levelID, bool unlocked)

@@ -35,7 +35,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
         var users = Multiplayer.Users.Instance.currentUsers;
         int cur = Multiplayer.Users.Instance.GetCurrentPositionRealPlayer();
         // The current player's own row uses these stored values rather than users[cur].
-        string nickRealUSer = Multiplayer.Users.NickNameRealUser;
+        string nickRealUser = Multiplayer.Users.NickNameRealUser;
         int scoreRealUser = Multiplayer.Users.ScoreRealUser;
         int levelRealUser = Multiplayer.Users.LevelRealUser;
 
@@ -301,7 +301,7 @@ public class MultiplayerLeaderboard : MonoBehaviour
                 {
                     // The player's rank is count - cur, shown in red between the neighbours above
                     // and below.
-                    item.text = "<color=\"red\">" + (count - cur) + "." + nickRealUSer + "</color>";
+                    item.text = "<color=\"red\">" + (count - cur) + "." + nickRealUser + "</color>";
                 }
 
                 if (item.name == "Levels")

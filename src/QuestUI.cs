@@ -13,9 +13,9 @@ public class QuestUI : MonoBehaviour {
 	public Text timeText;//left time text
 	public Text doneText;
 	
-	private static string sTamplate1 = "{0} : {1}";
-	private static string sTamplate2 = "{0} : {1} : {2}";
-	private static string sTamplate3 = "00";
+	private static string enemiesFormat = "{0} : {1}";
+	private static string timeFormat = "{0} : {1} : {2}";
+	private static string twoDigitFormat = "00";
 	
 	string completeMsg = "Quest completed";
 	string failedMsg = "Quest failed";
@@ -70,14 +70,14 @@ public class QuestUI : MonoBehaviour {
 	{
 		// Text is rebuilt every frame while shown, so it follows the live values.
 		if(enemyText.gameObject.activeSelf)
-			enemyText.text = string.Format(sTamplate1, enemiesLeft, GTAQuestSystem.curQuestEnemies.ToString());
+			enemyText.text = string.Format(enemiesFormat, enemiesLeft, GTAQuestSystem.curQuestEnemies.ToString());
 		
 		if(timeText.gameObject.activeSelf)
 		{
 			// curQuestTime is in seconds. Only minutes and seconds are shown, padded to two
 			// digits, so hours are dropped: 3725 s shows as "02 : 05".
 			TimeSpan t = TimeSpan.FromSeconds(GTAQuestSystem.curQuestTime);
-			timeText.text = string.Format(sTamplate2, timeLeft, t.Minutes.ToString(sTamplate3), t.Seconds.ToString(sTamplate3));
+			timeText.text = string.Format(timeFormat, timeLeft, t.Minutes.ToString(twoDigitFormat), t.Seconds.ToString(twoDigitFormat));
 		}
 		
 	}

@@ -179,7 +179,7 @@ public class SharingUI : MonoBehaviour
 		{
 			// Only a share that was neither cancelled nor failed counts as done.
 			FBShared = !fbResult.Cancelled && string.IsNullOrEmpty(fbResult.Error);
-		}, TwitterLoginSuccess);
+		}, TwitterShareComplete);
 		sharing.RegisterCallbacks(UpdateFBButton, UpdateTwitterButton);
 		sharing.RegisterCallbacks(null, twSuccess =>
 		{
@@ -194,7 +194,7 @@ public class SharingUI : MonoBehaviour
 		AppInfo.Instance.Pause = true;
 	}
 
-	void TwitterLoginSuccess(bool success)
+	void TwitterShareComplete(bool success)
 	{
         TwitterShared = success;
 	}

@@ -24,7 +24,7 @@ public class TaxiJob : MonoBehaviour
 
     private STAGE_QUEST stageQuest;
 
-    private CharLife passenger_charLige;
+    private CharLife passenger_charLife;
     private CarLife passenger_Car;
 
     private Transform tr_playerCar;
@@ -79,7 +79,7 @@ public class TaxiJob : MonoBehaviour
     void Update()
     {
         // A passenger death fails the quest before any stage logic runs.
-        if(passenger_charLige.CurrentHealth <= 0)
+        if(passenger_charLife.CurrentHealth <= 0)
         {
             GetComponentInParent<BaseQuest>().Completed(false);
             return; 
@@ -192,7 +192,7 @@ public class TaxiJob : MonoBehaviour
 
         var go = SpawnHuman(positions[indexPosition].startPosition.transform.position);
         go.AddComponent<IndicateObjOnMap>();
-        passenger_charLige = go.GetComponent<CharLife>();
+        passenger_charLife = go.GetComponent<CharLife>();
         tr_passenger = go.transform;
         botAIChar = go.GetComponent<AICharacter>();
         

@@ -22,7 +22,7 @@ public class Timer : MonoBehaviour
 	}
 	public void start()
 	{		if(counter<count){
-			StartCoroutine(MyMethod(count,timeMS));
+			StartCoroutine(WaitAndTick(count,timeMS));
 		}
 	}
 	public void stop(){
@@ -33,7 +33,7 @@ public class Timer : MonoBehaviour
 	/// Each run waits, fires the handler, then chains the next run; when paused, the tick is taken
 	/// back and the pause flag cleared.
 	/// </summary>
-	IEnumerator MyMethod(int count, int timeMS)
+	IEnumerator WaitAndTick(int count, int timeMS)
 	{		counter++;
 				 yield return new WaitForSeconds(timeMS/1000f);
 		if(!_pause)
@@ -41,7 +41,7 @@ public class Timer : MonoBehaviour
 						// A handler must be set before the first tick ends, or this throws.
 						timerHendler(this);
 						if(counter<count)
-										StartCoroutine(MyMethod(count,timeMS));
+										StartCoroutine(WaitAndTick(count,timeMS));
 				}
 		else { counter--; _pause=false; }
 

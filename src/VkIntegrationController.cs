@@ -218,7 +218,7 @@ public class VkIntegrationController : MonoBehaviour
 
                 // The first UserManager found shows the player. Any exception here, such as a
                 // missing UserManager, is swallowed and leaves the UI unchanged.
-                UserManager[] lookAtScript = FindObjectsOfType<UserManager>();
+                UserManager[] userManagers = FindObjectsOfType<UserManager>();
 
 
                 System.Action<DownloadRequest> action = delegate (DownloadRequest downloadRequest)
@@ -230,13 +230,13 @@ public class VkIntegrationController : MonoBehaviour
 
 
                 // Shows currentUser[0], the user just fetched.
-                lookAtScript[0].t.text = currentUser[0].first_name + " " + currentUser[0].last_name;
-                lookAtScript[0].friend = currentUser[0];
+                userManagers[0].t.text = currentUser[0].first_name + " " + currentUser[0].last_name;
+                userManagers[0].friend = currentUser[0];
                 DownloadRequest dq = new DownloadRequest
                 {
                     url = currentUser[0].photo_200,
                     onFinished = action,
-                    CustomData = new object[] { lookAtScript[0] }
+                    CustomData = new object[] { userManagers[0] }
                 };
 
                 d.download(dq);
@@ -346,17 +346,17 @@ public class VkIntegrationController : MonoBehaviour
         // The response shape is response.groups.items, a list of group ids that are cast to long
         // below.
         var values = Json.Deserialize(arg1.response) as Dictionary<string, System.Object>;
-        Dictionary<string, System.Object> itemList = values["response"] as Dictionary<string, System.Object>;
+        Dictionary<string, System.Object> response = values["response"] as Dictionary<string, System.Object>;
 
-        Dictionary<string, System.Object> itemsList = itemList["groups"] as Dictionary<string, System.Object>;
+        Dictionary<string, System.Object> groups = response["groups"] as Dictionary<string, System.Object>;
 
-        System.Collections.Generic.List<System.Object> itemFriends = itemsList["items"] as System.Collections.Generic.List<System.Object>;
+        System.Collections.Generic.List<System.Object> groupIds = groups["items"] as System.Collections.Generic.List<System.Object>;
 
         // Both flags are reset before the scan, so a community the player left reads false. Ids
         // are compared as decimal strings, so configured ids must be the bare number.
         VkIntegration.Instance.IsVKGameSubscribe = false;
         VkIntegration.Instance.IsGameComunitySubscribe = false;
-        foreach (System.Object o in itemFriends)
+        foreach (System.Object o in groupIds)
         {
 
             long item = (long)o;
@@ -408,20 +408,20 @@ public class VkIntegrationController : MonoBehaviour
                     // Rows are matched to friends by position in the returned array. With fewer
                     // FriendManager objects than friends, the index exception ends the loop and is
                     // swallowed.
-                    FriendManager[] tmpfr = FindObjectsOfType<FriendManager>();
+                    FriendManager[] friendManagers = FindObjectsOfType<FriendManager>();
                     System.Action<DownloadRequest> action = delegate (DownloadRequest downloadRequest)
                     {
-                        FriendManager userManager = (FriendManager)downloadRequest.CustomData[0];
-                        userManager.setUpImage(downloadRequest.DownloadResult.texture);
+                        FriendManager friendManager = (FriendManager)downloadRequest.CustomData[0];
+                        friendManager.setUpImage(downloadRequest.DownloadResult.texture);
                     };
-                    tmpfr[j].t.text = friends[j].first_name + " " + friends[j].last_name;
-                    tmpfr[j].friend = friends[j];
+                    friendManagers[j].t.text = friends[j].first_name + " " + friends[j].last_name;
+                    friendManagers[j].friend = friends[j];
 
                     DownloadRequest dq = new DownloadRequest
                     {
                         url = friends[j].photo_200,
                         onFinished = action,
-                        CustomData = new object[] { tmpfr[j] }
+                        CustomData = new object[] { friendManagers[j] }
                     };
                     // Friends without photo_200 still get their name but no image request.
                     if (dq.url != null)

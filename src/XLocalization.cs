@@ -111,16 +111,16 @@ public static class XLocalization
 	/// </summary>
 	public static string Get(GameObject currentGameObject, string key)
 	{
-		bool isInList = true;
+		bool notInList = true;
 		foreach (var go in localizeGameObjects)
 		{
 			if (go == currentGameObject)
 			{
-				isInList = false;
+				notInList = false;
 			}
 		}
 
-		if (isInList)
+		if (notInList)
 		{
 			localizeGameObjects.Add(currentGameObject);
 		}
