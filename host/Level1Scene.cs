@@ -68,8 +68,7 @@ namespace Host
 			show.timeScaleTarget = 0f;
 			var glow = Image("CharacterGlow", charButton.transform);
 			charButton.gameObject.AddComponent<BacklightCharacterPanel>().charPanel = glow;
-			var hide = Button("CloseCharacterButton", charPanel.transform, "Close").gameObject.AddComponent<ShowPanel>();
-			hide.hidePanel = charPanel;
+			Button("CloseCharacterButton", charPanel.transform, "Close").gameObject.AddComponent<ShowPanel>().hidePanel = charPanel;
 			Button("AddXPButton", charPanel.transform, "+500 XP", charButton.GetComponent<BacklightCharacterPanel>().Add500Gold);
 
 			var p = gm.pausePanel.transform;

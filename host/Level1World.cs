@@ -31,8 +31,7 @@ namespace Host
 			player.AddComponent<AlternativeUIController>().enabled = false;
 
 			var g = StandIn.Find("GamePanel").transform;
-			var attack = Button("AttackButton", g, "Attack");
-			attack.gameObject.AddComponent<AttackButton>().player = tpc;
+			Button("AttackButton", g, "Attack").gameObject.AddComponent<AttackButton>().player = tpc;
 			Button("TakeGunButton", g, "Next weapon", tpc.TakeGun);
 
 			Make("MoneyPachka").AddComponent<MoneyPachka>().transform.position = new Vector3(5, 0, 0);

@@ -8,8 +8,7 @@ namespace Host
 	{
 		static partial void BuildSoldedex()
 		{
-			var canvas = Kit.Canvas("SOLDEDEX");
-			var root = canvas.transform;
+			var root = Kit.Canvas("SOLDEDEX").transform;
 
 			var content = Kit.Make("Content", root).transform;
 			var banner = Kit.Make("BannerPanel", root).transform;
